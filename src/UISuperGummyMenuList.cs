@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityExtender;
+
+
+    public class UISuperGummyMenuList : MonoBehaviour
+    {
+        /// <summary>
+        /// Explicit empty constructor; the body sets nothing.
+        /// </summary>
+        public UISuperGummyMenuList()
+        {
+        }
+
+	void Start() 
+	{
+	}
+
+	void Update() 
+	{
+        }
+}
