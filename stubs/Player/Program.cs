@@ -1,8 +1,67 @@
-// The start: stands in for the Unity player, loading the boot scene and running the frame loop.
+// The start: stands in for the Unity player - starts the web service stand-in, loads the boot scene and reads typed commands.
+using System;
+using System.IO;
+using UnityEngine;
+
 public static class Program
 {
 	public static int Main(string[] args)
 	{
+		string folder = PlayerFolder();
+		string prefs = Path.Combine(folder, "PlayerPrefs.txt");
+		string records = Path.Combine(folder, "records");
+		int port = 0;
+		for (int i = 0; i + 1 < args.Length; i += 2)
+		{
+			switch (args[i])
+			{
+				case "--prefs": prefs = args[i + 1]; break;
+				case "--records": records = args[i + 1]; break;
+				case "--port": port = int.Parse(args[i + 1]); break;
+				default: Console.Error.WriteLine("usage: Player [--prefs FILE] [--records FOLDER] [--port N]"); return 2;
+			}
+		}
+
+		ApiServer server = new ApiServer(port, records, ApiServer.DefaultCodesFile).Start();
+		Console.WriteLine("Player: prefs " + prefs + ", web service " + server.BaseAddress + ", records " + records);
+		Console.WriteLine("Type 'help' for the commands.");
+		Game.Setup(prefs, server.BaseAddress);
+		Game.Start();
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			if (Console.IsInputRedirected && line.Trim().Length > 0)
+			{
+				Console.WriteLine("> " + line.Trim());
+			}
+			if (Game.Run(line) == null)
+			{
+				break;
+			}
+			if (Application.QuitRequested)
+			{
+				Console.WriteLine("The game asked to quit.");
+				break;
+			}
+		}
+		PlayerPrefs.Save();
+		server.Stop();
 		return 0;
+	}
+
+	/// <summary>
+	/// The Player's project folder (beside its build output), else the working folder.
+	/// </summary>
+	static string PlayerFolder()
+	{
+		for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+		{
+			if (File.Exists(Path.Combine(dir.FullName, "Player.csproj")))
+			{
+				return dir.FullName;
+			}
+		}
+		return Directory.GetCurrentDirectory();
 	}
 }
