@@ -20,21 +20,22 @@ public static class Assets
 	public static void Build()
 	{
 		Levels = Kit.Asset<GummyLabLevelList>("LevelList");
-		GummyLabLevelInfo one = Level(1, "First Steps", 15, 0, 0, 500, 1000, 1500);
-		one.LevelDescription = "Make matches of three or more.";
-		one.levelAchivmentKeys = new string[] { "chainreactions;3", "completeinlessmoves;12", "nosupergummyused", "supercombos;1" };
-		GummyLabLevelInfo two = Level(2, "Against the Clock", 0, 60, 0, 800, 1600, 2400);
-		two.LevelDescription = "Score as much as you can in a minute.";
-		two.ScientistSaying = "Score %s in %t seconds!";
-		two.MovieUnityLevelName = Scenes.Movie;
-		two.levelAchivmentKeys = new string[] { "completeinlesstime;30", "nosupergummyused" };
-		GummyLabLevelInfo three = Level(3, "Virus Outbreak", 25, 0, 2, 300, 900, 1500);
-		three.LevelDescription = "Bring the viruses down to the bottom row.";
-		three.ScientistSaying = "Clear %i viruses in %m moves!";
-		three.levelAchivmentKeys = new string[] { "removeditems;2", "nosupergummyused" };
-		GummyLabLevelInfo four = Level(4, "Lab Training", 10, 0, 0, 100, 300, 600);
-		four.LevelDescription = "Learn to swap gummies.";
-		four.levelAchivmentKeys = new string[] { "chainreactions;2" };
+		GummyLabLevelInfo one = Level(1, "Lab Training", 10, 0, 0, 100, 300, 600);
+		one.LevelDescription = "Swap two gummies to line up three of a kind.";
+		one.ScientistSaying = "Drag the gumdrop up to make three in a row!";
+		one.levelAchivmentKeys = new string[] { "chainreactions;2", "nosupergummyused" };
+		GummyLabLevelInfo two = Level(2, "First Steps", 15, 0, 0, 500, 1000, 1500);
+		two.LevelDescription = "Make matches of three or more.";
+		two.levelAchivmentKeys = new string[] { "chainreactions;3", "completeinlessmoves;12", "nosupergummyused", "supercombos;1" };
+		GummyLabLevelInfo three = Level(3, "Against the Clock", 0, 60, 0, 800, 1600, 2400);
+		three.LevelDescription = "Score as much as you can in a minute.";
+		three.ScientistSaying = "Score %s in %t seconds!";
+		three.MovieUnityLevelName = Scenes.Movie;
+		three.levelAchivmentKeys = new string[] { "completeinlesstime;30", "nosupergummyused" };
+		GummyLabLevelInfo four = Level(4, "Virus Outbreak", 25, 0, 2, 300, 900, 1500);
+		four.LevelDescription = "Bring the viruses down to the bottom row.";
+		four.ScientistSaying = "Clear %i viruses in %m moves!";
+		four.levelAchivmentKeys = new string[] { "removeditems;2", "nosupergummyused" };
 		Levels.Levels.AddRange(new GummyLabLevelInfo[] { one, two, three, four });
 		Levels.HighestLevel = 4;
 
@@ -51,9 +52,9 @@ public static class Assets
 		MultiPacks.SuperGummyAssets.Add(MenuItem("gummy.pack.sheriffs", "Sheriff Pack", "One of each sheriff.", 199));
 
 		SwagList = Kit.Asset<SwagObjectList>("SwagList");
-		SwagList.SwagAssets.Add(Swag.Object("swag.hat.none", "Hat", SwagObject.UIGroupEnum.HatsAndWigs, Swag.HatDummy, "No Hat", 0, false));
-		SwagList.SwagAssets.Add(Swag.Object("swag.hat.tophat", "Hat", SwagObject.UIGroupEnum.HatsAndWigs, Swag.HatDummy, "Top Hat", 50, true));
-		SwagList.SwagAssets.Add(Swag.Object("swag.glasses.shades", "Glasses", SwagObject.UIGroupEnum.Glasses, Swag.GlassesDummy, "Shades", 80, true));
+		SwagList.SwagAssets.Add(Swag.Object("Swag.Hat.None", "Hat", SwagObject.UIGroupEnum.HatsAndWigs, Swag.HatDummy, "No Hat", 0, false));
+		SwagList.SwagAssets.Add(Swag.Object("Swag.Hat.TopHat", "Hat", SwagObject.UIGroupEnum.HatsAndWigs, Swag.HatDummy, "Top Hat", 50, true));
+		SwagList.SwagAssets.Add(Swag.Object("Swag.Glasses.Shades", "Glasses", SwagObject.UIGroupEnum.Glasses, Swag.GlassesDummy, "Shades", 80, true));
 		SwagList.Init();
 
 		CoinPacks = Kit.Asset<CoinPackList>("CoinPackList");
@@ -110,7 +111,6 @@ public static class Assets
 		pack.packName = name;
 		pack.description = "A Pack of " + coins + " Coins";
 		pack.coins = coins;
-		pack.iconObejct = Swag.Icon("Icon_" + id, string.Empty);
 		return pack;
 	}
 

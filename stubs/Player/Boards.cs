@@ -6,7 +6,7 @@ using Special = BaseGummyCharecter.GummySpecialEnum;
 
 public static class Boards
 {
-	public enum Kind { Plain, Timed, Items, Tutorial }
+	public enum Kind { Tutorial, Plain, Timed, Items }
 
 	/// <summary>The plain gummies every board uses, in the board's letters.</summary>
 	public static readonly Type[] Colours = { Type.DOUGHNUT, Type.GUMDROP, Type.CONE, Type.SPRING, Type.CUBE };
@@ -16,10 +16,9 @@ public static class Boards
 	public static Dictionary<string, GameObject> SuperPrefabs = new Dictionary<string, GameObject>();
 
 	/// <summary>
-	/// Builds every prefab and registers the boards and effects under the Resources paths the game
-	/// loads.
+	/// Builds the gummy, item and super gummy prefabs (the data assets name the supers).
 	/// </summary>
-	public static void RegisterAll()
+	public static void BuildPieces()
 	{
 		List<BaseGummyCharecter> gummies = new List<BaseGummyCharecter>();
 		foreach (Type type in Colours)
@@ -33,16 +32,26 @@ public static class Boards
 		GummyPrefabs = gummies.ToArray();
 		ItemPrefab = Gummy(Type.ITEM_A, Special.NONE);
 		Supers.Build(SuperPrefabs);
+	}
 
+	/// <summary>
+	/// Builds the boards of the level list and the effects, registered under the Resources paths
+	/// the game loads.
+	/// </summary>
+	public static void RegisterAll(GummyLabLevelList levels)
+	{
 		Resources.Register("CoinFlipEffect", Effect<CoinEffect>("CoinFlipEffect", 0.5f));
 		Resources.Register("BlockHClearEffect", Effect<ParticleSystemsEffect>("BlockHClearEffect", 0.5f));
 		Resources.Register("BlockVClearEffect", Effect<ParticleSystemsEffect>("BlockVClearEffect", 0.5f));
 		Resources.Register("TwoRadioactive_25Clear", Effect<ParticleSystemsEffect>("TwoRadioactive_25Clear", 0.5f));
 
-		Resources.Register("L1", Board(1, Kind.Plain, 7, 7));
-		Resources.Register("L2", Board(2, Kind.Timed, 7, 7));
-		Resources.Register("L3", Board(3, Kind.Items, 7, 7));
-		Resources.Register("L4", Board(4, Kind.Tutorial, 5, 5));
+		foreach (GummyLabLevelInfo info in levels.Levels)
+		{
+			// Level 1 is the tutorial, then a move limit, a time limit and items, in turn.
+			Kind kind = (Kind)((info.LevelNumber - 1) % 4);
+			int size = kind == Kind.Tutorial ? 5 : 7;
+			Resources.Register("L" + info.LevelNumber, Board(info, kind, size, size));
+		}
 	}
 
 	/// <summary>
@@ -137,10 +146,11 @@ public static class Boards
 	/// A board prefab: BoardManager_SM with the state components of its kind, the combo checkers
 	/// and a cols x rows grid of linked nodes, top row first, NodeIndex set to the array index.
 	/// </summary>
-	public static GameObject Board(int level, Kind kind, int cols, int rows)
+	public static GameObject Board(GummyLabLevelInfo info, Kind kind, int cols, int rows)
 	{
-		GameObject go = Kit.Prefab("L" + level);
+		GameObject go = Kit.Prefab("L" + info.LevelNumber);
 		BoardManager_SM board = go.AddComponent<BoardManager_SM>();
+		board.ThisLevelInfo = info;
 		board.InitialState = BoardManager_SM.StateIDs.INIT;
 		board.GummyPrefabs = GummyPrefabs;
 		go.AddComponent<InitBoardState>();
@@ -190,7 +200,7 @@ public static class Boards
 			spawn.ChanceToSpawnItem = 0.3;
 			PopulateBoardWithItemsState populate = go.AddComponent<PopulateBoardWithItemsState>();
 			PopulateBoardWithItemsState.NodeItemSpawn start = new PopulateBoardWithItemsState.NodeItemSpawn();
-			start.boardNode = nodes[cols / 2];
+			start.boardNode = nodes[(rows - 3) * cols + cols / 2];
 			start.itemPrefabs = ItemPrefab;
 			populate.itemStartPositions = new PopulateBoardWithItemsState.NodeItemSpawn[] { start };
 			// The bottom row clears an item that reaches it.

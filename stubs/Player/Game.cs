@@ -13,6 +13,15 @@ public static class Game
 	/// <summary>The longest a command waits for the game to settle, in seconds.</summary>
 	public static float SettleLimit = 20f;
 
+	/// <summary>
+	/// Paces the frames at 60 a second of wall time, as the player does, so replies from the web
+	/// service arrive within the game time they would take; off, frames run as fast as they can.
+	/// </summary>
+	public static bool RealTime = false;
+
+	static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+	static double nextFrame;
+
 	public const string Help =
 		"commands:\n" +
 		"  click NAME                 tap the named object (NAME or PARENT/NAME; see 'buttons')\n" +
@@ -23,8 +32,10 @@ public static class Game
 		"  key NAME                   press a key for one frame (e.g. key Escape)\n" +
 		"  wait SECONDS               let the game run\n" +
 		"  board                      the board as letters\n" +
+		"  hint                       a swap that makes a match\n" +
 		"  state                      game and board state, coins, lives, score, moves/time left\n" +
 		"  buttons                    the objects that can be tapped now\n" +
+		"  show [NAME]                the texts on screen (under NAME)\n" +
 		"  quit                       leave";
 
 	/// <summary>
@@ -38,8 +49,9 @@ public static class Game
 			PlayerPrefs.FilePath = prefsPath;
 		}
 		Boot.ApiBaseURL = apiBaseURL ?? string.Empty;
-		Boards.RegisterAll();
+		Boards.BuildPieces();
 		Assets.Build();
+		Boards.RegisterAll(Assets.Levels);
 		Scenes.RegisterAll();
 	}
 
@@ -56,6 +68,15 @@ public static class Game
 	{
 		for (int i = 0; i < count; i++)
 		{
+			if (RealTime)
+			{
+				double now = clock.Elapsed.TotalSeconds;
+				nextFrame = Math.Max(nextFrame + FrameTime, now);
+				if (nextFrame > now)
+				{
+					System.Threading.Thread.Sleep(TimeSpan.FromSeconds(nextFrame - now));
+				}
+			}
 			Frame.Step(FrameTime);
 		}
 	}
@@ -100,6 +121,14 @@ public static class Game
 			case GameManager.StateIDs.LEVEL_INIT:
 			case GameManager.StateIDs.SWAG_MENU_LOAD:
 				return true;
+			case GameManager.StateIDs.LEVEL_INTRO:
+				// The intro plays on by itself unless it waits for Play on the play screen.
+				UIBoardMessageManager messages = UIBoardMessageManager.Instance;
+				return messages == null || messages.LevelPlayMessage == null || !messages.LevelPlayMessage.gameObject.activeInHierarchy;
+			case GameManager.StateIDs.LEVEL_PASSED:
+				// The level complete message plays before the win screen comes up.
+				UIBoardMessageManager won = UIBoardMessageManager.Instance;
+				return won != null && won.LevelWinMessage != null && !won.LevelWinMessage.gameObject.activeInHierarchy;
 			case GameManager.StateIDs.LEVEL_PLAY:
 				BoardManager_SM board = BoardManager_SM.Instance;
 				return board != null && board.currentState != BoardManager_SM.StateIDs.IDLE;
@@ -148,10 +177,14 @@ public static class Game
 				return string.Empty;
 			case "board":
 				return BoardText();
+			case "hint":
+				return Hint();
 			case "state":
 				return StateText();
 			case "buttons":
 				return ButtonsText();
+			case "show":
+				return Show(string.Join(" ", args));
 			case "click":
 				return Click(string.Join(" ", args));
 			case "drag":
@@ -307,6 +340,44 @@ public static class Game
 		return names.Count == 0 ? "no buttons" : string.Join("  ", names.Distinct());
 	}
 
+	/// <summary>
+	/// The renderer stand-in for text: every active label, text list and input under the named
+	/// object (or in the whole scene).
+	/// </summary>
+	public static string Show(string path)
+	{
+		IEnumerable<GameObject> scope = Active();
+		if (path.Length > 0)
+		{
+			GameObject root = Find(path);
+			if (root == null)
+			{
+				return "no active object named '" + path + "'";
+			}
+			scope = root.GetComponentsInChildren<Transform>().Select(t => t.gameObject);
+		}
+		List<string> lines = new List<string>();
+		foreach (GameObject go in scope)
+		{
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null && label.text.Length > 0 && go.transform.parent != null && go.transform.parent.GetComponent<UIInput>() == null)
+			{
+				lines.Add(go.name + ": " + label.text.Replace("\n", " / "));
+			}
+			UITextList list = go.GetComponent<UITextList>();
+			if (list != null)
+			{
+				lines.Add(go.name + ": " + string.Join(" / ", list.paragraphs.Select(p => p.Trim())));
+			}
+			UIInput input = go.GetComponent<UIInput>();
+			if (input != null)
+			{
+				lines.Add(go.name + " (input): " + input.value);
+			}
+		}
+		return lines.Count == 0 ? "no text" : string.Join("\n", lines);
+	}
+
 	// ------------------------------------------------------------------ the board
 
 	static BoardNode Node(string col, string row)
@@ -380,6 +451,54 @@ public static class Game
 		}
 		Settle(0.5f);
 		return string.Empty;
+	}
+
+	static readonly string[] Directions = { "right", "down", "left", "up" };
+
+	/// <summary>
+	/// The first swap (top row first) after which the board's own combo checker finds a match.
+	/// </summary>
+	public static string Hint()
+	{
+		BoardManager_SM board = BoardManager_SM.Instance;
+		if (board == null)
+		{
+			return "no board";
+		}
+		// A tutorial stage allows only its scripted drag.
+		IdleTutorialBoardState tutorial = board.GetComponent<IdleTutorialBoardState>();
+		bool scripted = board.GetComponent<IdleBoardState>() == null && tutorial != null && tutorial.TurotialStage < tutorial.BoardStage.Count;
+		BaseComboChecker checker = board.GetComponent<BaseComboChecker>();
+		foreach (BoardNode node in board.BoardNodes)
+		{
+			if (scripted && !tutorial.BoardStage[tutorial.TurotialStage].TrackGummyDrag.Contains(node.NodeIndex))
+			{
+				continue;
+			}
+			foreach (string dir in Directions)
+			{
+				BoardNode other = dir == "right" ? node.RightLink : dir == "down" ? node.BottomLink : dir == "left" ? node.LeftLink : node.TopLink;
+				if (scripted && other != board.BoardNodes[tutorial.BoardStage[tutorial.TurotialStage].TrackGummyDragToNode])
+				{
+					continue;
+				}
+				if (node.CurrentGummy == null || other == null || other.CurrentGummy == null || other.Blocking || node.CurrentGummy.IsItem() || other.CurrentGummy.IsItem())
+				{
+					continue;
+				}
+				BaseGummyCharecter g = node.CurrentGummy;
+				node.CurrentGummy = other.CurrentGummy;
+				other.CurrentGummy = g;
+				int combos = checker.GetCombos(board.BoardNodes).Count;
+				other.CurrentGummy = node.CurrentGummy;
+				node.CurrentGummy = g;
+				if (combos > 0)
+				{
+					return "drag " + ("1234567890".IndexOf(node.name[9]) + 1) + " " + node.name[10] + " " + dir;
+				}
+			}
+		}
+		return "no swap makes a match";
 	}
 
 	static string Letter(BaseGummyCharecter g)

@@ -11,14 +11,20 @@ public static class Program
 		string prefs = Path.Combine(folder, "PlayerPrefs.txt");
 		string records = Path.Combine(folder, "records");
 		int port = 0;
-		for (int i = 0; i + 1 < args.Length; i += 2)
+		Game.RealTime = true;
+		for (int i = 0; i < args.Length; i++)
 		{
+			string value = i + 1 < args.Length ? args[i + 1] : null;
 			switch (args[i])
 			{
-				case "--prefs": prefs = args[i + 1]; break;
-				case "--records": records = args[i + 1]; break;
-				case "--port": port = int.Parse(args[i + 1]); break;
-				default: Console.Error.WriteLine("usage: Player [--prefs FILE] [--records FOLDER] [--port N]"); return 2;
+				case "--prefs": prefs = value; i++; break;
+				case "--records": records = value; i++; break;
+				case "--port": port = int.Parse(value); i++; break;
+				case "--seed": UnityEngine.Random.seed = int.Parse(value); i++; break;
+				case "--fast": Game.RealTime = false; break;
+				default:
+					Console.Error.WriteLine("usage: Player [--prefs FILE] [--records FOLDER] [--port N] [--seed N] [--fast]");
+					return 2;
 			}
 		}
 

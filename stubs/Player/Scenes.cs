@@ -369,6 +369,9 @@ public static class Scenes
 
 		Kit.Go("ScoreManager", ui).AddComponent<ScoreManager>();
 
+		GameObject lights = Kit.Go("Lights", ui);
+		lights.AddComponent<LightsManagerComponent>().lights = new GameObject[] { Kit.Off(Kit.Go("Light", lights)) };
+
 		GameObject background = Kit.Go("LevelBackground", ui);
 		UILevelBackground back = background.AddComponent<UILevelBackground>();
 		back.backgroundLitRenderer = Kit.Go("Background_Lit", background).AddComponent<MeshRenderer>();
@@ -504,6 +507,9 @@ public static class Scenes
 		UISingleAnimatorMessage message = go.AddComponent<UISingleAnimatorMessage>();
 		message.StateName = "ReadySetGo";
 		message.animator = go.AddComponent<Animator>();
+		message.animator.AddState(message.StateName, 2f);
+		message.animator.AddState("Done", 0f);
+		message.animator.AddTransition(message.StateName, "Done");
 		return message;
 	}
 
