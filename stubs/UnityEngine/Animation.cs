@@ -25,7 +25,6 @@ namespace UnityEngine
 		internal List<AnimationEvent> evts = new List<AnimationEvent>();
 		public float length { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; } = true;
 		public AnimationEvent[] events { get { return evts.ToArray(); } set { evts = value.ToList(); } }
 		public void AddEvent(AnimationEvent evt) { evts.Add(evt); }
 	}
@@ -45,7 +44,6 @@ namespace UnityEngine
 		public float length { get { return clip.length; } }
 		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
 		public static implicit operator bool(AnimationState s) { return s != null; }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : 0f; } set { speed = value * length; } }
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable
@@ -71,7 +69,6 @@ namespace UnityEngine
 
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
-		public int GetClipCount() { return states.Count; }
 		public AnimationClip GetClip(string name) { var s = this[name]; return s == null ? null : s.clip; }
 		public void AddClip(AnimationClip clip, string newName) { AddState(clip, newName); }
 		AnimationState AddState(AnimationClip c, string n)
@@ -83,7 +80,6 @@ namespace UnityEngine
 			if (clip == null) clip = c;
 			return s;
 		}
-		public void RemoveClip(string clipName) { states.RemoveAll(s => s.name == clipName); }
 
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
@@ -119,7 +115,6 @@ namespace UnityEngine
 		public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
 		public void Rewind() { foreach (var s in states) s.time = 0f; }
 		public void Rewind(string name) { var s = this[name]; if (s != null) s.time = 0f; }
-		public void Sample() { }
 
 		internal override void Tick(float dt)
 		{
@@ -132,7 +127,11 @@ namespace UnityEngine
 					if ((s.fresh ? e.time >= prev : e.time > prev) && e.time <= s.time && s.enabled && !destroyed) Fire(e);
 				s.fresh = false;
 				if (s.time < len || !s.enabled) continue;
-				if (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong) { s.time = len > 0 ? s.time % len : 0f; s.fresh = true; }
+				if (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong)
+				{
+					s.time = len > 0 ? s.time % len : 0f;
+					foreach (var e in s.clip.evts.ToArray()) if (e.time <= s.time && s.enabled && !destroyed) Fire(e);
+				}
 				else if (s.wrapMode != WrapMode.ClampForever) { s.enabled = false; s.time = 0f; }
 			}
 			foreach (var layer in queue.Select(q => q.Key.layer).Distinct().ToArray())
@@ -169,7 +168,6 @@ namespace UnityEngine
 		public bool IsName(string name) { return name == state || name == "Base Layer." + state; }
 		public float normalizedTime { get { return len > 0 ? t / len : 0f; } }
 		public float length { get { return len; } }
-		public int nameHash { get { return (state ?? "").GetHashCode(); } }
 	}
 
 	public class Animator : Behaviour
@@ -179,7 +177,6 @@ namespace UnityEngine
 		List<State> states = new List<State>();
 		List<Transition> transitions = new List<Transition>();
 		HashSet<string> triggers = new HashSet<string>();
-		Dictionary<string, object> values = new Dictionary<string, object>();
 		State current;
 		float time, blend;
 		public float speed = 1f;
@@ -210,16 +207,6 @@ namespace UnityEngine
 		}
 		public bool IsInTransition(int layerIndex) { return blend > 0f; }
 		public void SetTrigger(string name) { triggers.Add(name); }
-		public void ResetTrigger(string name) { triggers.Remove(name); }
-		public void SetBool(string name, bool value) { values[name] = value; }
-		public bool GetBool(string name) { object v; return values.TryGetValue(name, out v) && (bool)v; }
-		public void SetFloat(string name, float value) { values[name] = value; }
-		public void SetInteger(string name, int value) { values[name] = value; }
-		public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
-		{
-			var s = states.FirstOrDefault(x => x.name == stateName || "Base Layer." + x.name == stateName);
-			if (s != null) { current = s; time = normalizedTime * s.length; blend = 0f; }
-		}
 
 		internal override void Tick(float dt)
 		{
@@ -228,7 +215,7 @@ namespace UnityEngine
 			blend = Math.Max(0f, blend - dt * speed);
 			if (blend > 0f) return;
 			var tr = transitions.FirstOrDefault(x => (x.from == null || x.from == current.name) &&
-				(x.trigger != null ? triggers.Contains(x.trigger) || GetBool(x.trigger) : time >= current.length));
+				(x.trigger != null ? triggers.Contains(x.trigger) : time >= current.length));
 			if (tr == null) return;
 			if (tr.trigger != null) triggers.Remove(tr.trigger);
 			current = states.First(s => s.name == tr.to);

@@ -11,13 +11,10 @@ namespace UnityEngine
 	public static class Application
 	{
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static int loading;
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 		public static string loadedLevelName { get; internal set; } = "";
-		public static bool isLoadingLevel { get { return loading > 0; } }
 		public static void LoadLevel(string name) { Load(name, false); }
-		public static void LoadLevelAdditive(string name) { Load(name, true); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Load(name, false); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Load(name, true); }
 
@@ -30,15 +27,12 @@ namespace UnityEngine
 				return null;
 			}
 			var op = new AsyncOperation();
-			loading++;
 			Frame.Later(() =>
 			{
-				loading--;
 				if (!additive)
 				{
 					foreach (var go in Frame.objects.Where(g => (object)g.tr.parentT == null && !g.prefab && !g.keep).ToArray()) Frame.Kill(go);
 					loadedLevelName = name;
-					Time.levelStart = Time.time;
 				}
 				build();
 				op.isDone = true;
@@ -50,13 +44,7 @@ namespace UnityEngine
 		public static void Quit() { QuitRequested = true; PlayerPrefs.Save(); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
-		public static bool isEditor { get { return true; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return false; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string persistentDataPath { get { return Path.GetTempPath(); } }
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 	}
 
 	public static class Resources
@@ -88,7 +76,6 @@ namespace UnityEngine
 			Frame.Later(() => { r.asset = Load(path, type); r.isDone = true; });
 			return r;
 		}
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
 
 	public static class PlayerPrefs
@@ -161,18 +148,10 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
-		public static bool anyKey { get { return down.Count > 0; } }
-		public static Vector3 mousePosition { get; set; }
-		public static int touchCount { get { return 0; } }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
@@ -182,16 +161,12 @@ namespace UnityEngine
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
 		public static void Break() { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f) { }
 	}
 
 	public static class Screen
 	{
-		public static int width { get; private set; } = 1280;
-		public static int height { get; private set; } = 720;
-		public static float dpi { get { return 96f; } }
-		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
 	}
 
 	public class UnityException : Exception
@@ -203,9 +178,6 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum Space { World, Self }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum KeyCode
 	{
 		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
@@ -218,14 +190,11 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class PropertyAttribute : Attribute { }
 	public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
 	public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
 	public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
 	public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-	public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-	public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
@@ -233,5 +202,4 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 }

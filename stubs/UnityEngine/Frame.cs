@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal static List<Action> later = new List<Action>();
 		internal static int suspend;
 
-		internal class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+		internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
 		// Runs one frame of dt seconds (scaled by Time.timeScale).
 		public static void Step(float dt)
@@ -34,7 +34,7 @@ namespace UnityEngine
 			foreach (var i in invokes.ToArray())
 			{
 				if (i.at > Time.time || !invokes.Contains(i)) continue;
-				if (i.repeat >= 0) i.at += Math.Max(i.repeat, 0.0001f); else invokes.Remove(i);
+				invokes.Remove(i);
 				if (i.owner) Messages.Invoke(i.owner, i.method, null, false);
 			}
 			Coroutines.Run(false);
@@ -115,12 +115,12 @@ namespace UnityEngine
 
 	internal static class Messages
 	{
-		static Dictionary<string, MethodInfo[]> cache = new Dictionary<string, MethodInfo[]>();
+		static Dictionary<(Type, string), MethodInfo[]> cache = new Dictionary<(Type, string), MethodInfo[]>();
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		static MethodInfo[] Find(Type type, string name)
 		{
-			var key = type.AssemblyQualifiedName + ":" + name;
+			var key = (type, name);
 			MethodInfo[] ms;
 			if (cache.TryGetValue(key, out ms)) return ms;
 			ms = new MethodInfo[0];
@@ -296,26 +296,20 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time - levelStart; } }
+		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		internal static float levelStart;
 
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
-			unscaledTime += dt;
+			realtimeSinceStartup += dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 			frameCount++;
 		}
 		internal static void Clear()
 		{
-			time = deltaTime = unscaledDeltaTime = unscaledTime = levelStart = 0f;
+			time = deltaTime = realtimeSinceStartup = 0f;
 			timeScale = 1f;
 			frameCount = 0;
 		}

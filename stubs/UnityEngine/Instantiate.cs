@@ -25,7 +25,8 @@ namespace UnityEngine
 			var go = original is Component ? ((Component)original).go : original as GameObject;
 			if ((object)go == null)
 			{
-				var copy = original is Material ? new Material((Material)original) : original.Copy();
+				var type = original.GetType();
+				var copy = original is Material ? new Material((Material)original) : type.Namespace == "UnityEngine" ? original.Copy() : (Object)Activator.CreateInstance(type, true);
 				copy.objName = original.objName + "(Clone)";
 				CopyFields(original, copy, map);
 				return copy;
@@ -124,7 +125,8 @@ namespace UnityEngine
 				foreach (var e in (IList)v) l.Add(Copy(e, et, map, depth + 1));
 				return l;
 			}
-			var copy = Activator.CreateInstance(v.GetType(), true);
+			var vt = v.GetType();
+			var copy = vt.IsValueType || vt.GetConstructor(Fields, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(vt, true) : RuntimeHelpers.GetUninitializedObject(vt);
 			for (var t = v.GetType(); t != null && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(Fields))
 					if (t.Namespace == "UnityEngine" && !f.IsStatic || Serialized(f)) f.SetValue(copy, Copy(f.GetValue(v), f.FieldType, map, depth + 1));

@@ -38,7 +38,6 @@ namespace UnityEngine
 		{
 			if (!Dead(obj)) Frame.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
-		public static void DestroyImmediate(Object obj) { Frame.Kill(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			var go = target is Component ? ((Component)target).go : target as GameObject;
@@ -89,7 +88,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return self; } }
 		internal bool Chain { get { return self && ((object)tr.parentT == null || tr.parentT.go.Chain); } }
 		public bool activeInHierarchy { get { return Chain && !tr.root.go.prefab && !destroyed; } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -147,16 +145,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return GetComponentsInChildren(type, includeInactive).FirstOrDefault(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component GetComponentInParent(Type type)
-		{
-			for (var t = tr; (object)t != null; t = t.parentT)
-			{
-				var c = t.go.Chain ? t.go.GetComponent(type) : null;
-				if ((object)c != null) return c;
-			}
-			return null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
@@ -198,17 +186,9 @@ namespace UnityEngine
 			}
 			return Frame.objects.FirstOrDefault(go => go.objName == name && go.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Frame.objects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray(); }
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
 	public class Component : Object
@@ -219,7 +199,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return (object)go == null ? null : go.tr; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
 
 		internal virtual bool Ticks { get { return false; } }
 		internal virtual void Tick(float dt) { }
@@ -236,7 +215,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(methodName, parameter, options); }
@@ -245,11 +223,6 @@ namespace UnityEngine
 
 		public Animation animation { get { return go.animation; } }
 		public Renderer renderer { get { return go.renderer; } }
-		public Collider collider { get { return go.collider; } }
-		public Camera camera { get { return go.camera; } }
-		public Light light { get { return go.light; } }
-		public AudioSource audio { get { return go.audio; } }
-		public ParticleSystem particleSystem { get { return go.particleSystem; } }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -267,7 +240,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public bool IsChildOf(Transform p) { for (var t = this; (object)t != null; t = t.parentT) if (t == p) return true; return false; }
 
 		public void SetParent(Transform p, bool worldPositionStays = true)
 		{
@@ -299,8 +271,6 @@ namespace UnityEngine
 			get { return (object)parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
 			set { localPosition = (object)parentT == null ? value : parentT.InverseTransformPoint(value); }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 		public Vector3 TransformPoint(Vector3 p) { return rotation * Vector3.Scale(lossyScale, p) + position; }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
@@ -353,7 +323,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool started;
-		public bool useGUILayout = true;
 
 		internal override void OnAwake() { Messages.Call(this, "Awake"); }
 		internal override void OnEnabled() { Messages.Call(this, "OnEnable"); }
@@ -370,19 +339,14 @@ namespace UnityEngine
 			var r = Messages.Invoke(this, methodName, value, true) as IEnumerator;
 			return r == null ? null : Coroutines.Start(this, r, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(c => c.owner == this && c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { Coroutines.Stop(c => c == routine); }
 		public void StopCoroutine(string methodName) { Coroutines.Stop(c => c.owner == this && c.method == methodName); }
 		public void StopAllCoroutines() { Coroutines.Stop(c => c.owner == this); }
 
-		public void Invoke(string methodName, float time) { Frame.invokes.Add(new Frame.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = -1 }); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Frame.invokes.Add(new Frame.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = repeatRate }); }
+		public void Invoke(string methodName, float time) { Frame.invokes.Add(new Frame.Invocation { owner = this, method = methodName, at = Time.time + time }); }
 		public void CancelInvoke() { Frame.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Frame.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Frame.invokes.Any(i => i.owner == this && i.method == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object

@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW/WWWForm (real HTTP and file://), Social (local user), Advertisements (blank ad), AndroidJava* (no device) and IMGUI (no renderer).
+// Stand-in for Unity's WWW (real HTTP GET and file://), Social (local user), Advertisements (blank ad), AndroidJava* (no device) and IMGUI (no renderer).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,42 +10,25 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-	public sealed class WWWForm
-	{
-		List<string> fields = new List<string>();
-		public void AddField(string fieldName, string value) { fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
-		public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
-	}
-
 	public sealed class WWW : IDisposable
 	{
 		static readonly HttpClient http = new HttpClient();
 		readonly Task<byte[]> task;
 		string err;
 
-		public WWW(string url) : this(url, (byte[])null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		public WWW(string url)
 		{
 			this.url = url;
-			task = Task.Run(() => Fetch(url, postData, headers));
+			task = Task.Run(() => Fetch(url));
 		}
 
-		async Task<byte[]> Fetch(string url, byte[] post, Dictionary<string, string> headers)
+		async Task<byte[]> Fetch(string url)
 		{
 			try
 			{
 				if (url.StartsWith("file://")) return File.ReadAllBytes(new Uri(url).LocalPath);
-				var req = new HttpRequestMessage(post == null ? HttpMethod.Get : HttpMethod.Post, url);
-				if (post != null) req.Content = new ByteArrayContent(post);
-				foreach (var h in headers ?? new Dictionary<string, string>())
-					if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null) req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-				using (var res = await http.SendAsync(req))
+				using (var res = await http.GetAsync(url))
 				{
-					responseHeaders = res.Headers.Concat(res.Content.Headers).ToDictionary(h => h.Key.ToUpperInvariant(), h => string.Join(",", h.Value));
 					var body = await res.Content.ReadAsByteArrayAsync();
 					if (!res.IsSuccessStatusCode) err = (int)res.StatusCode + " " + res.ReasonPhrase;
 					return body;
@@ -62,7 +45,6 @@ namespace UnityEngine
 		public bool isDone { get { return task.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? err : null; } }
-		public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
 		public byte[] bytes { get { return isDone ? task.Result : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture
@@ -82,8 +64,6 @@ namespace UnityEngine
 			}
 		}
 		public void Dispose() { }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 	}
 
 	public static class Social
@@ -97,35 +77,21 @@ namespace UnityEngine
 		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-
-	public class GUIStyleState
-	{
-		public Color textColor;
-		public Texture2D background;
-	}
-
 	public class GUIStyle
 	{
 		public string name = "";
 		public int fontSize;
-		public TextAnchor alignment;
-		public bool wordWrap;
-		public GUIStyleState normal = new GUIStyleState();
 		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { name = other.name; fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap; normal = new GUIStyleState { textColor = other.normal.textColor }; }
+		public GUIStyle(GUIStyle other) { name = other.name; fontSize = other.fontSize; }
 		public static implicit operator GUIStyle(string str) { return new GUIStyle { name = str }; }
 	}
 
 	public static class GUI
 	{
-		public static Color color { get; set; } = Color.white;
 		public static bool Button(Rect position, string text) { return false; }
 		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
 		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
-		public static void Box(Rect position, string text) { }
-		public static void DrawTexture(Rect position, Texture image) { }
 	}
 
 	public class AndroidJavaObject : IDisposable
