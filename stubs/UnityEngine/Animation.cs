@@ -77,7 +77,6 @@ namespace UnityEngine
 			if (old != null) states.Remove(old);
 			var s = new AnimationState { owner = this, clip = c, name = n, wrapMode = c.wrapMode != WrapMode.Default ? c.wrapMode : wrapMode };
 			states.Add(s);
-			if (clip == null) clip = c;
 			return s;
 		}
 
@@ -92,10 +91,10 @@ namespace UnityEngine
 			if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
 			foreach (var o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) o.enabled = false;
 			queue.RemoveAll(q => mode == PlayMode.StopAll || q.Key.layer == s.layer);
+			// A playing state is not rewound; a stopped one starts from its (rewound or set) time.
+			if (!s.enabled) s.fresh = true;
 			s.enabled = true;
 			s.weight = 1f;
-			s.time = s.speed < 0 ? s.length : 0f;
-			s.fresh = true;
 			return true;
 		}
 		public bool CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { return Play(animation, mode); }

@@ -41,8 +41,8 @@ namespace UnityEngine
 			}
 			finally { Frame.suspend--; }
 			root.objName = go.objName + "(Clone)";
-			if (position.HasValue) root.tr.position = position.Value;
-			if (rotation.HasValue) root.tr.rotation = rotation.Value;
+			root.tr.localPosition = position ?? go.tr.position;
+			root.tr.localRotation = rotation ?? go.tr.rotation;
 			if (root.activeInHierarchy) root.Propagate(true);
 			return original is Component ? (Object)map[original] : root;
 		}
