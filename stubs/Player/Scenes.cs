@@ -316,7 +316,7 @@ public static class Scenes
 		{
 			GameObject go = Kit.Go(name + i, parent);
 			UILevelAchievment plaque = go.AddComponent<UILevelAchievment>();
-			plaque.label = Kit.Label(go, "Label");
+			plaque.label = Kit.Label(go, name + i + "_Label");
 			plaque.dimBackground = Kit.Go("DimBackground", go);
 			plaque.litBackground = Kit.Go("LitBackground", go);
 			plaque.dimRibon = Kit.Go("DimRibon", go);
