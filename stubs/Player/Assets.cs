@@ -36,8 +36,10 @@ public static class Assets
 		four.LevelDescription = "Bring the viruses down to the bottom row.";
 		four.ScientistSaying = "Clear %i viruses in %m moves!";
 		four.levelAchivmentKeys = new string[] { "removeditems;2", "nosupergummyused" };
-		Levels.Levels.AddRange(new GummyLabLevelInfo[] { one, two, three, four });
-		Levels.HighestLevel = 4;
+		GummyLabLevelInfo five = Level(5, "Gummy Pipes", 20, 0, 0, 600, 1200, 1800);
+		five.LevelDescription = "New gummies come down the pipes.";
+		Levels.Levels.AddRange(new GummyLabLevelInfo[] { one, two, three, four, five });
+		Levels.HighestLevel = 5;
 
 		SuperGummies = Kit.Asset<SuperGummyList>("SuperGummyList");
 		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Bomb, "Fat Boy", "Blows up the gummies around it.", 99));
@@ -52,9 +54,8 @@ public static class Assets
 		MultiPacks.SuperGummyAssets.Add(MenuItem("gummy.pack.sheriffs", "Sheriff Pack", "One of each sheriff.", 199));
 
 		SwagList = Kit.Asset<SwagObjectList>("SwagList");
-		SwagList.SwagAssets.Add(Swag.Object("Swag.Hat.None", "Hat", SwagObject.UIGroupEnum.HatsAndWigs, Swag.HatDummy, "No Hat", 0, false));
-		SwagList.SwagAssets.Add(Swag.Object("Swag.Hat.TopHat", "Hat", SwagObject.UIGroupEnum.HatsAndWigs, Swag.HatDummy, "Top Hat", 50, true));
-		SwagList.SwagAssets.Add(Swag.Object("Swag.Glasses.Shades", "Glasses", SwagObject.UIGroupEnum.Glasses, Swag.GlassesDummy, "Shades", 80, true));
+		SwagList.SwagAssets.Add(Swag.Object("Swag.Hat.TopHat", "Hat", SwagObject.UIGroupEnum.HatsAndWigs, Swag.HatDummy, "Top Hat", 50));
+		SwagList.SwagAssets.Add(Swag.Object("Swag.Glasses.Shades", "Glasses", SwagObject.UIGroupEnum.Glasses, Swag.GlassesDummy, "Shades", 80));
 		SwagList.Init();
 
 		CoinPacks = Kit.Asset<CoinPackList>("CoinPackList");
@@ -144,7 +145,7 @@ public static class Swag
 	/// <summary>
 	/// A swag object with one SwagInfo prefab worn by all six gummy kinds on the given dummy.
 	/// </summary>
-	public static SwagObject Object(string id, string type, SwagObject.UIGroupEnum group, string dummy, string name, int cost, bool purchasable)
+	public static SwagObject Object(string id, string type, SwagObject.UIGroupEnum group, string dummy, string name, int cost)
 	{
 		SwagObject swag = Kit.Asset<SwagObject>(id);
 		swag.SwagID = id;
@@ -153,8 +154,6 @@ public static class Swag
 		swag.ItemName = name;
 		swag.ItemDescription = name + " for your gummies.";
 		swag.ObjectCoinCost = cost;
-		swag.IsPurchasable = purchasable;
-		swag.IsNoneType = !purchasable;
 		swag.IconObejct = Icon("Icon_" + id, id);
 		swag.PackagedIconObject = Icon("Packaged_" + id, id);
 		GameObject wear = Kit.Prefab(id);

@@ -6,7 +6,7 @@ using Special = BaseGummyCharecter.GummySpecialEnum;
 
 public static class Boards
 {
-	public enum Kind { Tutorial, Plain, Timed, Items }
+	public enum Kind { Tutorial, Plain, Timed, Items, Paths }
 
 	/// <summary>The plain gummies every board uses, in the board's letters.</summary>
 	public static readonly Type[] Colours = { Type.DOUGHNUT, Type.GUMDROP, Type.CONE, Type.SPRING, Type.CUBE };
@@ -47,8 +47,8 @@ public static class Boards
 
 		foreach (GummyLabLevelInfo info in levels.Levels)
 		{
-			// Level 1 is the tutorial, then a move limit, a time limit and items, in turn.
-			Kind kind = (Kind)((info.LevelNumber - 1) % 4);
+			// Level 1 is the tutorial, then a move limit, a time limit, items and falls on paths.
+			Kind kind = (Kind)((info.LevelNumber - 1) % 5);
 			int size = kind == Kind.Tutorial ? 5 : 7;
 			Resources.Register("L" + info.LevelNumber, Board(info, kind, size, size));
 		}
@@ -190,7 +190,6 @@ public static class Boards
 			go.AddComponent<CheckForPreComboBoardState>();
 		}
 		go.AddComponent<IdleBoardState>();
-		go.AddComponent<DoFallsBoardState>();
 		if (kind == Kind.Items)
 		{
 			ItemNormalSpawnManager spawn = go.AddComponent<ItemNormalSpawnManager>();
@@ -200,7 +199,7 @@ public static class Boards
 			spawn.ChanceToSpawnItem = 0.3;
 			PopulateBoardWithItemsState populate = go.AddComponent<PopulateBoardWithItemsState>();
 			PopulateBoardWithItemsState.NodeItemSpawn start = new PopulateBoardWithItemsState.NodeItemSpawn();
-			start.boardNode = nodes[(rows - 3) * cols + cols / 2];
+			start.boardNode = nodes[(rows - 2) * cols + cols / 2];
 			start.itemPrefabs = ItemPrefab;
 			populate.itemStartPositions = new PopulateBoardWithItemsState.NodeItemSpawn[] { start };
 			// The bottom row clears an item that reaches it.
@@ -210,9 +209,30 @@ public static class Boards
 				target.targetAnimationEffect = Effect<ParticleSystemsEffect>("ItemTargetEffect", 0.3f);
 			}
 		}
+		else if (kind == Kind.Paths)
+		{
+			// Each column is a path from its top node down; new gummies enter above it.
+			board.StartPathNodes = board.TopRowNodes;
+			board.EndPathNodes = board.BottomRowNodes;
+			foreach (BoardNode node in nodes)
+			{
+				node.PathToLink = node.BottomLink;
+				node.PathFromLink = node.TopLink;
+			}
+			foreach (BoardNode node in board.StartPathNodes)
+			{
+				node.EnterPosition = Kit.Child(node.gameObject, "Enter", new Vector3(0f, 1f, 0f)).transform;
+			}
+			go.AddComponent<PopulateOnPathsBoardState>().DoFallAnimation = true;
+			go.AddComponent<DoFallsOnPathsBoardState>();
+		}
 		else
 		{
 			go.AddComponent<PopulateBoardState>();
+		}
+		if (kind != Kind.Paths)
+		{
+			go.AddComponent<DoFallsBoardState>();
 		}
 		return go;
 	}
