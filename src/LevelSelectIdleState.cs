@@ -80,7 +80,7 @@ public class LevelSelectIdleState : FSMState<GameManager> {
 
         if (FacebookManager.instance.IsLoggedIn())
         {
-            FacebookManager.instance.GetMessages();
+            FacebookManager.instance.GetMessages(null);
         }
 
 		// UniRate may be absent from the scene, so the instance is null-checked before asking

@@ -1,0 +1,68 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The dress-up screen: one icon per swag object, unwrapped when owned and packaged when not.
+/// Picking owned swag puts it on the preview gummies; picking packaged swag raises
+/// onSelectedPackagedItem with its id in selectedPackagedSwagID.
+/// </summary>
+public class UISwagMenuManager : MonoBehaviour
+{
+	public SwagManager swagManager;
+	public SwagObjectList swagList;
+	public UIGrid iconGrid;
+	public List<BaseGummyCharecter> previewGummies = new List<BaseGummyCharecter>();
+
+	public string selectedPackagedSwagID = string.Empty;
+	public List<EventDelegate> onSelectedPackagedItem = new List<EventDelegate>();
+
+	void Awake()
+	{
+		swagManager = SwagManager.Instance;
+	}
+
+	void Start()
+	{
+		foreach (SwagObject swag in swagList.SwagAssets)
+		{
+			UISwagIcon prefab = swagManager.IsOwned(swag.SwagID) ? swag.IconObejct : swag.PackagedIconObject;
+			UISwagIcon icon = (UISwagIcon)Instantiate(prefab);
+			icon.transform.parent = iconGrid.transform;
+			icon.SwagID = swag.SwagID;
+			EventDelegate.Add(icon.onClick, OnSwagIconClicked);
+		}
+		iconGrid.Reposition();
+	}
+
+	void OnSwagIconClicked()
+	{
+		string swagID = UISwagIcon.current.SwagID;
+		if (swagManager.IsOwned(swagID))
+		{
+			SwagObject swag = swagManager.GetSwagObject(swagID);
+			foreach (BaseGummyCharecter gummy in previewGummies)
+			{
+				gummy.AddSwag(GetSwagForGummy(swag, gummy.GummyType));
+			}
+		}
+		else
+		{
+			selectedPackagedSwagID = swagID;
+			EventDelegate.Execute(onSelectedPackagedItem);
+		}
+	}
+
+	static List<SwagInfo> GetSwagForGummy(SwagObject swag, BaseGummyCharecter.GummyTypeEnum type)
+	{
+		switch (type)
+		{
+		case BaseGummyCharecter.GummyTypeEnum.DOUGHNUT: return swag.mDoughnutSwag;
+		case BaseGummyCharecter.GummyTypeEnum.GUMDROP: return swag.mGumdropSwag;
+		case BaseGummyCharecter.GummyTypeEnum.CONE: return swag.mConeSwag;
+		case BaseGummyCharecter.GummyTypeEnum.SPRING: return swag.mSpringSwag;
+		case BaseGummyCharecter.GummyTypeEnum.CUBE: return swag.mCubeSwag;
+		case BaseGummyCharecter.GummyTypeEnum.STAR: return swag.mStarSwag;
+		default: return null;
+		}
+	}
+}
