@@ -17,6 +17,19 @@ public abstract class AbstractTweenProperty
 
 	// t is the eased progress, end is true on the last step.
 	internal abstract void apply(float t, bool end);
+
+	protected Vector3 GetPosition(bool local)
+	{
+		return local ? transform.localPosition : transform.position;
+	}
+
+	protected void SetPosition(Vector3 p, bool local)
+	{
+		if (local)
+			transform.localPosition = p;
+		else
+			transform.position = p;
+	}
 }
 
 public class PositionTweenProperty : AbstractTweenProperty
@@ -35,17 +48,13 @@ public class PositionTweenProperty : AbstractTweenProperty
 	internal override void prepare(object target)
 	{
 		base.prepare(target);
-		start = useLocalPosition ? transform.localPosition : transform.position;
+		start = GetPosition(useLocalPosition);
 		end = isRelative ? start + endValue : endValue;
 	}
 
 	internal override void apply(float t, bool last)
 	{
-		Vector3 p = last ? end : start + (end - start) * t;
-		if (useLocalPosition)
-			transform.localPosition = p;
-		else
-			transform.position = p;
+		SetPosition(last ? end : start + (end - start) * t, useLocalPosition);
 	}
 }
 
@@ -95,15 +104,13 @@ public class ShakeTweenProperty : AbstractTweenProperty
 
 	Vector3 value
 	{
-		get { return shakeType == GoShakeType.Scale ? transform.localScale : useLocal ? transform.localPosition : transform.position; }
+		get { return shakeType == GoShakeType.Scale ? transform.localScale : GetPosition(useLocal); }
 		set
 		{
 			if (shakeType == GoShakeType.Scale)
 				transform.localScale = value;
-			else if (useLocal)
-				transform.localPosition = value;
 			else
-				transform.position = value;
+				SetPosition(value, useLocal);
 		}
 	}
 
@@ -148,18 +155,14 @@ public class PositionPathTweenProperty : AbstractTweenProperty
 	internal override void prepare(object target)
 	{
 		base.prepare(target);
-		offset = isRelative ? (useLocalPosition ? transform.localPosition : transform.position) : Vector3.zero;
+		offset = isRelative ? GetPosition(useLocalPosition) : Vector3.zero;
 	}
 
 	internal override void apply(float t, bool last)
 	{
 		if (path.nodes.Count == 0)
 			return;
-		Vector3 p = offset + path.getPointOnPath(last ? 1f : t);
-		if (useLocalPosition)
-			transform.localPosition = p;
-		else
-			transform.position = p;
+		SetPosition(offset + path.getPointOnPath(last ? 1f : t), useLocalPosition);
 	}
 }
 
