@@ -52,8 +52,7 @@ public static class Unibiller
 	{
 		ready = true;
 		errors.Clear();
-		if (onBillerReady != null)
-			onBillerReady(UnibillState.SUCCESS);
+		Raise(onBillerReady, UnibillState.SUCCESS);
 	}
 
 	public static int GetPurchaseCount(PurchasableItem item)
@@ -75,13 +74,21 @@ public static class Unibiller
 		if (errors.Count > 0)
 		{
 			PurchaseFailureReason reason = item == null ? PurchaseFailureReason.ITEM_UNAVAILABLE : PurchaseFailureReason.PAYMENT_DECLINED;
-			if (onPurchaseFailed != null)
-				onPurchaseFailed(new PurchaseFailedEvent(item ?? new PurchasableItem(id, id, string.Empty, string.Empty), reason, "no billing service here: the purchase was not paid"));
+			Raise(onPurchaseFailed, new PurchaseFailedEvent(item ?? new PurchasableItem(id, id, string.Empty, string.Empty), reason, "no billing service here: the purchase was not paid"));
 			return;
 		}
 		purchases[id] = GetPurchaseCount(item) + 1;
-		if (onPurchaseCompleteEvent != null)
-			onPurchaseCompleteEvent(new PurchaseEvent(item, "test-receipt-" + id + "-" + purchases[id]));
+		Raise(onPurchaseCompleteEvent, new PurchaseEvent(item, "test-receipt-" + id + "-" + purchases[id]));
+	}
+
+	// Handlers of objects destroyed since they subscribed (e.g. by Frame.Reset between tests) are left out.
+	static void Raise<T>(Action<T> handlers, T arg)
+	{
+		if (handlers == null)
+			return;
+		foreach (Action<T> h in handlers.GetInvocationList())
+			if (!(h.Target is UnityEngine.Object) || (UnityEngine.Object)h.Target)
+				h(arg);
 	}
 }
 
