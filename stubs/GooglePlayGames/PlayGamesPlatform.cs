@@ -5,7 +5,6 @@ namespace GooglePlayGames
 {
 	public class PlayGamesPlatform
 	{
-		public static bool DebugLogEnabled;
 		public static PlayGamesPlatform Instance { get; private set; }
 
 		public static PlayGamesPlatform Activate()

@@ -1,23 +1,58 @@
 // Stand-in for NGUI's EventDelegate: a list entry holding a parameterless callback.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 
+// Like NGUI it keeps the target and method name, so a copied (Instantiated) list calls the copy's own method;
+// a lambda keeps no target and is left out of a copy, as in NGUI.
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	public Callback callback;
+	public MonoBehaviour target;
+	public string methodName;
 	public bool oneShot;
+	[NonSerialized] Callback cached;
+
+	EventDelegate()
+	{
+	}
 
 	public EventDelegate(Callback callback)
 	{
-		this.callback = callback;
+		cached = callback;
+		if (callback != null && callback.Target is MonoBehaviour)
+		{
+			target = (MonoBehaviour)callback.Target;
+			methodName = callback.Method.Name;
+		}
+	}
+
+	public Callback callback
+	{
+		get
+		{
+			if (cached == null && target != null && methodName != null)
+			{
+				for (Type t = target.GetType(); t != null && cached == null; t = t.BaseType)
+				{
+					MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+					if (m != null && m.ReturnType == typeof(void))
+						cached = (Callback)Delegate.CreateDelegate(typeof(Callback), target, m);
+				}
+			}
+			return cached;
+		}
 	}
 
 	public bool Execute()
 	{
-		if (callback == null)
+		Callback c = callback;
+		if (c == null)
 			return false;
-		callback();
+		c();
 		return true;
 	}
 
