@@ -40,6 +40,9 @@ public class ApiServer
 	/// <summary>The codes file copied beside this assembly.</summary>
 	public static string DefaultCodesFile { get { return Path.Combine(AppContext.BaseDirectory, "codes.txt"); } }
 
+	/// <summary>The sample records folder copied beside this assembly (a record for the editor's social id "0000").</summary>
+	public static string SampleRecordsFolder { get { return Path.Combine(AppContext.BaseDirectory, "records"); } }
+
 	public ApiServer Start()
 	{
 		Directory.CreateDirectory(recordsFolder);
