@@ -13,8 +13,12 @@ public class UIFacebookScreen : MonoBehaviour, IUIShow
 	void Awake()
 	{
 		instance = this;
-		EventDelegate.Add(closeButton.onClick, Hide);
 		Hide();
+	}
+
+	void Start()
+	{
+		EventDelegate.Add(closeButton.onClick, Hide);
 	}
 
 	public void Show()

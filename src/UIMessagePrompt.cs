@@ -14,7 +14,7 @@ public class UIMessagePrompt : MonoBehaviour
 	public List<EventDelegate> onOk = new List<EventDelegate>();
 	public List<EventDelegate> onCancel = new List<EventDelegate>();
 
-	void Awake()
+	void Start()
 	{
 		EventDelegate.Add(okButton.onClick, OnOkClicked);
 		EventDelegate.Add(cancelButton.onClick, OnCancelClicked);

@@ -16,9 +16,13 @@ public class UIWatchAVideoScreen : MonoBehaviour, IUIShow
 	void Awake()
 	{
 		instance = this;
+		Hide();
+	}
+
+	void Start()
+	{
 		EventDelegate.Add(watchButton.onClick, OnWatchClicked);
 		EventDelegate.Add(closeButton.onClick, Hide);
-		Hide();
 	}
 
 	public void Show()
