@@ -55,7 +55,7 @@ public class SwagManager : MonoBehaviour
 		}
 	}
 
-	private List<SwagInfo> SwagForType(SwagObject swag, BaseGummyCharecter.GummyTypeEnum type)
+	public List<SwagInfo> SwagForType(SwagObject swag, BaseGummyCharecter.GummyTypeEnum type)
 	{
 		switch (type)
 		{

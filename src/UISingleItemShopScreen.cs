@@ -39,10 +39,7 @@ public class UISingleItemShopScreen : MonoBehaviour, IUIShow
 
 	public void SetItem(UISuperGummyMenuItem item)
 	{
-		itemID = item.SuperGummyItemID;
-		superGummyItem = item;
-		swagItem = null;
-		SetLabels(item.GummyName, item.GummyDescription, item.coinCost);
+		SetItem(item.SuperGummyItemID, item, null, item.GummyName, item.GummyDescription, item.coinCost);
 
 		int count = SuperGummyManager.Instance.getCount(itemID);
 		countLabel.gameObject.SetActive(true);
@@ -59,10 +56,7 @@ public class UISingleItemShopScreen : MonoBehaviour, IUIShow
 
 	public void SetItem(SwagObject item)
 	{
-		itemID = item.SwagID;
-		superGummyItem = null;
-		swagItem = item;
-		SetLabels(item.ItemName, item.ItemDescription, item.ObjectCoinCost);
+		SetItem(item.SwagID, null, item, item.ItemName, item.ItemDescription, item.ObjectCoinCost);
 
 		countLabel.gameObject.SetActive(false);
 		if (SwagManager.Instance.IsOwned(itemID))
@@ -75,8 +69,11 @@ public class UISingleItemShopScreen : MonoBehaviour, IUIShow
 		}
 	}
 
-	void SetLabels(string title, string description, int cost)
+	void SetItem(string id, UISuperGummyMenuItem gummy, SwagObject swag, string title, string description, int cost)
 	{
+		itemID = id;
+		superGummyItem = gummy;
+		swagItem = swag;
 		titleLabel.text = title;
 		descriptionLabel.text = description;
 		costLabel.text = cost.ToString();

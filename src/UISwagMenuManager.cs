@@ -42,27 +42,13 @@ public class UISwagMenuManager : MonoBehaviour
 			SwagObject swag = swagManager.GetSwagObject(swagID);
 			foreach (BaseGummyCharecter gummy in previewGummies)
 			{
-				gummy.AddSwag(GetSwagForGummy(swag, gummy.GummyType));
+				gummy.AddSwag(swagManager.SwagForType(swag, gummy.GummyType));
 			}
 		}
 		else
 		{
 			selectedPackagedSwagID = swagID;
 			EventDelegate.Execute(onSelectedPackagedItem);
-		}
-	}
-
-	static List<SwagInfo> GetSwagForGummy(SwagObject swag, BaseGummyCharecter.GummyTypeEnum type)
-	{
-		switch (type)
-		{
-		case BaseGummyCharecter.GummyTypeEnum.DOUGHNUT: return swag.mDoughnutSwag;
-		case BaseGummyCharecter.GummyTypeEnum.GUMDROP: return swag.mGumdropSwag;
-		case BaseGummyCharecter.GummyTypeEnum.CONE: return swag.mConeSwag;
-		case BaseGummyCharecter.GummyTypeEnum.SPRING: return swag.mSpringSwag;
-		case BaseGummyCharecter.GummyTypeEnum.CUBE: return swag.mCubeSwag;
-		case BaseGummyCharecter.GummyTypeEnum.STAR: return swag.mStarSwag;
-		default: return null;
 		}
 	}
 }
