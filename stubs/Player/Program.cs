@@ -9,7 +9,7 @@ public static class Program
 	{
 		string folder = PlayerFolder();
 		string prefs = Path.Combine(folder, "PlayerPrefs.txt");
-		string records = Path.Combine(folder, "records");
+		string records = ApiServer.SampleRecordsFolder;
 		int port = 0;
 		Game.RealTime = true;
 		for (int i = 0; i < args.Length; i++)
