@@ -50,6 +50,8 @@ public class AchievementManager : MonoBehaviour
 		achievmentTrackers.Add(new AchievmentCompleteInLessMoves());
 		achievmentTrackers.Add(new AchievmentRemovedItems());
 		achievmentTrackers.Add(new AchievmentCompleteInLessTime());
+		achievmentTrackers.Add(new AchievmentBiggestChainReaction());
+		achievmentTrackers.Add(new AchievmentPowerGummies());
 
 		ResetEventCounts();
 	}

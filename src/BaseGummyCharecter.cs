@@ -196,7 +196,7 @@ public abstract class BaseGummyCharecter : MonoBehaviour
 
             foreach (Transform childTransformItem in childTransform)
             {
-                if (((GameObject)((Object)childTransformItem).gameObject).name == swagInfo.DummyName)
+                if (childTransformItem.gameObject.name == swagInfo.DummyName)
                 {
                     DummyTransform = childTransformItem;
                     break;

@@ -5,10 +5,12 @@ using System;
 /// <summary>
 /// Supplies the board with item spawns: whether a node should get an item, and which item type.
 /// </summary>
-public interface IItemSpawnManager
+public abstract class IItemSpawnManager : MonoBehaviour
 {
-    bool ShouldSpanwItem(BoardNode node);
-	BaseGummyCharecter.GummyTypeEnum RequestItem(BoardNode node);
+    public abstract bool ShouldSpanwItem(BoardNode node);
+	public abstract BaseGummyCharecter.GummyTypeEnum RequestItem(BoardNode node);
+	public abstract BaseGummyCharecter[] GetItemPrefabs();
+	public abstract void ResetCycle();
 }
 
 public class BoardManager_SM : MonoBehaviour
@@ -323,7 +325,7 @@ public class BoardManager_SM : MonoBehaviour
 		ReleaseGummyOrItem( g );
 	}
 
-	public BaseGummyCharecter RequestRandomGummyType( BaseGummyCharecter.GummyTypeEnum skipType, BaseGummyCharecter.GummySpecialEnum special = BaseGummyCharecter.GummySpecialEnum.NONE ) {
+	public BaseGummyCharecter RequestRandomGummyType( BaseGummyCharecter.GummyTypeEnum skipType = BaseGummyCharecter.GummyTypeEnum.NONE, BaseGummyCharecter.GummySpecialEnum special = BaseGummyCharecter.GummySpecialEnum.NONE ) {
 		bool typeFound = false;
 		int r = 0;
 		BaseGummyCharecter.GummyTypeEnum newType = BaseGummyCharecter.GummyTypeEnum.NONE;

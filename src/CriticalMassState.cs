@@ -185,9 +185,9 @@ public class CriticalMassState : FSMState<BoardManager_SM> {
 
 		foreach(BoardNode B in shuffledList)
 		{
-			// Only plain gummies up to MOVEMENT in the type order are candidates; items and other
+			// Only plain gummies up to STAR in the type order are candidates; items and other
 			// types are skipped.
-			if(B.CurrentGummy!=null && B.CurrentGummy.GummyType<=BaseGummyCharecter.GummyTypeEnum.MOVEMENT)
+			if(B.CurrentGummy!=null && B.CurrentGummy.GummyType<=BaseGummyCharecter.GummyTypeEnum.STAR)
 			{
 				temp.Add(B);
 				if(temp.Count>=count)

@@ -12,8 +12,8 @@ public class InitBoardState : FSMState<BoardManager_SM>
 	{
 		for (int i = 0; i < base.Owner.BoardNodes.Length; i++)
 		{
-			// NodeID matches the node's index in BoardNodes, which other states use for lookups.
-			base.Owner.BoardNodes[i].NodeID = i;
+			// NodeIndex matches the node's index in BoardNodes, which other states use for lookups.
+			base.Owner.BoardNodes[i].NodeIndex = i;
 		}
 		GameObject gameObject = new GameObject("GUMMY POOLS");
 		gameObject.transform.parent = base.Owner.transform;

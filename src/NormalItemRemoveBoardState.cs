@@ -109,6 +109,7 @@ public class NormalItemRemoveBoardState : FSMState<BoardManager_SM>
 		// One removal finishes. DO_FALLS starts only when the count returns to zero, after the
 		// score has been added.
 		RemoveAnimationCount--;
+		AchievementManager.instance.Track(AchievementManager.EventNameEnum.ITEM_REMOVED, 1f);
 		if (ScoreManager.Instance != null)
 		{
 			ScoreManager.Instance.ScoreItem(g);

@@ -221,7 +221,7 @@ public class RainbowGummySuper : BaseGummySuper {
 		foreach (BoardNode B in Owner.BoardNodes) {
 			// Only regular pieces of the same colour are converted; existing specials and the
 			// landing node are left alone.
-			if (B.CurrentGummy != null && B != state.SuperGummyManager.selectedBoardNode && B.CurrentGummy.GummyType == selectedGummType && B.CurrentGummy.GummySpecial == BaseGummyCharecter.GummySpecialEnum.REG) {
+			if (B.CurrentGummy != null && B != state.SuperGummyManager.selectedBoardNode && B.CurrentGummy.GummyType == selectedGummType && B.CurrentGummy.GummySpecial == BaseGummyCharecter.GummySpecialEnum.NONE) {
 				selectedBoardNodes.Add(B);
 			}
 		}
@@ -284,7 +284,7 @@ public class RainbowGummySuper : BaseGummySuper {
 		List<BoardNode> selectedBoardNodes = new List<BoardNode>();
 		
 		foreach (BoardNode B in Owner.BoardNodes) {
-			if (B.CurrentGummy != null && B != state.SuperGummyManager.selectedBoardNode && B.CurrentGummy.GummyType == selectedGummType && B.CurrentGummy.GummySpecial == BaseGummyCharecter.GummySpecialEnum.REG) {
+			if (B.CurrentGummy != null && B != state.SuperGummyManager.selectedBoardNode && B.CurrentGummy.GummyType == selectedGummType && B.CurrentGummy.GummySpecial == BaseGummyCharecter.GummySpecialEnum.NONE) {
 				selectedBoardNodes.Add(B);
 			}
 		}
