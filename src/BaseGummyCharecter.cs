@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using FullInspector;
 
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DK.Tweening;
 
 /// <summary>
 /// Super piece that lands on the selected board piece and, depending on that piece's special type,

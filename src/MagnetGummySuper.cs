@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DK.Tweening;
 using System.Collections.Generic;
 
 /// <summary>

@@ -6,11 +6,20 @@ using UnityEngine;
 /// </summary>
 public class ParticleSystemsEffect : BaseSpecialsEffect
 {
+	/// <summary>
+	/// The effect lasts as long as its longest system's duration; without systems, its own.
+	/// </summary>
 	public override void Play()
 	{
 		base.Play();
-		foreach (ParticleSystem particleSystem in GetComponentsInChildren<ParticleSystem>(true))
+		ParticleSystem[] particleSystems = GetComponentsInChildren<ParticleSystem>(true);
+		if (particleSystems.Length > 0)
 		{
+			duration = 0;
+		}
+		foreach (ParticleSystem particleSystem in particleSystems)
+		{
+			duration = Mathf.Max(duration, particleSystem.duration);
 			particleSystem.Play();
 		}
 	}

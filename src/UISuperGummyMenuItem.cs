@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityExtender;
 
 
 public class UISuperGummyMenuItem : MonoBehaviour
