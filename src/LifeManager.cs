@@ -56,7 +56,7 @@ public class LifeManager : MonoBehaviour
 	/// </summary>
 	public void LoadFromDisk()
 	{
-		lives = EncryptedPlayerPrefs.GetInt(LivesKey, _maxLives);
+		lives = Mathf.Clamp(EncryptedPlayerPrefs.GetInt(LivesKey, _maxLives), 0, _maxLives);
 	}
 
 	private void SetLives(int value)
