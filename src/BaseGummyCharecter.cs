@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using FullInspector;
 
 using UnityEngine.UI;
 
@@ -196,7 +195,7 @@ public abstract class BaseGummyCharecter : MonoBehaviour
 
             foreach (Transform childTransformItem in childTransform)
             {
-                if (((GameObject)((Object)childTransformItem).gameObject).name == swagInfo.DummyName)
+                if (childTransformItem.gameObject.name == swagInfo.DummyName)
                 {
                     DummyTransform = childTransformItem;
                     break;
