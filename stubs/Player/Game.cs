@@ -130,8 +130,10 @@ public static class Game
 				UIBoardMessageManager won = UIBoardMessageManager.Instance;
 				return won != null && won.LevelWinMessage != null && !won.LevelWinMessage.gameObject.activeInHierarchy;
 			case GameManager.StateIDs.LEVEL_PLAY:
+				// currentState names a requested state at once; the machine enters it on its next update.
 				BoardManager_SM board = BoardManager_SM.Instance;
-				return board != null && board.currentState != BoardManager_SM.StateIDs.IDLE;
+				return board != null && (board.currentState != BoardManager_SM.StateIDs.IDLE
+					|| (board.FiniteStateMachine != null && !BoardManager_SM.StateIDs.IDLE.Equals(board.FiniteStateMachine.CurrentState)));
 		}
 		return false;
 	}

@@ -1,0 +1,362 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Type = BaseGummyCharecter.GummyTypeEnum;
+using Special = BaseGummyCharecter.GummySpecialEnum;
+using States = BoardManager_SM.StateIDs;
+
+/// <summary>
+/// The board's jobs (JOBS.md 20-33), played through the Player on its level boards. Layouts are
+/// written in the Player's board letters; Lay puts them on the board through BoardManager_SM's
+/// own pools.
+/// </summary>
+public partial class BoardTests
+{
+	static BoardManager_SM B { get { return BoardManager_SM.Instance; } }
+	static ScoreManager Score { get { return ScoreManager.Instance; } }
+
+	/// <summary>
+	/// A 7x7 layout with no match and no possible move: the kind at column c, row r is (c + 2r) mod 5.
+	/// </summary>
+	static readonly string[] Base =
+	{
+		"D G C S U D G",
+		"C S U D G C S",
+		"U D G C S U D",
+		"G C S U D G C",
+		"S U D G C S U",
+		"D G C S U D G",
+		"C S U D G C S",
+	};
+
+	/// <summary>The node at a column (1..) and row (A..), as the Player names them.</summary>
+	static BoardNode N(string at)
+	{
+		string name = Boards.NodeName(at[0] - '1', at[1] - 'A');
+		return B.BoardNodes.First(n => n.name == name);
+	}
+
+	static BaseGummyCharecter G(string at)
+	{
+		return N(at).CurrentGummy;
+	}
+
+	/// <summary>
+	/// Lays the base layout with the given cells changed ("3B D-": a horizontal striped doughnut at
+	/// column 3 row B; "4C V": a virus item), each piece requested from the board's pools, then
+	/// lets the board enter IDLE again so the new pieces take drags.
+	/// </summary>
+	static void Lay(params string[] cells)
+	{
+		string[][] rows = Base.Select(r => r.Split(' ')).ToArray();
+		foreach (string cell in cells)
+		{
+			string[] parts = cell.Split(' ');
+			rows[parts[0][1] - 'A'][parts[0][0] - '1'] = parts[1];
+		}
+		for (int r = 0; r < rows.Length; r++)
+		{
+			for (int c = 0; c < rows[r].Length; c++)
+			{
+				Put("" + (char)('1' + c) + (char)('A' + r), rows[r][c]);
+			}
+		}
+		B.ChangeState(States.IDLE);
+		Game.Frames(2);
+	}
+
+	static void Put(string at, string piece)
+	{
+		BoardNode node = N(at);
+		BaseGummyCharecter old = node.CurrentGummy;
+		node.CurrentGummy = null;
+		B.ReleaseGummyOrItem(old);
+		BaseGummyCharecter g;
+		if (piece == "V")
+		{
+			g = B.RequestItem(Type.ITEM_A);
+		}
+		else
+		{
+			Type type = piece[0] == 'A' ? Type.ALLMIGHTY : Boards.Colours["DGCSU".IndexOf(piece[0])];
+			Special special = piece.Length == 1 ? Special.NONE : (Special)("?-|+*".IndexOf(piece[1]));
+			g = B.RequestGummy(type, special);
+		}
+		g.transform.position = node.transform.position;
+		node.CurrentGummy = g;
+	}
+
+	/// <summary>A board row as the Player shows it, one token per node ("D", "D-", "." for none).</summary>
+	static string Row(char row)
+	{
+		string line = Game.BoardText().Split('\n').First(l => l.StartsWith(row + " "));
+		return string.Join(" ", line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Skip(1));
+	}
+
+	/// <summary>
+	/// A swipe on the gummy at a node as NGUI delivers it (the Player's drag without its settle),
+	/// then frames until the board reaches the given state.
+	/// </summary>
+	static void Swipe(string at, string dir, States until)
+	{
+		Vector2 delta = dir == "left" ? new Vector2(-10f, 0f) : dir == "right" ? new Vector2(10f, 0f) : dir == "up" ? new Vector2(0f, 10f) : new Vector2(0f, -10f);
+		GameObject go = G(at).gameObject;
+		go.SendMessage("OnPress", true);
+		go.SendMessage("OnDrag", delta);
+		go.SendMessage("OnPress", false);
+		Until(until);
+	}
+
+	static void Until(States state)
+	{
+		for (int i = 0; i < 1200 && !state.Equals(B.FiniteStateMachine.CurrentState); i++)
+		{
+			Game.Frames(1);
+		}
+		Assert.Equal(state, B.FiniteStateMachine.CurrentState);
+	}
+
+	/// <summary>
+	/// Swipes and returns the nodes the move emptied (e.g. "1G 2G"), as they stand when the last
+	/// removal is done and the falls have not yet begun.
+	/// </summary>
+	static string Cleared(string at, string dir)
+	{
+		Swipe(at, dir, States.DO_REMOVES);
+		return Cleared();
+	}
+
+	/// <summary>
+	/// Drags a super gummy from the HUD onto a node as the Player's drop does, and returns the
+	/// nodes it emptied as Cleared does.
+	/// </summary>
+	static string Dropped(string super, string at)
+	{
+		UISuperGummyManager hud = UISuperGummyManager.instance;
+		hud.DragStart(hud.menuItems.First(i => i.SuperGummyItemID == super));
+		Game.Frames(1);
+		hud.DragDrop(N(at));
+		Until(States.DO_REMOVES);
+		return Cleared();
+	}
+
+	static string Cleared()
+	{
+		string empty = Empty();
+		while (B.currentState == States.DO_REMOVES)
+		{
+			empty = Empty();
+			Game.Frames(1);
+		}
+		return empty;
+	}
+
+	static string Empty()
+	{
+		return string.Join(" ", B.BoardNodes.Where(n => n.CurrentGummy == null).Select(n => "" + (char)('1' + n.NodeIndex % 7) + (char)('A' + n.NodeIndex / 7)));
+	}
+
+	static int Count(Special special)
+	{
+		return B.BoardNodes.Count(n => n.CurrentGummy != null && n.CurrentGummy.GummySpecial == special);
+	}
+
+	static int Combos()
+	{
+		return B.GetComponent<BaseComboChecker>().GetCombos(B.BoardNodes).Count;
+	}
+
+	// ------------------------------------------------------------------ 20. init and populate
+
+	[Fact]
+	public void EveryPopulateVariantLeavesABoardWithNoMatchAndAMoveThenIdles()
+	{
+		using (Play play = new Play())
+		{
+			// 1: a specific list, 2: plain, 4: with items, 5: on paths.
+			foreach (int level in new[] { 1, 2, 4, 5 })
+			{
+				play.Level(level);
+				Assert.Equal(States.IDLE, B.currentState);
+				Assert.All(B.BoardNodes, n => Assert.NotNull(n.CurrentGummy));
+				Assert.Equal(0, Combos());
+				Assert.NotEmpty(B.GetComponent<BasePreComboChecker>().GetPreCombo(B.BoardNodes));
+				Assert.Equal(level == 4, B.BoardNodes.Any(n => n.CurrentGummy.IsItem()));
+				Play.Do("key Escape");
+				Assert.Equal(GameManager.StateIDs.LEVEL_SELECT, GameManager.Instance.currentState);
+			}
+			// The tutorial's list is laid in order.
+			Play.Do("click Level1", "click PlayScreen_Play");
+			Assert.Equal("D C S U D", Row('A'));
+			Assert.Equal("G G D C C", Row('B'));
+		}
+	}
+
+	// ------------------------------------------------------------------ 21. swap and undo
+
+	/// <summary>Three gumdrops lined up on row G by dragging 3F down; 5A 6A 7B a spare move.</summary>
+	static readonly string[] ThreeOnG = { "1G G", "2G G", "3F G", "5A C", "6A C", "7B C" };
+
+	[Fact]
+	public void ASwapWithNoMatchSlidesBackAndAMatchingSwapResolvesAndCostsAMove()
+	{
+		using (new Play().Level(2))
+		{
+			Lay(ThreeOnG);
+			Assert.Equal(15, Score.MovesLeft);
+
+			Play.Do("drag 1 A right");
+			Assert.Equal("D G C S C C G", Row('A'));
+			Assert.Equal(15, Score.MovesLeft);
+			Assert.Equal(States.IDLE, B.currentState);
+
+			Play.Do("drag 3 F down");
+			Assert.Equal(14, Score.MovesLeft);
+			Assert.Equal(30, Score.CurrentScore);
+			// The gumdrops went; what stood above them fell one row.
+			Assert.Equal("D G U D G C S", Row('G'));
+			Assert.Equal(States.IDLE, B.currentState);
+		}
+	}
+
+	// ------------------------------------------------------------------ 22. matches
+
+	[Fact]
+	public void FourFiveAndCrossingMatchesMakeTheirPowerGummiesAndLongMatchesScoreMore()
+	{
+		using (new Play().Level(2))
+		{
+			// Five cones down column 1 when 2E moves left: a super clear, 4 x 10 + 20.
+			Lay("1D U", "1F U", "1G U");
+			Play.Do("drag 2 E left");
+			Assert.Equal(1, Count(Special.SUPER_CLEAR));
+			Assert.Equal(60, Score.CurrentScore);
+			Assert.All(B.BoardNodes, n => Assert.NotNull(n.CurrentGummy));
+
+			// Four springs down column 3: a horizontal striped gummy.
+			Lay("3E S", "3G S");
+			Play.Do("drag 4 F left");
+			Assert.Equal(1, Count(Special.HORIZONTAL_CLEAR));
+
+			// Four doughnuts along row A: a vertical striped one.
+			Lay("2A D", "4A D", "3B D");
+			Play.Do("drag 3 B up");
+			Assert.Equal(1, Count(Special.VERTICAL_CLEAR));
+
+			// Cubes along row C and down column 7 meeting at 7C: a block clear.
+			Lay("7A U", "7B U", "7D U", "5C U");
+			Play.Do("drag 7 D up");
+			Assert.Equal(1, Count(Special.BLOCK_CLEAR));
+			Assert.Equal(11, Score.MovesLeft);
+		}
+	}
+
+	// ------------------------------------------------------------------ 23. specials
+
+	[Fact]
+	public void AStripedGummyClearsItsRowABlockClearsItsSquareAndASpecialCaughtInAClearGoesOff()
+	{
+		using (new Play().Level(2))
+		{
+			// A horizontal striped gumdrop in the match clears row G; the vertical striped cone
+			// it catches at 5G clears column 5.
+			Lay("1G G-", "2G G", "3F G", "5G C|");
+			Assert.Equal("5A 5B 5C 5D 5E 5F 1G 2G 3G 4G 5G 6G 7G", Cleared("3F", "down"));
+			Until(States.IDLE);
+
+			// A block clear spring in the match on row D clears the square around 2D.
+			Lay("2D S+", "4E S");
+			Assert.Equal("1C 2C 3C 1D 2D 3D 4D 1E 2E 3E", Cleared("4E", "up"));
+		}
+	}
+
+	// ------------------------------------------------------------------ 24. two specials
+
+	[Fact]
+	public void TwoSpecialsSwappedTogetherClearACrossThreeLinesOrAFiveSquare()
+	{
+		using (new Play().Level(2))
+		{
+			// Stripe and stripe: the row and the column through 4D.
+			Lay("3D D-", "4D G|");
+			Assert.Equal("4A 4B 4C 1D 2D 3D 4D 5D 6D 7D 4E 4F 4G", Cleared("3D", "right"));
+			Until(States.IDLE);
+
+			// Stripe and block: the three rows through 4D.
+			Lay("3D D-", "4D G+");
+			Assert.Equal(string.Join(" ", "CDE".SelectMany(r => "1234567".Select(c => "" + c + r))), Cleared("3D", "right"));
+			Until(States.IDLE);
+
+			// Block and block: the five by five square around 4D.
+			Lay("3D D+", "4D G+");
+			Assert.Equal(string.Join(" ", "BCDEF".SelectMany(r => "23456".Select(c => "" + c + r))), Cleared("3D", "right"));
+			Until(States.IDLE);
+			Assert.Equal(12, Score.MovesLeft);
+		}
+	}
+
+	// ------------------------------------------------------------------ 25. super clear
+
+	[Fact]
+	public void ASuperClearTakesEveryGummyOfAColourPowersUpASpecialsColourAndWithAnotherClearsTheBoard()
+	{
+		using (new Play().Level(2))
+		{
+			// With the cube at 4D: every cube goes, and the super clear itself (now at 4D).
+			Lay("3D A*");
+			string cubes = string.Join(" ", B.BoardNodes.Where(n => n.CurrentGummy.GummyType == Type.CUBE || n.name.EndsWith("3D")).Select(n => n.name.Substring(9)));
+			Assert.Equal(cubes, Cleared("3D", "right"));
+			Until(States.IDLE);
+
+			// With a striped cube: every cube becomes a power gummy before they go off.
+			Lay("3D A*", "4D U-");
+			Swipe("3D", "right", States.DO_SPECIALS);
+			Assert.All(B.BoardNodes.Where(n => n.CurrentGummy.GummyType == Type.CUBE), n => Assert.NotEqual(Special.NONE, n.CurrentGummy.GummySpecial));
+			Until(States.IDLE);
+
+			// With another super clear: the whole board.
+			Lay("3D A*", "4D A*");
+			Assert.Equal(49, Cleared("3D", "right").Split(' ').Length);
+			Until(States.IDLE);
+		}
+	}
+
+	// ------------------------------------------------------------------ 26. super gummies
+
+	[Fact]
+	public void EachSuperGummyDroppedFromTheHudDoesItsEffectAndUsesAUnitAndAnUnownedOneOpensTheShop()
+	{
+		using (new Play().Level(2))
+		{
+			Lay();
+			Assert.Equal("3C 4C 5C 3D 4D 5D 3E 4E 5E", Dropped(Supers.Bomb, "4D"));
+			Until(States.IDLE);
+			Lay();
+			Assert.Equal("1D 2D 3D 4D 5D 6D 7D", Dropped(Supers.Cyborg, "4D"));
+			Until(States.IDLE);
+			Lay();
+			Assert.Equal("4A 4B 4C 4D 4E 4F 4G", Dropped(Supers.Ninja, "4D"));
+			Until(States.IDLE);
+			// The rainbow takes every gummy of the colour it lands on.
+			Lay();
+			Assert.Equal("5A 3B 1C 6C 4D 2E 7E 5F 3G", Dropped(Supers.Rainbow, "4D"));
+			Until(States.IDLE);
+			// The sheriff takes the place of the gummy and matches as a gumdrop.
+			Lay("3D G");
+			Assert.Equal("1D 2D 3D", Dropped(Supers.Sheriff, "2D"));
+			Until(States.IDLE);
+			// The magnet pulls the rest of its row in from the right.
+			Lay(ThreeOnG);
+			Play.Do("drop " + Supers.Magnet + " 2 B");
+			Assert.Equal("C U D G C C G", Row('B'));
+
+			Assert.All(Assets.SuperGummies.SuperGummyAssets, s => Assert.Equal(0, SuperGummyManager.Instance.getCount(s.SuperGummyItemID)));
+			Assert.Null(UISuperGummyManager.instance.selectedSuperGummy);
+			Assert.Equal(15, Score.MovesLeft);
+
+			Play.Do("drop bomb 4 D");
+			Assert.Equal(GameManager.StateIDs.LEVEL_SINGLE_ITEM_SHOP, GameManager.Instance.currentState);
+		}
+	}
+}
