@@ -46,8 +46,9 @@ public class LevelSelectManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A level counts as won once its record has a best score. Won levels show their stars and a
-	/// normal beaker, the current level a lit one, later levels a dim one.
+	/// A level counts as won once its record has a star (a win reaches the minimum score; the debug
+	/// menu's unlock gives one). Won levels show their stars and a normal beaker, the current level
+	/// a lit one, later levels a dim one.
 	/// </summary>
 	public void Init(LevelAndScoreRecordsManager records)
 	{
@@ -55,7 +56,7 @@ public class LevelSelectManager : MonoBehaviour
 		foreach (GummyLabLevelInfo info in LevelsList.Levels)
 		{
 			LevelAndScoreRecordsManager.LevelRecord record = records.GetRecord(info);
-			if (record.HighestScore <= 0)
+			if (record.StarCount <= 0)
 			{
 				currentLevel = info.LevelNumber;
 				break;
