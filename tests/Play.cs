@@ -55,6 +55,23 @@ public abstract class Play : IDisposable
 		}
 	}
 
+	/// <summary>
+	/// Runs frames until done() holds (replies from the web service take wall time); fails after
+	/// ten seconds.
+	/// </summary>
+	protected static void Until(Func<bool> done)
+	{
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		while (!done())
+		{
+			if (clock.Elapsed.TotalSeconds > 10)
+			{
+				throw new TimeoutException("the game did not get there");
+			}
+			Game.Frames(1);
+		}
+	}
+
 	protected static GameManager.StateIDs State
 	{
 		get { return GameManager.Instance.currentState; }

@@ -74,6 +74,8 @@ public static class Boot
 		FacebookManager facebook = Kit.Go("FacebookManager", go).AddComponent<FacebookManager>();
 		facebook.noTexture = new Texture2D(1, 1);
 		IAPManager iap = Kit.Go("IAPManager", go).AddComponent<IAPManager>();
+		// The store lists the same products, priced, as Unibill's inventory configures them.
+		Unibiller.Inventory.Clear();
 		foreach (CoinPack pack in Assets.CoinPacks.CoinPacks)
 		{
 			IAPManager.IAPProduct product = new IAPManager.IAPProduct();
@@ -81,6 +83,8 @@ public static class Boot
 			product.name = pack.packName;
 			product.description = pack.description;
 			iap.Products.Add(product);
+			string price = "$" + (pack.coins / 100f - 0.01f).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+			Unibiller.Inventory.Add(new PurchasableItem(pack.id, pack.packName, pack.description, price));
 		}
 		Kit.Go("APIManager", go).AddComponent<APIManager>().baseURL = ApiBaseURL;
 		Kit.Go("AdsManager", go).AddComponent<AdsManager>();
