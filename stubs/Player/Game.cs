@@ -443,6 +443,15 @@ public static class Game
 			return "no super gummy '" + super + "' on the HUD (" + string.Join(", ", hud.menuItems.Select(i => i.SuperGummyItemID)) + ")";
 		}
 		BoardNode node = Node(col, row);
+		// The last super gummy may still be finishing its effect.
+		for (int i = 0; i < 300 && hud.selectedSuperGummy != null; i++)
+		{
+			Frames(1);
+		}
+		if (!hud.DragEnabled)
+		{
+			return "the HUD takes no super gummy now (board: " + BoardManager_SM.Instance.currentState + ")";
+		}
 		hud.DragStart(item);
 		if (hud.selectedSuperGummy != null)
 		{
