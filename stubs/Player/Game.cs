@@ -362,7 +362,27 @@ public static class Game
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && label.text.Length > 0 && go.transform.parent != null && go.transform.parent.GetComponent<UIInput>() == null)
 			{
-				lines.Add(go.name + ": " + label.text.Replace("\n", " / "));
+				UILevelAchievment plaque = go.transform.parent.GetComponent<UILevelAchievment>();
+				string lit = plaque != null ? (plaque.litRibon.activeSelf ? " (won)" : " (not won)") : string.Empty;
+				lines.Add(go.name + ": " + label.text.Replace("\n", " / ") + lit);
+			}
+			UILevelButton button = go.GetComponent<UILevelButton>();
+			if (button != null)
+			{
+				GameObject[] marks = { button.NoStars, button.OneStar, button.TwoStars, button.ThreeStars, button.NormalBeaker, button.CurrentLevelBeaker, button.DimBeaker };
+				lines.Add(go.name + ": " + string.Join(" ", marks.Where(m => m.activeSelf).Select(m => m.name)));
+			}
+			UILevelPlayScreen play = go.GetComponent<UILevelPlayScreen>();
+			UILevelWinScreen win = go.GetComponent<UILevelWinScreen>();
+			List<GameObject> stars = play != null ? play.stars : win != null ? win.stars : null;
+			if (stars != null)
+			{
+				lines.Add(go.name + ": " + stars.Count(x => x.activeSelf) + " of " + stars.Count + " stars");
+			}
+			UIHudScoreBarStar barStar = go.GetComponent<UIHudScoreBarStar>();
+			if (barStar != null)
+			{
+				lines.Add(go.name + ": " + (barStar.Hud_Star_Lit.activeSelf ? "lit" : "dim"));
 			}
 			UITextList list = go.GetComponent<UITextList>();
 			if (list != null)

@@ -277,7 +277,7 @@ public static class Scenes
 		button.NormalBeaker = Kit.Go("NormalBeaker", go);
 		button.CurrentLevelBeaker = Kit.Go("CurrentLevelBeaker", go);
 		button.DimBeaker = Kit.Go("DimBeaker", go);
-		button.Label = Kit.Label(go, "Label", level.ToString());
+		button.Label = Kit.Label(go, name + "_Label", level.ToString());
 		return button;
 	}
 
