@@ -37,7 +37,7 @@ public class ShopTests : Play
 	}
 
 	[Fact]
-	public void LevelFailedRetryWithNoLivesOffersLivesAndCloseGoesToTheMap()
+	public void LevelFailedRetryWithNoLivesOffersLivesOnTheMap()
 	{
 		FailTimedLevel();
 		for (int i = 0; i < 5; i++)
@@ -46,9 +46,16 @@ public class ShopTests : Play
 		}
 		Run("click Fail_Retry");
 		Assert.Equal(GameManager.StateIDs.LEVEL_SELECT_OUT_OF_LIVES, State);
+		Assert.True(Shown("OutOfLivesScreen"));
+	}
 
-		Run("click OutOfLives_Close");
+	[Fact]
+	public void LevelFailedCloseGoesToTheMap()
+	{
+		FailTimedLevel();
+		Run("click Fail_Close");
 		Assert.Equal(GameManager.StateIDs.LEVEL_SELECT, State);
+		Assert.True(BoardManager_SM.Instance == null);
 	}
 
 	/// <summary>
@@ -268,5 +275,184 @@ public class ShopTests : Play
 		Start();
 		Run("click Intro_Btn_Redeem", "type Redeem_Input tó-p_hat! 7");
 		Assert.Equal("tphat 7", Game.Find("Redeem_Input").GetComponent<UIInput>().value);
+	}
+
+	[Fact]
+	public void FacebookLoginBringsTheMessageBadgeTheMessagesAndFriendPictures()
+	{
+		string picture = System.IO.Path.Combine(Folder, "friend.png");
+		System.IO.File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47 });
+		FB.Graph.PictureUrl = new System.Uri(picture).AbsoluteUri;
+		Start();
+		Assert.Equal("0", Text("MessageCount"));
+
+		Run("click Intro_Btn_Facebook");
+		Assert.True(FacebookManager.instance.IsLoggedIn());
+		Assert.Equal("2", Text("MessageCount"));
+		Run("click MessageButton");
+		Assert.Equal("Alex Gummy: Could you send me a life?\nRobin Jelly: Here is a life for you!\n", Text("Facebook_Messages"));
+		Run("click Facebook_Close");
+		Assert.False(Shown("FacebookScreen"));
+
+		Until(() => FacebookManager.instance.friendsImages.Count == 3);
+		Assert.Equal(new System.Uri(picture).AbsoluteUri, FacebookManager.instance.friendsImages["100000000000103"].name);
+	}
+
+	[Fact]
+	public void AskingFriendsForLivesLogsInThenSendsEveryFriendARequest()
+	{
+		Start();
+		WinLevels(1);
+		for (int i = 0; i < 5; i++)
+		{
+			LifeManager.Instance.DeductOnelife();
+		}
+		Run("click Intro_Btn_Play", "click Level2");
+		Assert.Equal(GameManager.StateIDs.LEVEL_SELECT_OUT_OF_LIVES, State);
+
+		Run("click OutOfLives_AskFriends");
+		Assert.True(FB.IsLoggedIn);
+		List<FBGraph.Request> sent = FB.Graph.Requests.FindAll(r => r.from == FB.Graph.Me);
+		Assert.Equal(FB.Graph.Friends, sent.ConvertAll(r => r.to));
+		Assert.All(sent, r => Assert.Equal("requestLife", r.data));
+	}
+
+	[Fact]
+	public void TheDebugMenuOpensByTheD1ToD4SequenceOrItsButton()
+	{
+		Start();
+		Run("click D2", "click D1", "click D3", "click D4", "wait 1");
+		Assert.False(Shown("Debug_Window"));
+		Run("click D1", "click D2", "click D3", "click D4");
+		Assert.True(Shown("Debug_Window"));
+
+		Run("wait 1", "click Debug_Close");
+		Assert.False(Shown("Debug_Window"));
+		Run("click Debug_Open");
+		Assert.True(Shown("Debug_Window"));
+	}
+
+	[Fact]
+	public void DebugCoinAndLifeButtonsStayWithinWhatThereIs()
+	{
+		Start();
+		Run("click Debug_Open", "click Debug_AddCoins1000", "click Debug_AddCoins100", "click Debug_AddCoins1", "click Debug_SubCoins100");
+		Assert.Equal(1001, CoinageManager.Instance.GetBalance());
+		Assert.Equal("1001", Text("Debug_Coins"));
+		Run("click Debug_SubCoins1000", "click Debug_SubCoins1000", "click Debug_SubCoins1", "click Debug_SubCoins1");
+		Assert.Equal(0, CoinageManager.Instance.GetBalance());
+
+		Run("click Debug_RemoveLife", "click Debug_RemoveLife", "click Debug_AddLife");
+		Assert.Equal(4, LifeManager.Instance.GetLives());
+		Run("click Debug_AddLife", "click Debug_AddLife");
+		Assert.Equal(5, LifeManager.Instance.GetLives());
+	}
+
+	[Fact]
+	public void DebugClearsRecordsSwagAndSuperGummiesAndSwitchesAdsFree()
+	{
+		Start();
+		WinLevels(1, 2);
+		SwagManager.Instance.PurchaseSwag("Swag.Hat.TopHat");
+		Run("click Debug_Open", "click Debug_ClearLevelRecords", "click Debug_ClearPurchasedSwag", "click Debug_ClearSuperGummies");
+		Assert.Equal(0, LevelAndScoreRecordsManager.Instance.GetRecord(2).StarCount);
+		Assert.False(SwagManager.Instance.IsOwned("Swag.Hat.TopHat"));
+		Assert.Equal(0, SuperGummyManager.Instance.getCount(Supers.Ninja));
+
+		Run("click Debug_EnableAdsFree");
+		Assert.True(AdsManager.instance.adsFree);
+		Run("click Debug_DisableAdsFree");
+		Assert.False(AdsManager.instance.adsFree);
+	}
+
+	[Fact]
+	public void DebugUnlockOpensTheLevelsBelowTheSliderOnTheMap()
+	{
+		Start();
+		Run("click Debug_Open", "slide Debug_UnlockSlider 0.06");
+		Assert.Equal("Level 4", Text("Debug_UnlockLevel"));
+		Run("click Debug_UnlockLevels", "click Debug_Close", "click Intro_Btn_Play", "click Level5");
+		Assert.Equal(GameManager.StateIDs.LEVEL_SELECT, State);
+		Run("click Level4");
+		Assert.Equal(GameManager.StateIDs.LEVEL_SELECTED, State);
+		Assert.Equal(1, LevelAndScoreRecordsManager.Instance.GetRecord(3).StarCount);
+	}
+
+	[Fact]
+	public void DebugLevelCommentsAndTesterNameGoThroughTheWebService()
+	{
+		Start();
+		Run("click Intro_Btn_Play", "click Level1", "click PlayScreen_Close", "click Settings_Btn_Exit");
+		Assert.Equal(GameManager.StateIDs.MAIN_MENU, State);
+		Run("click Debug_Open", "type Debug_TesterName Robin", "click Debug_ApplyTesterName", "click Debug_OpenComments");
+		UIDebugMenu menu = UIDebugMenu.Instance;
+		Until(() => menu.commentTitle.text == "Tester Comments for level 1");
+		Assert.Empty(menu.commentsTextList.paragraphs);
+
+		Run("type Debug_CommentInput Too easy", "click Debug_AddComment");
+		Until(() => menu.commentsTextList.paragraphs.Count == 1);
+		Assert.Equal("[8888FF]You: [FFFFFF]Too easy\n", menu.commentsTextList.paragraphs[0]);
+		string others = new System.Net.Http.HttpClient().GetStringAsync(Api.BaseAddress + "comments?level=1&tester=other").Result;
+		Assert.Contains("\"name\":\"Robin\"", others);
+		Assert.Equal("Robin", APIManager.instance.GetTesterName());
+	}
+
+	[Fact]
+	public void TheHelpScreenPagesForwardAndBackAndCloses()
+	{
+		Start();
+		Run("click Intro_Btn_Help");
+		Assert.True(Shown("Help_Page1"));
+		Assert.False(Shown("Help_Back"));
+		Run("click Help_Forward", "click Help_Forward");
+		Assert.True(Shown("Help_Page3"));
+		Assert.False(Shown("Help_Page2"));
+		Assert.False(Shown("Help_Forward"));
+		Run("click Help_Back");
+		Assert.True(Shown("Help_Page2"));
+		Assert.True(Shown("Help_Forward"));
+		Run("click Help_Close");
+		Assert.False(Shown("HelpScreen"));
+	}
+
+	/// <summary>
+	/// Off Android the referral plug-in makes no bridge calls and answers empty metadata; the
+	/// strap stays one object across scenes and passes on the native side's callback.
+	/// </summary>
+	[Fact]
+	public void ReferralTrackingKeepsOneStrapThatPassesOnTheNativeCallback()
+	{
+		Start();
+		YozioStrap strap = YozioStrap.instance;
+		Assert.Equal(string.Empty, strap.intentMetaData);
+		string received = null;
+		strap.onMetaDataCallback = delegate(string data) { received = data; };
+		Run("click Intro_Btn_Play");
+		Assert.Same(strap, YozioStrap.instance);
+		strap.TrackEvent("Rated");
+
+		GameObject.Find("YozioStrap").SendMessage("YozioMetaDataCallback", "campaign=test");
+		Assert.Equal("campaign=test", received);
+	}
+
+	[Fact]
+	public void RestoreReplacesEveryManagersDataWithTheServerRecord()
+	{
+		Start();
+		CoinageManager.Instance.Credit(20);
+		WinLevels(3);
+		SwagManager.Instance.PurchaseSwag("Swag.Glasses.Shades");
+		System.IO.File.Copy(System.IO.Path.Combine(ApiServer.SampleRecordsFolder, "0000.json"), System.IO.Path.Combine(Records, "0000.json"));
+		Run("click Intro_Btn_Settings", "click Settings_Restore");
+		Until(() => !Shown("RestoreMask"));
+
+		Assert.Equal(1500, CoinageManager.Instance.GetBalance());
+		Assert.Equal(3, LifeManager.Instance.GetLives());
+		Assert.Equal(4200, LevelAndScoreRecordsManager.Instance.GetRecord(1).HighestScore);
+		Assert.Equal(0, LevelAndScoreRecordsManager.Instance.GetRecord(3).StarCount);
+		Assert.True(SwagManager.Instance.IsOwned("Swag.Hat.TopHat"));
+		Assert.False(SwagManager.Instance.IsOwned("Swag.Glasses.Shades"));
+		Assert.Equal(4, SuperGummyManager.Instance.getCount(Supers.Bomb));
+		Assert.Equal(0, SuperGummyManager.Instance.getCount(Supers.Cyborg));
 	}
 }
