@@ -107,10 +107,7 @@ public class EvaluateGameEndBoardState : FSMState<BoardManager_SM> {
 	}
 
 	private bool PassedScoreGoal() {
-		if(ScoreCounter.HasItemLimit) {
-			return ScoreCounter.CurrentScore >= ScoreCounter.ScoreGoal;
-		}
-		return true;
+		return ScoreCounter.CurrentScore >= ScoreCounter.ScoreGoal;
 	}
 
 	private bool Passed() {

@@ -110,6 +110,11 @@ public static class Game
 		{
 			return true;
 		}
+		// A state change asked for takes effect (Exit, Enter) on the machine's next update.
+		if (!Equals(game.FiniteStateMachine.CurrentState, game.currentState))
+		{
+			return true;
+		}
 		switch (game.currentState)
 		{
 			case GameManager.StateIDs.INIT:
@@ -131,7 +136,7 @@ public static class Game
 				return won != null && won.LevelWinMessage != null && !won.LevelWinMessage.gameObject.activeInHierarchy;
 			case GameManager.StateIDs.LEVEL_PLAY:
 				BoardManager_SM board = BoardManager_SM.Instance;
-				return board != null && board.currentState != BoardManager_SM.StateIDs.IDLE;
+				return board != null && (board.currentState != BoardManager_SM.StateIDs.IDLE || !Equals(board.FiniteStateMachine.CurrentState, board.currentState));
 		}
 		return false;
 	}

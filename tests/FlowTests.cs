@@ -1,0 +1,332 @@
+using System.IO;
+using System.Linq;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using Xunit;
+using S = GameManager.StateIDs;
+
+// One test per game flow job (JOBS.md 1-10), driven through the Player's typed commands.
+public class FlowTests
+{
+	static int Count(string id) { return SuperGummyManager.Instance.getCount(id); }
+	static bool Shown(string name) { return Game.Find(name) != null; }
+
+	static void Lives(int n)
+	{
+		while (LifeManager.Instance.GetLives() > n)
+		{
+			LifeManager.Instance.DeductOnelife();
+		}
+	}
+
+	[Fact]
+	public void BootGrantsOneOfEachSuperGummyOnTheFirstRunOnly()
+	{
+		using (Play play = new Play().Start())
+		{
+			Assert.Equal(S.MAIN_MENU, Play.State);
+			Assert.Equal(1, FB.Graph.AppActivations);
+			string[] ids = Assets.SuperGummies.SuperGummyAssets.Select(i => i.SuperGummyItemID).ToArray();
+			Assert.All(ids, id => Assert.Equal(1, Count(id)));
+
+			SuperGummyManager.Instance.AddSuperGummy(ids[0], -1);
+			SuperGummyManager.Instance.SaveSuperDBToDisk();
+			play.Restart();
+			Assert.Equal(S.MAIN_MENU, Play.State);
+			Assert.Equal(0, Count(ids[0]));
+			Assert.All(ids.Skip(1), id => Assert.Equal(1, Count(id)));
+		}
+	}
+
+	[Fact]
+	public void MainMenuPlayShopRateAndEscape()
+	{
+		using (new Play().Start())
+		{
+			Play.Do("click ShopButton");
+			Assert.Equal(S.MAIN_MENU_SHOP, Play.State);
+			Assert.True(UIShopScreen.instance.gameObject.activeSelf);
+			Play.Do("click Shop_Close");
+			Assert.Equal(S.MAIN_MENU, Play.State);
+			Play.Do("click ShopButton", "key Escape");
+			Assert.Equal(S.MAIN_MENU, Play.State);
+			Assert.False(UIShopScreen.instance.gameObject.activeSelf);
+
+			Play.Do("click Intro_Btn_Rate");
+			Assert.True(UniRate.Instance.rated);
+
+			Play.Do("key Escape");
+			Assert.True(Application.QuitRequested);
+
+			Play.Do("click Intro_Btn_Play");
+			Assert.Equal(S.LEVEL_SELECT, Play.State);
+			Assert.NotNull(LevelSelectManager.Instance);
+		}
+	}
+
+	[Fact]
+	public void SettingsWindowConnectsDisconnectsOpensLinksAndRestores()
+	{
+		using (Play play = new Play(server: true).Start())
+		{
+			Play.Do("click Intro_Btn_Settings");
+			Assert.True(SocialManager.instance.isConnected);
+			Play.Do("click Settings_GooglePlay_Disconnect");
+			Assert.False(SocialManager.instance.isConnected);
+			Assert.True(Shown("Settings_GooglePlay_Connect"));
+			Assert.False(Shown("Settings_GooglePlay_Disconnect"));
+			Play.Do("click Settings_GooglePlay_Connect");
+			Assert.True(SocialManager.instance.isConnected);
+			Assert.True(Shown("Settings_GooglePlay_Disconnect"));
+
+			Play.Do("click Settings_Privacy", "click Settings_Terms");
+			Assert.Equal(2, Play.Log.Split("OpenURL: http://studio.example/p/").Length - 1);
+
+			File.Copy(Path.Combine(ApiServer.SampleRecordsFolder, "0000.json"), Path.Combine(play.Records, "0000.json"));
+			Play.Do("click Settings_Restore");
+			Play.Until(() => CoinageManager.Instance.GetBalance() == 1500);
+			Assert.False(Shown("RestoreMask"));
+		}
+	}
+
+	[Fact]
+	public void CloudSaveRestoreReloadsEveryManager()
+	{
+		using (Play play = new Play(server: true))
+		{
+			File.Copy(Path.Combine(ApiServer.SampleRecordsFolder, "0000.json"), Path.Combine(play.Records, "0000.json"));
+			play.Start();
+			Play.Until(() => Shown("RestorePrompt_Ok"));
+			Play.Do("click RestorePrompt_Ok");
+			Play.Until(() => CoinageManager.Instance.GetBalance() == 1500);
+			Assert.False(Shown("RestorePrompt"));
+			Assert.Equal(3, LifeManager.Instance.GetLives());
+			Assert.Equal(4200, LevelAndScoreRecordsManager.Instance.GetRecord(1).HighestScore);
+			Assert.True(LevelAndScoreRecordsManager.Instance.GetRecord(1).achievmentsAccomplished["chainreactions;5"]);
+			Assert.True(SwagManager.Instance.IsOwned("Swag.Hat.TopHat"));
+			Assert.Equal(4, Count("gummy.super.bomb"));
+			Assert.Equal(0, Count("gummy.super.cyborg"));
+		}
+	}
+
+	[Fact]
+	public void LevelSelectMapPlayScreenCloseAndPlay()
+	{
+		using (new Play().Start())
+		{
+			Play.Unlock(2);
+			LevelAndScoreRecordsManager.LevelRecord one = LevelAndScoreRecordsManager.Instance.GetRecord(1);
+			one.StarCount = 2;
+			one.HighestScore = 321;
+			LevelAndScoreRecordsManager.Instance.RecordLevelWon(one);
+			Play.Do("click Intro_Btn_Play");
+			Assert.True(Shown("Level1/TwoStars"));
+			Assert.True(Shown("Level1/NormalBeaker"));
+			Assert.True(Shown("Level2/NoStars"));
+			Assert.True(Shown("Level2/CurrentLevelBeaker"));
+			Assert.True(Shown("Level3/DimBeaker"));
+
+			Play.Do("click Level3");
+			Assert.Equal(S.LEVEL_SELECT, Play.State);
+			Play.Do("click Level1");
+			Assert.Equal(S.LEVEL_SELECTED, Play.State);
+			string screen = Play.Do("show LevelPlayScreen");
+			Assert.Contains("PlayScreen_Title: Lab Training", screen);
+			Assert.Contains("PlayScreen_Description: Swap two gummies", screen);
+			Assert.Contains("PlayScreen_Targets: Score 100 / 10 moves", screen);
+			Assert.Contains("PlayScreen_BestScore: 321", screen);
+			Play.Do("click PlayScreen_Close");
+			Assert.Equal(S.LEVEL_SELECT, Play.State);
+			Assert.False(Shown("LevelPlayScreen"));
+
+			Play.Do("click Level2", "click PlayScreen_Play");
+			Assert.Equal(S.LEVEL_PLAY, Play.State);
+			Assert.Equal(2, BoardManager_SM.Instance.ThisLevelInfo.LevelNumber);
+		}
+	}
+
+	[Fact]
+	public void ALevelWithAnUnseenMoviePlaysItFirstAndRecordsIt()
+	{
+		using (new Play().Start())
+		{
+			Play.Unlock(3);
+			Play.Do("click Intro_Btn_Play", "click Level3", "click PlayScreen_Play");
+			Assert.Equal(S.MOVIE_PLAY, Play.State);
+			Assert.True(Shown("MovieManager"));
+			Game.Settle(4f);
+			Assert.True(LevelAndScoreRecordsManager.Instance.GetRecord(3).MoviePlayed);
+			Assert.Equal(3, BoardManager_SM.Instance.ThisLevelInfo.LevelNumber);
+
+			Play.Do("key Escape", "click Level3", "click PlayScreen_Play");
+			Assert.Equal(3, BoardManager_SM.Instance.ThisLevelInfo.LevelNumber);
+			Assert.DoesNotContain("MOVIE_LOAD", Play.Log.Substring(Play.Log.LastIndexOf("LEVEL_SELECTED")));
+		}
+	}
+
+	[Fact]
+	public void OutOfLivesBuysLivesAsksFriendsAndCloses()
+	{
+		using (new Play().Start())
+		{
+			Play.Do("click Intro_Btn_Play");
+			Lives(0);
+			Play.Do("click Level1");
+			Assert.Equal(S.LEVEL_SELECT_OUT_OF_LIVES, Play.State);
+			Play.Do("click OutOfLives_Close");
+			Assert.Equal(S.LEVEL_SELECT, Play.State);
+			Assert.False(Shown("OutOfLivesScreen"));
+
+			Play.Do("click Level1", "click OutOfLives_AskFriends");
+			Assert.True(FB.IsLoggedIn);
+			Assert.Equal(FB.Graph.Friends.Count, FB.Graph.Requests.Count(r => r.from == FB.Graph.Me && r.data == "requestLife"));
+			Assert.Equal(S.LEVEL_SELECT_OUT_OF_LIVES, Play.State);
+
+			CoinageManager.Instance.Credit(150);
+			Play.Do("click OutOfLives_Buy");
+			Assert.Equal(S.LEVEL_SELECT, Play.State);
+			Assert.Equal(LifeManager.Instance._maxLives, LifeManager.Instance.GetLives());
+			Assert.Equal(50, CoinageManager.Instance.GetBalance());
+		}
+	}
+
+	[Fact]
+	public void LevelLoadRunsTheChainToPlay()
+	{
+		using (new Play().Start())
+		{
+			Play.ToLevel(2);
+			string log = Play.Log;
+			int at = 0;
+			foreach (S state in new[] { S.LEVEL_LOAD_BASE, S.LEVEL_LOAD_BOARD, S.LEVEL_INIT, S.LEVEL_INTRO, S.LEVEL_PLAY })
+			{
+				at = log.IndexOf("Changing to state: " + state + "\n", at);
+				Assert.True(at >= 0, state.ToString());
+			}
+			Assert.Equal(BoardManager_SM.StateIDs.IDLE, BoardManager_SM.Instance.currentState);
+			Assert.Equal(15, ScoreManager.Instance.MovesLeft);
+			Assert.False(ScoreManager.Instance.HasTimeLimit);
+			Assert.Equal(Assets.SuperGummies.SuperGummyAssets.Count, UISuperGummyManager.instance.menuItems.Count);
+		}
+	}
+
+	[Fact]
+	public void ATimedLevelCountsDownAfterReadySetGo()
+	{
+		using (new Play().Start())
+		{
+			Play.ToLevel(3);
+			UISingleAnimatorMessage go = UIBoardMessageManager.Instance.readySetGoMessage;
+			Assert.True(go.animator.GetCurrentAnimatorStateInfo(0).IsName("Done"));
+			Assert.True(ScoreManager.Instance.HasTimeLimit);
+			float left = ScoreManager.Instance.TimeLeft;
+			Assert.InRange(left, 59.8f, 60f);
+			Game.Wait(1f);
+			Assert.Equal(left - 1f, ScoreManager.Instance.TimeLeft, 1);
+		}
+	}
+
+	[Fact]
+	public void LevelPlayFirstMoveCostsALifeSwagBackAndSettingsKept()
+	{
+		using (Play play = new Play().Start())
+		{
+			Play.ToLevel(2);
+			Assert.Equal(5, LifeManager.Instance.GetLives());
+			Play.Do(Play.Do("hint"));
+			Assert.Equal(4, LifeManager.Instance.GetLives());
+			Play.Do(Play.Do("hint"));
+			Assert.Equal(4, LifeManager.Instance.GetLives());
+
+			Play.Do("click Settings_Btn_Gear", "click Widget_Sound", "click Widget_Music");
+			Assert.False(AudioManager.instance.GetSoundEnabled());
+			Assert.False(AudioManager.instance.GetMusicEnabled());
+
+			Play.Do("click HUD_SwagButton");
+			Assert.Equal(S.SWAG_MENU, Play.State);
+			Play.Do("click SS_Done");
+			Assert.Equal(S.LEVEL_PLAY, Play.State);
+
+			Play.Do("key Escape");
+			Assert.Equal(S.LEVEL_SELECT, Play.State);
+
+			play.Restart();
+			Assert.False(AudioManager.instance.GetSoundEnabled());
+			Assert.False(AudioManager.instance.GetMusicEnabled());
+			MasterAudio.Calls.Clear();
+			AudioManager.PlaySound("Pop");
+			Assert.Empty(MasterAudio.Calls);
+		}
+	}
+
+	[Fact]
+	public void LevelPassedRecordsCreditsGivesALifeAndOffersNextRetryClose()
+	{
+		using (new Play().Start())
+		{
+			Lives(3);
+			Play.ToLevel(1);
+			Play.PlayOut();
+			Assert.Equal(S.LEVEL_PASSED, Play.State);
+			Assert.True(Shown("LevelWinScreen"));
+			ScoreManager score = ScoreManager.Instance;
+			LevelAndScoreRecordsManager.LevelRecord record = LevelAndScoreRecordsManager.Instance.GetRecord(1);
+			Assert.Equal(score.CurrentScore, record.HighestScore);
+			Assert.Equal(score.CurrentScore, record.LastScore);
+			Assert.Equal(score.GetStarCountAchived(), record.StarCount);
+			Assert.True(record.StarCount >= 1);
+			Assert.Equal(score.coinsEarned, record.lastCoinsEarned);
+			Assert.Equal(score.coinsEarned, CoinageManager.Instance.GetBalance());
+			Assert.Equal(4, LifeManager.Instance.GetLives());
+
+			Play.Do("click Win_Retry");
+			Assert.Equal(1, BoardManager_SM.Instance.ThisLevelInfo.LevelNumber);
+			Assert.Equal(S.LEVEL_PLAY, Play.State);
+			Play.PlayOut();
+			Play.Do("click Win_Next");
+			Assert.Equal(2, BoardManager_SM.Instance.ThisLevelInfo.LevelNumber);
+			Assert.Equal(S.LEVEL_INTRO, Play.State);
+			Play.Do("click PlayScreen_Play");
+			Assert.Equal(S.LEVEL_PLAY, Play.State);
+			Play.Do("key Escape");
+
+			Play.Do("click Level1", "click PlayScreen_Play");
+			Play.PlayOut();
+			Play.Do("click Win_Close");
+			Assert.Equal(S.LEVEL_SELECT, Play.State);
+		}
+	}
+
+	[Fact]
+	public void MoreMovesOfferBuysWatchesAVideoAndCloses()
+	{
+		using (new Play().Start())
+		{
+			CoinageManager.Instance.Credit(100);
+			Play.ToLevel(2);
+			ScoreManager.Instance.MovesLeft = 1;
+			Play.Do(Play.Do("hint"));
+			Assert.Equal(S.LEVEL_MORE_MOVES_OFFER, Play.State);
+			Assert.True(Shown("OutOfMoves_Buy"));
+			Play.Do("click OutOfMoves_Buy");
+			Assert.Equal(S.LEVEL_PLAY, Play.State);
+			Assert.Equal(5, ScoreManager.Instance.MovesLeft);
+			Assert.Equal(50, CoinageManager.Instance.GetBalance());
+
+			ScoreManager.Instance.MovesLeft = 1;
+			Play.Do(Play.Do("hint"));
+			Assert.False(Shown("OutOfMoves_Buy"));
+			Assert.True(Shown("OutOfMoves_BuyDisabled"));
+			Play.Do("click OutOfMoves_WatchVideo");
+			Assert.Equal(S.LEVEL_PLAY, Play.State);
+			Assert.Equal(5, ScoreManager.Instance.MovesLeft);
+
+			ScoreManager.Instance.MovesLeft = 1;
+			Play.Do(Play.Do("hint"));
+			Assert.True(Shown("OutOfMoves_WatchVideoDisabled"));
+			Play.Do("click OutOfMoves_Close");
+			Assert.Equal(S.LEVEL_FAILED, Play.State);
+			Assert.Equal(50, CoinageManager.Instance.GetBalance());
+		}
+	}
+}
