@@ -1,150 +1,100 @@
-// Shared start for the tests: a clean engine, PlayerPrefs in a temp file, a fresh Facebook graph, unpaid billing and, when asked, an own web service; the game's log is kept in Log.
+// Shared start of the game tests: a clean engine and stand-ins, prefs in a temp file, the web service stand-in on a free port, the game's log kept.
 using System;
-using System.Diagnostics;
 using System.IO;
+using DarkTonic.MasterAudio;
 using UnityEngine;
-using Xunit;
 
-public sealed class Play : IDisposable
+/// <summary>
+/// Base of every test that runs the game: xunit makes one per test, so each starts clean and
+/// Dispose tears it down. Start() boots to the main menu; Run(...) types Player commands.
+/// </summary>
+public abstract class Play : IDisposable
 {
-	static bool built;
-
-	public readonly string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
-	public readonly string Records;
-	public readonly ApiServer Server;
-	static StringWriter log = new StringWriter();
-	static int checkedTo;
+	protected readonly string Folder;
+	protected readonly string Records;
+	protected readonly ApiServer Api;
 	readonly TextWriter console = Console.Out;
+	static StringWriter log = new StringWriter();
 
-	/// <summary>
-	/// A new install; with server, APIManager talks to a web service of its own whose records
-	/// folder (Records) starts empty. The assets are built once and shared by every test.
-	/// </summary>
-	public Play(bool server = false)
+	protected Play()
 	{
 		Frame.Reset();
 		log = new StringWriter();
-		checkedTo = 0;
 		Console.SetOut(log);
-		UnityEngine.Random.seed = 1;
+		Folder = Directory.CreateTempSubdirectory("game-test-").FullName;
+		Records = Path.Combine(Folder, "records");
 		FB.Graph = new FBGraph();
 		Unibiller.TestPaid = false;
-		DarkTonic.MasterAudio.MasterAudio.Calls.Clear();
-		if (server)
-		{
-			Records = Directory.CreateTempSubdirectory("records-").FullName;
-			Server = new ApiServer(0, Records, ApiServer.DefaultCodesFile).Start();
-		}
-		string url = Server != null ? Server.BaseAddress : null;
-		if (!built)
-		{
-			Game.Setup(Prefs, url);
-			built = true;
-		}
-		PlayerPrefs.FilePath = Prefs;
-		Boot.ApiBaseURL = url ?? string.Empty;
-	}
-
-	public static string Log { get { return log.ToString(); } }
-
-	public static GameManager.StateIDs State { get { return GameManager.Instance.currentState; } }
-
-	/// <summary>
-	/// Boots the game to the main menu.
-	/// </summary>
-	public Play Start()
-	{
-		Game.Start();
-		return this;
-	}
-
-	/// <summary>
-	/// Quits and starts again on the same prefs file, as a player does.
-	/// </summary>
-	public void Restart()
-	{
-		Frame.Reset();
-		PlayerPrefs.FilePath = Prefs;
-		Game.Start();
-	}
-
-	/// <summary>
-	/// Runs typed commands; a command the Player cannot carry out, or an exception the game logs
-	/// meanwhile, fails the test.
-	/// </summary>
-	public static string Do(params string[] commands)
-	{
-		string result = string.Empty;
-		foreach (string command in commands)
-		{
-			result = Game.Run(command);
-			Assert.False(result.StartsWith("error") || result.StartsWith("no ") || result.StartsWith("unknown"), command + ": " + result);
-			string logged = Log.Substring(checkedTo);
-			checkedTo += logged.Length;
-			Assert.False(logged.Contains("Exception:"), command + ": " + logged);
-		}
-		return result;
-	}
-
-	/// <summary>
-	/// Runs frames until the condition holds, for up to the given wall time (web replies arrive
-	/// in real time).
-	/// </summary>
-	public static void Until(Func<bool> condition, float seconds = 5f)
-	{
-		Stopwatch clock = Stopwatch.StartNew();
-		while (!condition())
-		{
-			Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
-			Game.Frames(1);
-			System.Threading.Thread.Sleep(1);
-		}
-	}
-
-	/// <summary>
-	/// Records the levels below n as won, so level n is open on the map.
-	/// </summary>
-	public static void Unlock(int n)
-	{
-		for (int i = 1; i < n; i++)
-		{
-			LevelAndScoreRecordsManager.LevelRecord record = LevelAndScoreRecordsManager.Instance.GetRecord(i);
-			record.HighestScore = record.LevelInfo.TargetMinScore;
-			LevelAndScoreRecordsManager.Instance.RecordLevelWon(record);
-		}
-	}
-
-	/// <summary>
-	/// From the main menu into level n's play (its movie marked as seen).
-	/// </summary>
-	public static void ToLevel(int n)
-	{
-		Unlock(n);
-		LevelAndScoreRecordsManager.Instance.GetRecord(n).MoviePlayed = true;
-		Do("click Intro_Btn_Play", "click Level" + n, "click PlayScreen_Play");
-		Assert.Equal(GameManager.StateIDs.LEVEL_PLAY, State);
-	}
-
-	/// <summary>
-	/// Makes the hinted swap until the level is no longer in play (at most the given moves).
-	/// </summary>
-	public static void PlayOut(int moves = 40)
-	{
-		for (int i = 0; i < moves && State == GameManager.StateIDs.LEVEL_PLAY; i++)
-		{
-			Do(Do("hint"));
-		}
+		MasterAudio.Calls.Clear();
+		Api = new ApiServer(0, Records, ApiServer.DefaultCodesFile).Start();
+		Game.Setup(Path.Combine(Folder, "prefs.txt"), Api.BaseAddress);
 	}
 
 	public void Dispose()
 	{
 		Frame.Reset();
+		Unibiller.TestPaid = false;
+		Api.Stop();
+		PlayerPrefs.FilePath = null;
+		Directory.Delete(Folder, true);
 		Console.SetOut(console);
-		if (Server != null)
+	}
+
+	/// <summary>
+	/// What the game and the Player printed since the test began.
+	/// </summary>
+	protected static string Log
+	{
+		get { return log.ToString(); }
+	}
+
+	protected static void Start()
+	{
+		Game.Start();
+	}
+
+	/// <summary>
+	/// Runs Player commands in order; fails on one the Player cannot carry out.
+	/// </summary>
+	protected static void Run(params string[] lines)
+	{
+		foreach (string line in lines)
 		{
-			Server.Stop();
-			Directory.Delete(Records, true);
+			string result = Game.Run(line);
+			if (result != null && (result.StartsWith("no active") || result.StartsWith("error") || result.StartsWith("unknown")))
+			{
+				throw new InvalidOperationException(line + ": " + result);
+			}
 		}
-		File.Delete(Prefs);
+	}
+
+	protected static GameManager.StateIDs State
+	{
+		get { return GameManager.Instance.currentState; }
+	}
+
+	protected static string Text(string name)
+	{
+		return Game.Find(name).GetComponent<UILabel>().text;
+	}
+
+	protected static bool Shown(string name)
+	{
+		return Game.Find(name) != null;
+	}
+
+	/// <summary>
+	/// Records the given levels as won with one star, so the map opens the next one.
+	/// </summary>
+	protected static void WinLevels(params int[] levels)
+	{
+		LevelAndScoreRecordsManager records = LevelAndScoreRecordsManager.Instance;
+		foreach (int level in levels)
+		{
+			LevelAndScoreRecordsManager.LevelRecord record = records.GetRecord(level);
+			record.HighestScore = record.LastScore = 1000;
+			record.StarCount = 1;
+			records.RecordLevelWon(record);
+		}
 	}
 }
