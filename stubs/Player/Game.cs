@@ -110,8 +110,8 @@ public static class Game
 		{
 			return true;
 		}
-		// A state change asked for takes effect (Exit, Enter) on the machine's next update.
-		if (!Equals(game.FiniteStateMachine.CurrentState, game.currentState))
+		// A requested state is entered on the machine's next update.
+		if (game.FiniteStateMachine != null && !Equals(game.FiniteStateMachine.CurrentState, game.currentState))
 		{
 			return true;
 		}
