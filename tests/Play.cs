@@ -1,4 +1,4 @@
-// Shared start of the game tests: a clean engine and stand-ins, prefs in a temp file, the web service stand-in on a free port.
+// Shared start of the game tests: a clean engine and stand-ins, prefs in a temp file, the web service stand-in on a free port, the game's log kept.
 using System;
 using System.IO;
 using DarkTonic.MasterAudio;
@@ -13,10 +13,14 @@ public abstract class Play : IDisposable
 	protected readonly string Folder;
 	protected readonly string Records;
 	protected readonly ApiServer Api;
+	readonly TextWriter console = Console.Out;
+	static StringWriter log = new StringWriter();
 
 	protected Play()
 	{
 		Frame.Reset();
+		log = new StringWriter();
+		Console.SetOut(log);
 		Folder = Directory.CreateTempSubdirectory("game-test-").FullName;
 		Records = Path.Combine(Folder, "records");
 		FB.Graph = new FBGraph();
@@ -33,6 +37,15 @@ public abstract class Play : IDisposable
 		Api.Stop();
 		PlayerPrefs.FilePath = null;
 		Directory.Delete(Folder, true);
+		Console.SetOut(console);
+	}
+
+	/// <summary>
+	/// What the game and the Player printed since the test began.
+	/// </summary>
+	protected static string Log
+	{
+		get { return log.ToString(); }
 	}
 
 	protected static void Start()
