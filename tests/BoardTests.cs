@@ -11,9 +11,26 @@ using States = BoardManager_SM.StateIDs;
 /// written in the Player's board letters; Lay puts them on the board through BoardManager_SM's
 /// own pools.
 /// </summary>
-public partial class BoardTests
+public partial class BoardTests : Play
 {
 	static BoardManager_SM B { get { return BoardManager_SM.Instance; } }
+
+	/// <summary>
+	/// A new install from the main menu or level select into LEVEL_PLAY on level n, the boards
+	/// seeded alike every run.
+	/// </summary>
+	static void Level(int n)
+	{
+		if (GameManager.Instance == null)
+		{
+			UnityEngine.Random.seed = 1;
+			Start();
+			Run("click Intro_Btn_Play");
+		}
+		Assets.Levels.Levels.Find(l => l.LevelNumber == n).DebugUnLocked = true;
+		Run("click Level" + n, "click PlayScreen_Play");
+		Assert.Equal(GameManager.StateIDs.LEVEL_PLAY, State);
+	}
 	static ScoreManager Score { get { return ScoreManager.Instance; } }
 
 	/// <summary>
@@ -172,22 +189,21 @@ public partial class BoardTests
 	[Fact]
 	public void EveryPopulateVariantLeavesABoardWithNoMatchAndAMoveThenIdles()
 	{
-		using (Play play = new Play())
 		{
 			// 1: a specific list, 2: plain, 4: with items, 5: on paths.
 			foreach (int level in new[] { 1, 2, 4, 5 })
 			{
-				play.Level(level);
+				Level(level);
 				Assert.Equal(States.IDLE, B.currentState);
 				Assert.All(B.BoardNodes, n => Assert.NotNull(n.CurrentGummy));
 				Assert.Equal(0, Combos());
 				Assert.NotEmpty(B.GetComponent<BasePreComboChecker>().GetPreCombo(B.BoardNodes));
 				Assert.Equal(level == 4, B.BoardNodes.Any(n => n.CurrentGummy.IsItem()));
-				Play.Do("key Escape");
+				Run("key Escape");
 				Assert.Equal(GameManager.StateIDs.LEVEL_SELECT, GameManager.Instance.currentState);
 			}
 			// The tutorial's list is laid in order.
-			Play.Do("click Level1", "click PlayScreen_Play");
+			Run("click Level1", "click PlayScreen_Play");
 			Assert.Equal("D C S U D", Row('A'));
 			Assert.Equal("G G D C C", Row('B'));
 		}
@@ -201,17 +217,17 @@ public partial class BoardTests
 	[Fact]
 	public void ASwapWithNoMatchSlidesBackAndAMatchingSwapResolvesAndCostsAMove()
 	{
-		using (new Play().Level(2))
+		Level(2);
 		{
 			Lay(ThreeOnG);
 			Assert.Equal(15, Score.MovesLeft);
 
-			Play.Do("drag 1 A right");
+			Run("drag 1 A right");
 			Assert.Equal("D G C S C C G", Row('A'));
 			Assert.Equal(15, Score.MovesLeft);
 			Assert.Equal(States.IDLE, B.currentState);
 
-			Play.Do("drag 3 F down");
+			Run("drag 3 F down");
 			Assert.Equal(14, Score.MovesLeft);
 			Assert.Equal(30, Score.CurrentScore);
 			// The gumdrops went; what stood above them fell one row.
@@ -225,28 +241,28 @@ public partial class BoardTests
 	[Fact]
 	public void FourFiveAndCrossingMatchesMakeTheirPowerGummiesAndLongMatchesScoreMore()
 	{
-		using (new Play().Level(2))
+		Level(2);
 		{
 			// Five cones down column 1 when 2E moves left: a super clear, 4 x 10 + 20.
 			Lay("1D U", "1F U", "1G U");
-			Play.Do("drag 2 E left");
+			Run("drag 2 E left");
 			Assert.Equal(1, Count(Special.SUPER_CLEAR));
 			Assert.Equal(60, Score.CurrentScore);
 			Assert.All(B.BoardNodes, n => Assert.NotNull(n.CurrentGummy));
 
 			// Four springs down column 3: a horizontal striped gummy.
 			Lay("3E S", "3G S");
-			Play.Do("drag 4 F left");
+			Run("drag 4 F left");
 			Assert.Equal(1, Count(Special.HORIZONTAL_CLEAR));
 
 			// Four doughnuts along row A: a vertical striped one.
 			Lay("2A D", "4A D", "3B D");
-			Play.Do("drag 3 B up");
+			Run("drag 3 B up");
 			Assert.Equal(1, Count(Special.VERTICAL_CLEAR));
 
 			// Cubes along row C and down column 7 meeting at 7C: a block clear.
 			Lay("7A U", "7B U", "7D U", "5C U");
-			Play.Do("drag 7 D up");
+			Run("drag 7 D up");
 			Assert.Equal(1, Count(Special.BLOCK_CLEAR));
 			Assert.Equal(11, Score.MovesLeft);
 		}
@@ -257,7 +273,7 @@ public partial class BoardTests
 	[Fact]
 	public void AStripedGummyClearsItsRowABlockClearsItsSquareAndASpecialCaughtInAClearGoesOff()
 	{
-		using (new Play().Level(2))
+		Level(2);
 		{
 			// A horizontal striped gumdrop in the match clears row G; the vertical striped cone
 			// it catches at 5G clears column 5.
@@ -276,7 +292,7 @@ public partial class BoardTests
 	[Fact]
 	public void TwoSpecialsSwappedTogetherClearACrossThreeLinesOrAFiveSquare()
 	{
-		using (new Play().Level(2))
+		Level(2);
 		{
 			// Stripe and stripe: the row and the column through 4D.
 			Lay("3D D-", "4D G|");
@@ -301,7 +317,7 @@ public partial class BoardTests
 	[Fact]
 	public void ASuperClearTakesEveryGummyOfAColourPowersUpASpecialsColourAndWithAnotherClearsTheBoard()
 	{
-		using (new Play().Level(2))
+		Level(2);
 		{
 			// With the cube at 4D: every cube goes, and the super clear itself (now at 4D).
 			Lay("3D A*");
@@ -327,7 +343,7 @@ public partial class BoardTests
 	[Fact]
 	public void EachSuperGummyDroppedFromTheHudDoesItsEffectAndUsesAUnitAndAnUnownedOneOpensTheShop()
 	{
-		using (new Play().Level(2))
+		Level(2);
 		{
 			Lay();
 			Assert.Equal("3C 4C 5C 3D 4D 5D 3E 4E 5E", Dropped(Supers.Bomb, "4D"));
@@ -348,14 +364,14 @@ public partial class BoardTests
 			Until(States.IDLE);
 			// The magnet pulls the rest of its row in from the right.
 			Lay(ThreeOnG);
-			Play.Do("drop " + Supers.Magnet + " 2 B");
+			Run("drop " + Supers.Magnet + " 2 B");
 			Assert.Equal("C U D G C C G", Row('B'));
 
 			Assert.All(Assets.SuperGummies.SuperGummyAssets, s => Assert.Equal(0, SuperGummyManager.Instance.getCount(s.SuperGummyItemID)));
 			Assert.Null(UISuperGummyManager.instance.selectedSuperGummy);
 			Assert.Equal(15, Score.MovesLeft);
 
-			Play.Do("drop bomb 4 D");
+			Run("drop bomb 4 D");
 			Assert.Equal(GameManager.StateIDs.LEVEL_SINGLE_ITEM_SHOP, GameManager.Instance.currentState);
 		}
 	}

@@ -110,6 +110,11 @@ public static class Game
 		{
 			return true;
 		}
+		// A requested state is entered on the machine's next update.
+		if (game.FiniteStateMachine != null && !Equals(game.FiniteStateMachine.CurrentState, game.currentState))
+		{
+			return true;
+		}
 		switch (game.currentState)
 		{
 			case GameManager.StateIDs.INIT:
@@ -130,10 +135,8 @@ public static class Game
 				UIBoardMessageManager won = UIBoardMessageManager.Instance;
 				return won != null && won.LevelWinMessage != null && !won.LevelWinMessage.gameObject.activeInHierarchy;
 			case GameManager.StateIDs.LEVEL_PLAY:
-				// currentState names a requested state at once; the machine enters it on its next update.
 				BoardManager_SM board = BoardManager_SM.Instance;
-				return board != null && (board.currentState != BoardManager_SM.StateIDs.IDLE
-					|| (board.FiniteStateMachine != null && !BoardManager_SM.StateIDs.IDLE.Equals(board.FiniteStateMachine.CurrentState)));
+				return board != null && (board.currentState != BoardManager_SM.StateIDs.IDLE || !Equals(board.FiniteStateMachine.CurrentState, board.currentState));
 		}
 		return false;
 	}
@@ -364,7 +367,27 @@ public static class Game
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && label.text.Length > 0 && go.transform.parent != null && go.transform.parent.GetComponent<UIInput>() == null)
 			{
-				lines.Add(go.name + ": " + label.text.Replace("\n", " / "));
+				UILevelAchievment plaque = go.transform.parent.GetComponent<UILevelAchievment>();
+				string lit = plaque != null ? (plaque.litRibon.activeSelf ? " (won)" : " (not won)") : string.Empty;
+				lines.Add(go.name + ": " + label.text.Replace("\n", " / ") + lit);
+			}
+			UILevelButton button = go.GetComponent<UILevelButton>();
+			if (button != null)
+			{
+				GameObject[] marks = { button.NoStars, button.OneStar, button.TwoStars, button.ThreeStars, button.NormalBeaker, button.CurrentLevelBeaker, button.DimBeaker };
+				lines.Add(go.name + ": " + string.Join(" ", marks.Where(m => m.activeSelf).Select(m => m.name)));
+			}
+			UILevelPlayScreen play = go.GetComponent<UILevelPlayScreen>();
+			UILevelWinScreen win = go.GetComponent<UILevelWinScreen>();
+			List<GameObject> stars = play != null ? play.stars : win != null ? win.stars : null;
+			if (stars != null)
+			{
+				lines.Add(go.name + ": " + stars.Count(x => x.activeSelf) + " of " + stars.Count + " stars");
+			}
+			UIHudScoreBarStar barStar = go.GetComponent<UIHudScoreBarStar>();
+			if (barStar != null)
+			{
+				lines.Add(go.name + ": " + (barStar.Hud_Star_Lit.activeSelf ? "lit" : "dim"));
 			}
 			UITextList list = go.GetComponent<UITextList>();
 			if (list != null)
@@ -445,6 +468,15 @@ public static class Game
 			return "no super gummy '" + super + "' on the HUD (" + string.Join(", ", hud.menuItems.Select(i => i.SuperGummyItemID)) + ")";
 		}
 		BoardNode node = Node(col, row);
+		// The last super gummy may still be finishing its effect.
+		for (int i = 0; i < 300 && hud.selectedSuperGummy != null; i++)
+		{
+			Frames(1);
+		}
+		if (!hud.DragEnabled)
+		{
+			return "the HUD takes no super gummy now (board: " + BoardManager_SM.Instance.currentState + ")";
+		}
 		hud.DragStart(item);
 		if (hud.selectedSuperGummy != null)
 		{
