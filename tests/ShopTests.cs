@@ -259,6 +259,9 @@ public class ShopTests : Play
 		Assert.Equal(250, CoinageManager.Instance.GetBalance());
 		Assert.Equal(3, SuperGummyManager.Instance.getCount(Supers.Bomb));
 		Assert.True(AdsManager.instance.adsFree);
+
+		Assert.Equal(new[] { "Award: Swag TopHat!" }, Redeem("TOPHAT"));
+		Assert.True(SwagManager.Instance.IsOwned("Swag.Hat.TopHat"));
 	}
 
 	[Fact]
@@ -267,6 +270,17 @@ public class ShopTests : Play
 		Start();
 		Assert.Equal(new[] { "Invalid Code." }, Redeem("COINS501"));
 		Assert.Equal(0, CoinageManager.Instance.GetBalance());
+	}
+
+	[Fact]
+	public void WithTheWebServiceDownACodeFailsAndTheScreenThenSaysSo()
+	{
+		Start();
+		Api.Stop();
+		Assert.Equal(new[] { "Invalid Code." }, Redeem("COINS500"));
+		Run("click Intro_Btn_Redeem");
+		Assert.Equal("Service not availalble.", Text("Redeem_Message"));
+		Assert.False(Shown("Redeem_Input"));
 	}
 
 	[Fact]
