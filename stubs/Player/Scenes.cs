@@ -138,7 +138,8 @@ public static class Scenes
 		menu.unlockLevelLabel = Kit.Label(window, "Debug_UnlockLevel");
 		menu.unlockLevelSlider = Kit.Go("Debug_UnlockSlider", window).AddComponent<UISlider>();
 		menu.openCommentsButton = Kit.NguiButton(window, "Debug_OpenComments", menu.OpenCommentsWindow);
-		GameObject comments = menu.commentsWindowGO = Kit.Go("Debug_CommentsWindow", window);
+		// Closed until its button opens it.
+		GameObject comments = menu.commentsWindowGO = Kit.Off(Kit.Go("Debug_CommentsWindow", window));
 		menu.commentTitle = Kit.Label(comments, "Debug_CommentTitle");
 		menu.commentsTextList = Kit.Go("Debug_Comments", comments).AddComponent<UITextList>();
 		menu.commentInput = Kit.Input(comments, "Debug_CommentInput");
