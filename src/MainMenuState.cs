@@ -87,7 +87,10 @@ public class MainMenuState : FSMState<GameManager>
             EventDelegate.Add(RateButton.onClick, OnRateClicked);
         }
 
-        restoreMessagePrompt = Util.GetComponent<UIMessagePrompt>(restoreMessagePromptName);
+        // A hidden object is not found by name, so these keep what an earlier Enter found (the
+        // prompt, mask and window are hidden when the shop returns here).
+        if (restoreMessagePrompt == null)
+            restoreMessagePrompt = Util.GetComponent<UIMessagePrompt>(restoreMessagePromptName);
         if (restoreMessagePrompt != null)
         {
             // The prompt and mask are moved to the origin and hidden so they only appear when
@@ -101,14 +104,16 @@ public class MainMenuState : FSMState<GameManager>
             });
         }
 
-        restoreMessageProcessing = GameObject.Find(restoreMessageProcessingName);
+        if (restoreMessageProcessing == null)
+            restoreMessageProcessing = GameObject.Find(restoreMessageProcessingName);
         if (restoreMessageProcessing != null)
         {
             restoreMessageProcessing.transform.position = Vector3.zero;
             restoreMessageProcessing.SetActive(false);
         }
 
-        settingsWindow = Util.GetComponent<UISettingsWindow>(settingsWindowName);
+        if (settingsWindow == null)
+            settingsWindow = Util.GetComponent<UISettingsWindow>(settingsWindowName);
         if (settingsWindow != null)
         {
             EventDelegate.Add(settingsWindow.gameCenterConnectedButton.onClick, DisconnectButtonClicked);

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using DarkTonic.MasterAudio;
@@ -9,80 +8,8 @@ using S = GameManager.StateIDs;
 /// <summary>
 /// The game flow jobs (JOBS.md 1-10), one test each, driven through the Player's typed commands.
 /// </summary>
-public class FlowTests : Play
+public class FlowTests : FlowPlay
 {
-	public FlowTests()
-	{
-		UnityEngine.Random.seed = 1;
-	}
-
-	/// <summary>
-	/// Runs Player commands; an exception the game logged meanwhile fails the test.
-	/// </summary>
-	static void Do(params string[] lines)
-	{
-		Run(lines);
-		Assert.DoesNotContain("Exception:", Log);
-	}
-
-	static int Count(string id) { return SuperGummyManager.Instance.getCount(id); }
-
-	static void Lives(int n)
-	{
-		while (LifeManager.Instance.GetLives() > n)
-		{
-			LifeManager.Instance.DeductOnelife();
-		}
-	}
-
-	/// <summary>
-	/// Quits and starts again on the same prefs, as a player does.
-	/// </summary>
-	void Restart()
-	{
-		Frame.Reset();
-		PlayerPrefs.FilePath = Path.Combine(Folder, "prefs.txt");
-		Start();
-	}
-
-	/// <summary>
-	/// Runs frames until the condition holds, for up to 5 s of wall time (web replies come in
-	/// real time).
-	/// </summary>
-	static void Until(System.Func<bool> condition)
-	{
-		Stopwatch clock = Stopwatch.StartNew();
-		while (!condition())
-		{
-			Assert.True(clock.Elapsed.TotalSeconds < 5, "timed out");
-			Game.Frames(1);
-			System.Threading.Thread.Sleep(1);
-		}
-	}
-
-	/// <summary>
-	/// From the main menu into level n's play, the levels before it won and its movie seen.
-	/// </summary>
-	static void ToLevel(int n)
-	{
-		WinLevels(Enumerable.Range(1, n - 1).ToArray());
-		LevelAndScoreRecordsManager.Instance.GetRecord(n).MoviePlayed = true;
-		Do("click Intro_Btn_Play", "click Level" + n, "click PlayScreen_Play");
-		Assert.Equal(S.LEVEL_PLAY, State);
-	}
-
-	/// <summary>
-	/// Makes the hinted swap while the level is in play, at most the given number of moves.
-	/// </summary>
-	static void Move(int moves = 1)
-	{
-		for (int i = 0; i < moves && State == S.LEVEL_PLAY; i++)
-		{
-			string hint = Game.Run("hint");
-			Do(hint);
-		}
-	}
-
 	[Fact]
 	public void BootGrantsOneOfEachSuperGummyOnTheFirstRunOnly()
 	{

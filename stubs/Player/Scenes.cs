@@ -248,6 +248,8 @@ public static class Scenes
 		outOfLives.buyLivesButton = Kit.Button(lives, "OutOfLives_Buy");
 		outOfLives.askFriendsButton = Kit.Button(lives, "OutOfLives_AskFriends");
 		outOfLives.purchaseLivesCoinCost = 100;
+		outOfLives.purchasedLivesSG = "Purchase_Lives";
+		outOfLives.purchaseFailedSG = "Purchase_Failed";
 
 		GameObject video = Kit.Go("WatchAVideoScreen", ui);
 		UIWatchAVideoScreen watch = video.AddComponent<UIWatchAVideoScreen>();
