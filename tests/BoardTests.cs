@@ -28,6 +28,7 @@ public partial class BoardTests : Play
 			Run("click Intro_Btn_Play");
 		}
 		Assets.Levels.Levels.Find(l => l.LevelNumber == n).DebugUnLocked = true;
+		LevelAndScoreRecordsManager.Instance.GetRecord(n).MoviePlayed = true;
 		Run("click Level" + n, "click PlayScreen_Play");
 		Assert.Equal(GameManager.StateIDs.LEVEL_PLAY, State);
 	}
@@ -72,6 +73,12 @@ public partial class BoardTests : Play
 			string[] parts = cell.Split(' ');
 			rows[parts[0][1] - 'A'][parts[0][0] - '1'] = parts[1];
 		}
+		LayRows(rows.Select(r => string.Join(" ", r)).ToArray());
+	}
+
+	static void LayRows(string[] layout)
+	{
+		string[][] rows = layout.Select(r => r.Split(' ')).ToArray();
 		for (int r = 0; r < rows.Length; r++)
 		{
 			for (int c = 0; c < rows[r].Length; c++)
@@ -127,11 +134,17 @@ public partial class BoardTests : Play
 
 	static void Until(States state)
 	{
-		for (int i = 0; i < 1200 && !state.Equals(B.FiniteStateMachine.CurrentState); i++)
+		for (int i = 0; i < 1200 && B.currentState != state; i++)
 		{
 			Game.Frames(1);
 		}
-		Assert.Equal(state, B.FiniteStateMachine.CurrentState);
+		Assert.Equal(state, B.currentState);
+		// currentState names a requested state at once; an idle board takes drags once its machine
+		// has entered it, on its next update.
+		for (int i = 0; i < 10 && state == States.IDLE && !state.Equals(B.FiniteStateMachine.CurrentState); i++)
+		{
+			Game.Frames(1);
+		}
 	}
 
 	/// <summary>
@@ -374,5 +387,192 @@ public partial class BoardTests : Play
 			Run("drop bomb 4 D");
 			Assert.Equal(GameManager.StateIDs.LEVEL_SINGLE_ITEM_SHOP, GameManager.Instance.currentState);
 		}
+	}
+
+	// ------------------------------------------------------------------ 27. hints
+
+	[Fact]
+	public void AfterTheIdleIntervalAPossibleMoveBlinks()
+	{
+		Level(2);
+		Lay(ThreeOnG);
+		Func<BaseGummyCharecter[]> lit = () => B.BoardNodes.Select(n => n.CurrentGummy).Where(g => g.animation.IsPlaying(g.AnimationPrefix + "Lit")).ToArray();
+		Game.Wait(2.5f);
+		Assert.Empty(lit());
+		Game.Wait(0.7f);
+		BaseGummyCharecter[] blinking = lit();
+		Assert.Equal(3, blinking.Length);
+		Assert.Equal(B.GetComponent<IdleBoardState>().ComboHint.OrderBy(g => g.name), blinking.OrderBy(g => g.name));
+		Assert.Single(blinking.Select(g => g.GummyType).Distinct());
+	}
+
+	// ------------------------------------------------------------------ 28. no moves left
+
+	/// <summary>No match and no possible move, yet two of every move pattern's three alike somewhere.</summary>
+	static readonly string[] NoMoves =
+	{
+		"S C G S U C U",
+		"C U U D G C G",
+		"D D G C S D S",
+		"G C S U U G C",
+		"S D D G C S U",
+		"S G C S U D G",
+		"G D U D G D S",
+	};
+
+	[Fact]
+	public void WithNoMoveLeftThePlainBoardIsReshuffledAndThePathBoardGetsAMovePlanted()
+	{
+		Level(2);
+		LayRows(NoMoves);
+		Assert.Empty(B.GetComponent<BasePreComboChecker>().GetPreCombo(B.BoardNodes));
+		B.ChangeState(States.CHECK_FOR_PRE_COMBO);
+		Until(States.IDLE);
+		string[] shuffled = "ABCDEFG".Select(r => Row(r)).ToArray();
+		Assert.NotEqual(NoMoves, shuffled);
+		Assert.Equal(string.Concat(NoMoves).OrderBy(c => c), string.Concat(shuffled).OrderBy(c => c));
+		Assert.NotEmpty(B.GetComponent<BasePreComboChecker>().GetPreCombo(B.BoardNodes));
+		Assert.Equal(0, Combos());
+		Assert.True(UIBoardMessageManager.Instance.ShuffelingMessage.gameObject.activeInHierarchy);
+
+		Run("key Escape");
+		Level(5);
+		LayRows(NoMoves);
+		B.ChangeState(States.CHECK_FOR_PRE_COMBO);
+		Until(States.IDLE);
+		string planted = string.Concat("ABCDEFG".Select(r => Row(r)));
+		Assert.Equal(1, planted.Zip(string.Concat(NoMoves), (a, b) => a != b).Count(d => d));
+		Assert.NotEmpty(B.GetComponent<BasePreComboChecker>().GetPreCombo(B.BoardNodes));
+	}
+
+	// ------------------------------------------------------------------ 29. items
+
+	[Fact]
+	public void AnItemBroughtDownToATargetNodeIsRemovedScoredAndCountedAndTheSpawnerDropsANewOne()
+	{
+		Level(4);
+		ItemNormalSpawnManager spawner = B.GetComponent<ItemNormalSpawnManager>();
+		spawner.ChanceToSpawnItem = 1;
+		// Gumdrops 4G 5G 6G when 3G moves right; the virus at 4F falls onto the bottom row.
+		Lay("4F V", "3G G", "6G G");
+		int score = Score.CurrentScore;
+		Run("drag 3 G right");
+		Assert.Equal(1, Score.ItemsRemoved);
+		Assert.Equal(score + 3 * 10 + 100, Score.CurrentScore);
+		Assert.Equal(1, AchievementManager.instance.GetTrackerByKey("removeditems;2").GetCount());
+		// The one on screen gone, the spawner dropped the next in at the top of column 4.
+		Assert.Equal(1, spawner.numberOfItemsCreated);
+		Assert.True(G("4A").IsItem());
+	}
+
+	// ------------------------------------------------------------------ 30. game end
+
+	[Fact]
+	public void AWinWithMovesLeftGoesCriticalThenPassesAndTimeRunningOutBelowTheMinimumFails()
+	{
+		Level(4);
+		// The last virus comes down (as in the items test) with the score made and 3 moves left.
+		Lay("4F V", "3G G", "6G G");
+		Score.ItemsRemoved = Score.ItemsGoal - 1;
+		Score.CurrentScore = 1000;
+		Score.MovesLeft = 3;
+		Swipe("3G", "right", States.DO_CRITICAL_MASS);
+		// The 2 moves left become power gummies, which all go off.
+		Until(States.DO_SPECIALS);
+		Assert.Equal(0, Score.MovesLeft);
+		Assert.InRange(B.BoardNodes.Count(n => n.CurrentGummy != null && n.CurrentGummy.GummySpecial != Special.NONE), 2, 49);
+		Until(() => State == GameManager.StateIDs.LEVEL_PASSED);
+		Assert.Equal(BoardManager_SM.EndResultEnum.WON, B.EndResult);
+		Assert.True(Score.CurrentScore > 1000 + 3 * 10 + 100);
+
+		Game.Settle(0.5f);
+		Run("click Win_Close");
+		Level(3);
+		Score.TimeLeft = 0.5f;
+		Until(() => State == GameManager.StateIDs.LEVEL_MORE_MOVES_OFFER);
+		Assert.Equal(BoardManager_SM.EndResultEnum.DID_NOT_REACHE_MINIMUM_SCORE, B.EndResult);
+	}
+
+	// ------------------------------------------------------------------ 31. scoring
+
+	[Fact]
+	public void AMoveScoresEarnsACoinForItsPowerGummyMovesTheHudBarLightsAStarAndTheTimerCountsDown()
+	{
+		Level(2);
+		UIHudScoreSubWindow hud = Game.Find("HUD_Score/Hud_Moves").GetComponent<UIHudScoreSubWindow>();
+		// Four springs down column 3 when 4F moves left, from 480: over the one star target of 500.
+		Lay("3E S", "3G S");
+		Score.CurrentScore = 480;
+		Run("drag 4 F left");
+		Assert.Equal(520, Score.CurrentScore);
+		Assert.Equal(1, Score.coinsEarned);
+		Assert.Equal(1, Score.GetStarCountAchived());
+		Assert.Equal("520", hud.ScoreLabel.text);
+		Assert.Equal("14", hud.MovesLabel.text);
+		Assert.True(hud.minStar.Hud_Star_Lit.activeSelf);
+		Assert.False(hud.twoStar.Hud_Star_Lit.activeSelf);
+		// The bar stands at 520 of the 2000 its end stands for (three stars and one step more).
+		Assert.Equal(Vector3.Lerp(hud.BarStartPositoin.position, hud.BarEndPositoin.position, 520f / 2000f).x, hud.ScoreBar.position.x, 3);
+
+		Run("key Escape");
+		Level(3);
+		Run("wait 2");
+		Assert.InRange(Score.TimeLeft, 57.5f, 58.5f);
+		Assert.Equal("0:58", Game.Find("HUD_Score/Hud_Time/TimeLabel").GetComponent<UILabel>().text);
+	}
+
+	// ------------------------------------------------------------------ 32. level achievements
+
+	[Fact]
+	public void TheLevelsAchievementsAreTrackedInPlayAndTheAccomplishedOnesStoredInTheRecord()
+	{
+		Level(2);
+		AchievementManager achievements = AchievementManager.instance;
+		// A bomb on a striped gummy: a super combo, and a super gummy used.
+		Lay("4D G-");
+		Run("drop bomb 4 D");
+		Assert.Equal(1, achievements.GetTrackerByKey("supercombos;1").GetCount());
+		Assert.False(achievements.GetTrackerByKey("nosupergummyused").IsAwarded());
+		for (int move = 1; move <= 3; move++)
+		{
+			if (move == 3)
+			{
+				Score.MovesLeft = 1;
+				Score.CurrentScore = 500;
+			}
+			Lay(ThreeOnG);
+			Run("drag 3 F down");
+		}
+		Assert.Equal(3, achievements.GetTrackerByKey("completeinlessmoves;12").GetCount());
+		Assert.Equal(GameManager.StateIDs.LEVEL_PASSED, State);
+
+		LevelAndScoreRecordsManager.Instance.LoadFromDisk();
+		LevelAndScoreRecordsManager.LevelRecord record = LevelAndScoreRecordsManager.Instance.GetRecord(2);
+		Assert.Equal("chainreactions;3=True completeinlessmoves;12=True nosupergummyused=False supercombos;1=True",
+			string.Join(" ", record.achievmentsAccomplished.Select(a => a.Key + "=" + a.Value)));
+	}
+
+	// ------------------------------------------------------------------ 33. tutorial
+
+	[Fact]
+	public void TheTutorialAllowsOnlyItsScriptedMoveDropsInItsListedGummiesThenPlaysFree()
+	{
+		Level(1);
+		string[] start = "ABCDE".Select(r => Row(r)).ToArray();
+		// Another gummy, or the right one the wrong way, does not move.
+		Run("drag 2 B right", "drag 3 C down");
+		Assert.Equal(start, "ABCDE".Select(r => Row(r)).ToArray());
+		Assert.Equal(10, Score.MovesLeft);
+
+		// The gumdrop up to 3B lines up row B; cone, spring and cube drop in as scripted.
+		Run("drag 3 C up");
+		Assert.Equal("C S U U D", Row('A'));
+		Assert.Equal("D C S C C", Row('B'));
+		Assert.Equal(9, Score.MovesLeft);
+
+		// Then any move that makes a match is played.
+		Assert.Equal("drag 2 B right", Game.Run("hint"));
+		Run("drag 2 B right");
+		Assert.Equal(8, Score.MovesLeft);
 	}
 }
