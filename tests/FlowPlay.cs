@@ -79,4 +79,20 @@ public abstract class FlowPlay : Play
 			Do(hint);
 		}
 	}
+
+	/// <summary>
+	/// The web service's cloud save record for this install's social id: the sample one, or json.
+	/// </summary>
+	protected void PutRecord(string json = null)
+	{
+		string record = Path.Combine(Records, "0000.json");
+		if (json == null)
+		{
+			File.Copy(Path.Combine(ApiServer.SampleRecordsFolder, "0000.json"), record);
+		}
+		else
+		{
+			File.WriteAllText(record, json);
+		}
+	}
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using DarkTonic.MasterAudio;
 using Xunit;
 using S = GameManager.StateIDs;
@@ -9,20 +8,6 @@ using S = GameManager.StateIDs;
 /// </summary>
 public class FlowRuleTests : FlowPlay
 {
-	string Record { get { return Path.Combine(Records, "0000.json"); } }
-
-	void PutRecord(string json = null)
-	{
-		if (json == null)
-		{
-			File.Copy(Path.Combine(ApiServer.SampleRecordsFolder, "0000.json"), Record);
-		}
-		else
-		{
-			File.WriteAllText(Record, json);
-		}
-	}
-
 	static int Coins { get { return CoinageManager.Instance.GetBalance(); } }
 
 	[Fact]
@@ -85,7 +70,7 @@ public class FlowRuleTests : FlowPlay
 	{
 		Api.Stop();
 		Start();
-		Until(() => Log.Contains("failed"));
+		Until(() => Log.Contains("hasrecord?id=0000 failed"));
 		Do("click Intro_Btn_Settings", "click Settings_Restore");
 		Assert.False(Shown("Settings_Main"));
 		Assert.Equal("Ooops", Text("RestorePrompt_Title"));

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using UnityEngine;
@@ -68,7 +67,7 @@ public class FlowTests : FlowPlay
 		Do("click Settings_Privacy", "click Settings_Terms");
 		Assert.Equal(2, Log.Split("OpenURL: http://studio.example/p/").Length - 1);
 
-		File.Copy(Path.Combine(ApiServer.SampleRecordsFolder, "0000.json"), Path.Combine(Records, "0000.json"));
+		PutRecord();
 		Do("click Settings_Restore");
 		Until(() => CoinageManager.Instance.GetBalance() == 1500);
 		Assert.False(Shown("RestoreMask"));
@@ -77,7 +76,7 @@ public class FlowTests : FlowPlay
 	[Fact]
 	public void CloudSaveRestoreReloadsEveryManager()
 	{
-		File.Copy(Path.Combine(ApiServer.SampleRecordsFolder, "0000.json"), Path.Combine(Records, "0000.json"));
+		PutRecord();
 		Start();
 		Until(() => Shown("RestorePrompt_Ok"));
 		Do("click RestorePrompt_Ok");
@@ -235,6 +234,8 @@ public class FlowTests : FlowPlay
 		Start();
 		Lives(3);
 		ToLevel(1);
+		CoinageManager.Instance.Credit(3);
+		ScoreManager.Instance.coinsEarned = 7;
 		Move(40);
 		Assert.Equal(S.LEVEL_PASSED, State);
 		Assert.True(Shown("LevelWinScreen"));
@@ -244,8 +245,9 @@ public class FlowTests : FlowPlay
 		Assert.Equal(score.CurrentScore, record.LastScore);
 		Assert.Equal(score.GetStarCountAchived(), record.StarCount);
 		Assert.True(record.StarCount >= 1);
+		Assert.True(score.coinsEarned >= 7);
 		Assert.Equal(score.coinsEarned, record.lastCoinsEarned);
-		Assert.Equal(score.coinsEarned, CoinageManager.Instance.GetBalance());
+		Assert.Equal(3 + score.coinsEarned, CoinageManager.Instance.GetBalance());
 		Assert.Equal(4, LifeManager.Instance.GetLives());
 
 		Do("click Win_Retry");
