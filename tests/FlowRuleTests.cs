@@ -231,4 +231,17 @@ public class FlowRuleTests : FlowPlay
 		Do("click Settings_Btn_Gear", "click Widget_Sound", "click Settings_Btn_Gear", "click Widget_Sound");
 		Assert.False(AudioManager.instance.GetSoundEnabled());
 	}
+
+	[Fact]
+	public void NextAfterTheLastLevelGoesBackToTheMap()
+	{
+		Start();
+		ToLevel(5);
+		ScoreManager.Instance.MovesLeft = 1;
+		ScoreManager.Instance.CurrentScore = 600;
+		Move();
+		Assert.Equal(S.LEVEL_PASSED, State);
+		Do("click Win_Next");
+		Assert.Equal(S.LEVEL_SELECT, State);
+	}
 }

@@ -178,6 +178,9 @@ public class FlowTests : FlowPlay
 			Assert.True(at >= 0, state.ToString());
 		}
 		Assert.Equal(BoardManager_SM.StateIDs.IDLE, BoardManager_SM.Instance.currentState);
+		Assert.Same(LevelAndScoreRecordsManager.Instance.GetRecord(2), BoardManager_SM.Instance.ThisLevelRecord);
+		Assert.NotNull(AchievementManager.instance.GetTrackerByKey("completeinlessmoves;12"));
+		Assert.True(Shown("Lights/Light"));
 		Assert.Equal(15, ScoreManager.Instance.MovesLeft);
 		Assert.False(ScoreManager.Instance.HasTimeLimit);
 		Assert.Equal(Assets.SuperGummies.SuperGummyAssets.Count, UISuperGummyManager.instance.menuItems.Count);
