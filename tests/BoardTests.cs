@@ -21,10 +21,13 @@ public partial class BoardTests : Play
 	/// </summary>
 	static void Level(int n)
 	{
+		UnityEngine.Random.seed = 1;
 		if (GameManager.Instance == null)
 		{
-			UnityEngine.Random.seed = 1;
 			Start();
+		}
+		if (State == GameManager.StateIDs.MAIN_MENU)
+		{
 			Run("click Intro_Btn_Play");
 		}
 		Assets.Levels.Levels.Find(l => l.LevelNumber == n).DebugUnLocked = true;
@@ -203,15 +206,15 @@ public partial class BoardTests : Play
 	public void EveryPopulateVariantLeavesABoardWithNoMatchAndAMoveThenIdles()
 	{
 		{
-			// 1: a specific list, 2: plain, 4: with items, 5: on paths.
-			foreach (int level in new[] { 1, 2, 4, 5 })
+			// 1: a specific list, 2: plain, 4: with items, 5: on paths, 6: on paths with items.
+			foreach (int level in new[] { 1, 2, 4, 5, 6 })
 			{
 				Level(level);
 				Assert.Equal(States.IDLE, B.currentState);
 				Assert.All(B.BoardNodes, n => Assert.NotNull(n.CurrentGummy));
 				Assert.Equal(0, Combos());
 				Assert.NotEmpty(B.GetComponent<BasePreComboChecker>().GetPreCombo(B.BoardNodes));
-				Assert.Equal(level == 4, B.BoardNodes.Any(n => n.CurrentGummy.IsItem()));
+				Assert.Equal(level >= 4 && level != 5, B.BoardNodes.Any(n => n.CurrentGummy.IsItem()));
 				Run("key Escape");
 				Assert.Equal(GameManager.StateIDs.LEVEL_SELECT, GameManager.Instance.currentState);
 			}

@@ -38,8 +38,12 @@ public static class Assets
 		four.levelAchivmentKeys = new string[] { "removeditems;2", "nosupergummyused" };
 		GummyLabLevelInfo five = Level(5, "Gummy Pipes", 20, 0, 0, 600, 1200, 1800);
 		five.LevelDescription = "New gummies come down the pipes.";
-		Levels.Levels.AddRange(new GummyLabLevelInfo[] { one, two, three, four, five });
-		Levels.HighestLevel = 5;
+		GummyLabLevelInfo six = Level(6, "Viruses in the Pipes", 25, 0, 2, 300, 900, 1500);
+		six.LevelDescription = "Bring the viruses down the pipes to the bottom row.";
+		six.ScientistSaying = "Clear %i viruses in %m moves!";
+		six.levelAchivmentKeys = new string[] { "removeditems;2", "nosupergummyused" };
+		Levels.Levels.AddRange(new GummyLabLevelInfo[] { one, two, three, four, five, six });
+		Levels.HighestLevel = 6;
 
 		SuperGummies = Kit.Asset<SuperGummyList>("SuperGummyList");
 		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Bomb, "Fat Boy", "Blows up the gummies around it.", 99));

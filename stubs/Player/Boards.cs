@@ -6,7 +6,7 @@ using Special = BaseGummyCharecter.GummySpecialEnum;
 
 public static class Boards
 {
-	public enum Kind { Tutorial, Plain, Timed, Items, Paths }
+	public enum Kind { Tutorial, Plain, Timed, Items, Paths, PathItems }
 
 	/// <summary>The plain gummies every board uses, in the board's letters.</summary>
 	public static readonly Type[] Colours = { Type.DOUGHNUT, Type.GUMDROP, Type.CONE, Type.SPRING, Type.CUBE };
@@ -47,8 +47,9 @@ public static class Boards
 
 		foreach (GummyLabLevelInfo info in levels.Levels)
 		{
-			// Level 1 is the tutorial, then a move limit, a time limit, items and falls on paths.
-			Kind kind = (Kind)((info.LevelNumber - 1) % 5);
+			// Level 1 is the tutorial, then a move limit, a time limit, items, falls on paths, and
+			// items on paths.
+			Kind kind = (Kind)((info.LevelNumber - 1) % 6);
 			int size = kind == Kind.Tutorial ? 5 : 7;
 			Resources.Register("L" + info.LevelNumber, Board(info, kind, size, size));
 		}
@@ -190,18 +191,28 @@ public static class Boards
 			go.AddComponent<CheckForPreComboBoardState>();
 		}
 		go.AddComponent<IdleBoardState>();
-		if (kind == Kind.Items)
+		if (kind == Kind.Items || kind == Kind.PathItems)
 		{
 			ItemNormalSpawnManager spawn = go.AddComponent<ItemNormalSpawnManager>();
 			spawn.ItemPrefabs = new BaseGummyCharecter[] { ItemPrefab };
 			spawn.NumberOfItemsOnScreen = 1;
 			spawn.NumberOfItemsMax = 3;
 			spawn.ChanceToSpawnItem = 0.3;
-			PopulateBoardWithItemsState populate = go.AddComponent<PopulateBoardWithItemsState>();
-			PopulateBoardWithItemsState.NodeItemSpawn start = new PopulateBoardWithItemsState.NodeItemSpawn();
-			start.boardNode = nodes[(rows - 2) * cols + cols / 2];
-			start.itemPrefabs = ItemPrefab;
-			populate.itemStartPositions = new PopulateBoardWithItemsState.NodeItemSpawn[] { start };
+			BoardNode startNode = nodes[(rows - 2) * cols + cols / 2];
+			if (kind == Kind.Items)
+			{
+				PopulateBoardWithItemsState.NodeItemSpawn start = new PopulateBoardWithItemsState.NodeItemSpawn();
+				start.boardNode = startNode;
+				start.itemPrefabs = ItemPrefab;
+				go.AddComponent<PopulateBoardWithItemsState>().itemStartPositions = new PopulateBoardWithItemsState.NodeItemSpawn[] { start };
+			}
+			else
+			{
+				PopulateOnPathsWithItemsState.NodeItemSpawn start = new PopulateOnPathsWithItemsState.NodeItemSpawn();
+				start.boardNode = startNode;
+				start.itemPrefabs = ItemPrefab;
+				go.AddComponent<PopulateOnPathsWithItemsState>().itemStartPositions = new PopulateOnPathsWithItemsState.NodeItemSpawn[] { start };
+			}
 			// The bottom row clears an item that reaches it.
 			foreach (BoardNode node in board.BottomRowNodes)
 			{
@@ -209,7 +220,7 @@ public static class Boards
 				target.targetAnimationEffect = Effect<ParticleSystemsEffect>("ItemTargetEffect", 0.3f);
 			}
 		}
-		else if (kind == Kind.Paths)
+		if (kind == Kind.Paths || kind == Kind.PathItems)
 		{
 			// Each column is a path from its top node down; new gummies enter above it.
 			board.StartPathNodes = board.TopRowNodes;
@@ -223,14 +234,21 @@ public static class Boards
 			{
 				node.EnterPosition = Kit.Child(node.gameObject, "Enter", new Vector3(0f, 1f, 0f)).transform;
 			}
-			go.AddComponent<PopulateOnPathsBoardState>().DoFallAnimation = true;
+			if (kind == Kind.Paths)
+			{
+				go.AddComponent<PopulateOnPathsBoardState>().DoFallAnimation = true;
+			}
+			else
+			{
+				go.GetComponent<PopulateOnPathsWithItemsState>().DoFallAnimation = true;
+			}
 			go.AddComponent<DoFallsOnPathsBoardState>();
 		}
-		else
+		else if (kind != Kind.Items)
 		{
 			go.AddComponent<PopulateBoardState>();
 		}
-		if (kind != Kind.Paths)
+		if (kind != Kind.Paths && kind != Kind.PathItems)
 		{
 			go.AddComponent<DoFallsBoardState>();
 		}
