@@ -236,7 +236,8 @@ public class FlowRuleTests : FlowPlay
 	public void NextAfterTheLastLevelGoesBackToTheMap()
 	{
 		Start();
-		ToLevel(5);
+		ToLevel(6);
+		ScoreManager.Instance.ItemsRemoved = ScoreManager.Instance.ItemsGoal;
 		ScoreManager.Instance.MovesLeft = 1;
 		ScoreManager.Instance.CurrentScore = 600;
 		Move();
