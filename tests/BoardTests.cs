@@ -14,6 +14,7 @@ using States = BoardManager_SM.StateIDs;
 public partial class BoardTests : Play
 {
 	static BoardManager_SM B { get { return BoardManager_SM.Instance; } }
+	static ScoreManager Score { get { return ScoreManager.Instance; } }
 
 	/// <summary>
 	/// A new install from the main menu or level select into LEVEL_PLAY on level n, the boards
@@ -35,7 +36,6 @@ public partial class BoardTests : Play
 		Run("click Level" + n, "click PlayScreen_Play");
 		Assert.Equal(GameManager.StateIDs.LEVEL_PLAY, State);
 	}
-	static ScoreManager Score { get { return ScoreManager.Instance; } }
 
 	/// <summary>
 	/// A 7x7 layout with no match and no possible move: the kind at column c, row r is (c + 2r) mod 5.
@@ -205,24 +205,22 @@ public partial class BoardTests : Play
 	[Fact]
 	public void EveryPopulateVariantLeavesABoardWithNoMatchAndAMoveThenIdles()
 	{
+		// 1: a specific list, 2: plain, 4: with items, 5: on paths, 6: on paths with items.
+		foreach (int level in new[] { 1, 2, 4, 5, 6 })
 		{
-			// 1: a specific list, 2: plain, 4: with items, 5: on paths, 6: on paths with items.
-			foreach (int level in new[] { 1, 2, 4, 5, 6 })
-			{
-				Level(level);
-				Assert.Equal(States.IDLE, B.currentState);
-				Assert.All(B.BoardNodes, n => Assert.NotNull(n.CurrentGummy));
-				Assert.Equal(0, Combos());
-				Assert.NotEmpty(B.GetComponent<BasePreComboChecker>().GetPreCombo(B.BoardNodes));
-				Assert.Equal(level >= 4 && level != 5, B.BoardNodes.Any(n => n.CurrentGummy.IsItem()));
-				Run("key Escape");
-				Assert.Equal(GameManager.StateIDs.LEVEL_SELECT, GameManager.Instance.currentState);
-			}
-			// The tutorial's list is laid in order.
-			Run("click Level1", "click PlayScreen_Play");
-			Assert.Equal("D C S U D", Row('A'));
-			Assert.Equal("G G D C C", Row('B'));
+			Level(level);
+			Assert.Equal(States.IDLE, B.currentState);
+			Assert.All(B.BoardNodes, n => Assert.NotNull(n.CurrentGummy));
+			Assert.Equal(0, Combos());
+			Assert.NotEmpty(B.GetComponent<BasePreComboChecker>().GetPreCombo(B.BoardNodes));
+			Assert.Equal(level >= 4 && level != 5, B.BoardNodes.Any(n => n.CurrentGummy.IsItem()));
+			Run("key Escape");
+			Assert.Equal(GameManager.StateIDs.LEVEL_SELECT, GameManager.Instance.currentState);
 		}
+		// The tutorial's list is laid in order.
+		Run("click Level1", "click PlayScreen_Play");
+		Assert.Equal("D C S U D", Row('A'));
+		Assert.Equal("G G D C C", Row('B'));
 	}
 
 	// ------------------------------------------------------------------ 21. swap and undo
@@ -234,22 +232,21 @@ public partial class BoardTests : Play
 	public void ASwapWithNoMatchSlidesBackAndAMatchingSwapResolvesAndCostsAMove()
 	{
 		Level(2);
-		{
-			Lay(ThreeOnG);
-			Assert.Equal(15, Score.MovesLeft);
+		Lay(ThreeOnG);
+		Assert.Equal(15, Score.MovesLeft);
 
-			Run("drag 1 A right");
-			Assert.Equal("D G C S C C G", Row('A'));
-			Assert.Equal(15, Score.MovesLeft);
-			Assert.Equal(States.IDLE, B.currentState);
+		Run("drag 1 A right");
+		Assert.Contains("Changing to state: UNDO_MOVE", Log);
+		Assert.Equal("D G C S C C G", Row('A'));
+		Assert.Equal(15, Score.MovesLeft);
+		Assert.Equal(States.IDLE, B.currentState);
 
-			Run("drag 3 F down");
-			Assert.Equal(14, Score.MovesLeft);
-			Assert.Equal(30, Score.CurrentScore);
-			// The gumdrops went; what stood above them fell one row.
-			Assert.Equal("D G U D G C S", Row('G'));
-			Assert.Equal(States.IDLE, B.currentState);
-		}
+		Run("drag 3 F down");
+		Assert.Equal(14, Score.MovesLeft);
+		Assert.Equal(30, Score.CurrentScore);
+		// The gumdrops went; what stood above them fell one row.
+		Assert.Equal("D G U D G C S", Row('G'));
+		Assert.Equal(States.IDLE, B.currentState);
 	}
 
 	// ------------------------------------------------------------------ 22. matches
@@ -258,30 +255,28 @@ public partial class BoardTests : Play
 	public void FourFiveAndCrossingMatchesMakeTheirPowerGummiesAndLongMatchesScoreMore()
 	{
 		Level(2);
-		{
-			// Five cones down column 1 when 2E moves left: a super clear, 4 x 10 + 20.
-			Lay("1D U", "1F U", "1G U");
-			Run("drag 2 E left");
-			Assert.Equal(1, Count(Special.SUPER_CLEAR));
-			Assert.Equal(60, Score.CurrentScore);
-			Assert.All(B.BoardNodes, n => Assert.NotNull(n.CurrentGummy));
+		// Five cones down column 1 when 2E moves left: a super clear, 4 x 10 + 20.
+		Lay("1D U", "1F U", "1G U");
+		Run("drag 2 E left");
+		Assert.Equal(1, Count(Special.SUPER_CLEAR));
+		Assert.Equal(60, Score.CurrentScore);
+		Assert.All(B.BoardNodes, n => Assert.NotNull(n.CurrentGummy));
 
-			// Four springs down column 3: a horizontal striped gummy.
-			Lay("3E S", "3G S");
-			Run("drag 4 F left");
-			Assert.Equal(1, Count(Special.HORIZONTAL_CLEAR));
+		// Four springs down column 3: a horizontal striped gummy.
+		Lay("3E S", "3G S");
+		Run("drag 4 F left");
+		Assert.Equal(1, Count(Special.HORIZONTAL_CLEAR));
 
-			// Four doughnuts along row A: a vertical striped one.
-			Lay("2A D", "4A D", "3B D");
-			Run("drag 3 B up");
-			Assert.Equal(1, Count(Special.VERTICAL_CLEAR));
+		// Four doughnuts along row A: a vertical striped one.
+		Lay("2A D", "4A D", "3B D");
+		Run("drag 3 B up");
+		Assert.Equal(1, Count(Special.VERTICAL_CLEAR));
 
-			// Cubes along row C and down column 7 meeting at 7C: a block clear.
-			Lay("7A U", "7B U", "7D U", "5C U");
-			Run("drag 7 D up");
-			Assert.Equal(1, Count(Special.BLOCK_CLEAR));
-			Assert.Equal(11, Score.MovesLeft);
-		}
+		// Cubes along row C and down column 7 meeting at 7C: a block clear.
+		Lay("7A U", "7B U", "7D U", "5C U");
+		Run("drag 7 D up");
+		Assert.Equal(1, Count(Special.BLOCK_CLEAR));
+		Assert.Equal(11, Score.MovesLeft);
 	}
 
 	// ------------------------------------------------------------------ 23. specials
@@ -290,17 +285,15 @@ public partial class BoardTests : Play
 	public void AStripedGummyClearsItsRowABlockClearsItsSquareAndASpecialCaughtInAClearGoesOff()
 	{
 		Level(2);
-		{
-			// A horizontal striped gumdrop in the match clears row G; the vertical striped cone
-			// it catches at 5G clears column 5.
-			Lay("1G G-", "2G G", "3F G", "5G C|");
-			Assert.Equal("5A 5B 5C 5D 5E 5F 1G 2G 3G 4G 5G 6G 7G", Cleared("3F", "down"));
-			Until(States.IDLE);
+		// A horizontal striped gumdrop in the match clears row G; the vertical striped cone
+		// it catches at 5G clears column 5.
+		Lay("1G G-", "2G G", "3F G", "5G C|");
+		Assert.Equal("5A 5B 5C 5D 5E 5F 1G 2G 3G 4G 5G 6G 7G", Cleared("3F", "down"));
+		Until(States.IDLE);
 
-			// A block clear spring in the match on row D clears the square around 2D.
-			Lay("2D S+", "4E S");
-			Assert.Equal("1C 2C 3C 1D 2D 3D 4D 1E 2E 3E", Cleared("4E", "up"));
-		}
+		// A block clear spring in the match on row D clears the square around 2D.
+		Lay("2D S+", "4E S");
+		Assert.Equal("1C 2C 3C 1D 2D 3D 4D 1E 2E 3E", Cleared("4E", "up"));
 	}
 
 	// ------------------------------------------------------------------ 24. two specials
@@ -309,23 +302,21 @@ public partial class BoardTests : Play
 	public void TwoSpecialsSwappedTogetherClearACrossThreeLinesOrAFiveSquare()
 	{
 		Level(2);
-		{
-			// Stripe and stripe: the row and the column through 4D.
-			Lay("3D D-", "4D G|");
-			Assert.Equal("4A 4B 4C 1D 2D 3D 4D 5D 6D 7D 4E 4F 4G", Cleared("3D", "right"));
-			Until(States.IDLE);
+		// Stripe and stripe: the row and the column through 4D.
+		Lay("3D D-", "4D G|");
+		Assert.Equal("4A 4B 4C 1D 2D 3D 4D 5D 6D 7D 4E 4F 4G", Cleared("3D", "right"));
+		Until(States.IDLE);
 
-			// Stripe and block: the three rows through 4D.
-			Lay("3D D-", "4D G+");
-			Assert.Equal(string.Join(" ", "CDE".SelectMany(r => "1234567".Select(c => "" + c + r))), Cleared("3D", "right"));
-			Until(States.IDLE);
+		// Stripe and block: the three rows through 4D.
+		Lay("3D D-", "4D G+");
+		Assert.Equal(string.Join(" ", "CDE".SelectMany(r => "1234567".Select(c => "" + c + r))), Cleared("3D", "right"));
+		Until(States.IDLE);
 
-			// Block and block: the five by five square around 4D.
-			Lay("3D D+", "4D G+");
-			Assert.Equal(string.Join(" ", "BCDEF".SelectMany(r => "23456".Select(c => "" + c + r))), Cleared("3D", "right"));
-			Until(States.IDLE);
-			Assert.Equal(12, Score.MovesLeft);
-		}
+		// Block and block: the five by five square around 4D.
+		Lay("3D D+", "4D G+");
+		Assert.Equal(string.Join(" ", "BCDEF".SelectMany(r => "23456".Select(c => "" + c + r))), Cleared("3D", "right"));
+		Until(States.IDLE);
+		Assert.Equal(12, Score.MovesLeft);
 	}
 
 	// ------------------------------------------------------------------ 25. super clear
@@ -334,24 +325,22 @@ public partial class BoardTests : Play
 	public void ASuperClearTakesEveryGummyOfAColourPowersUpASpecialsColourAndWithAnotherClearsTheBoard()
 	{
 		Level(2);
-		{
-			// With the cube at 4D: every cube goes, and the super clear itself (now at 4D).
-			Lay("3D A*");
-			string cubes = string.Join(" ", B.BoardNodes.Where(n => n.CurrentGummy.GummyType == Type.CUBE || n.name.EndsWith("3D")).Select(n => n.name.Substring(9)));
-			Assert.Equal(cubes, Cleared("3D", "right"));
-			Until(States.IDLE);
+		// With the cube at 4D: every cube goes, and the super clear itself (now at 4D).
+		Lay("3D A*");
+		string cubes = string.Join(" ", B.BoardNodes.Where(n => n.CurrentGummy.GummyType == Type.CUBE || n.name.EndsWith("3D")).Select(n => n.name.Substring(9)));
+		Assert.Equal(cubes, Cleared("3D", "right"));
+		Until(States.IDLE);
 
-			// With a striped cube: every cube becomes a power gummy before they go off.
-			Lay("3D A*", "4D U-");
-			Swipe("3D", "right", States.DO_SPECIALS);
-			Assert.All(B.BoardNodes.Where(n => n.CurrentGummy.GummyType == Type.CUBE), n => Assert.NotEqual(Special.NONE, n.CurrentGummy.GummySpecial));
-			Until(States.IDLE);
+		// With a striped cube: every cube becomes a power gummy before they go off.
+		Lay("3D A*", "4D U-");
+		Swipe("3D", "right", States.DO_SPECIALS);
+		Assert.All(B.BoardNodes.Where(n => n.CurrentGummy.GummyType == Type.CUBE), n => Assert.NotEqual(Special.NONE, n.CurrentGummy.GummySpecial));
+		Until(States.IDLE);
 
-			// With another super clear: the whole board.
-			Lay("3D A*", "4D A*");
-			Assert.Equal(49, Cleared("3D", "right").Split(' ').Length);
-			Until(States.IDLE);
-		}
+		// With another super clear: the whole board.
+		Lay("3D A*", "4D A*");
+		Assert.Equal(49, Cleared("3D", "right").Split(' ').Length);
+		Until(States.IDLE);
 	}
 
 	// ------------------------------------------------------------------ 26. super gummies
@@ -360,36 +349,34 @@ public partial class BoardTests : Play
 	public void EachSuperGummyDroppedFromTheHudDoesItsEffectAndUsesAUnitAndAnUnownedOneOpensTheShop()
 	{
 		Level(2);
-		{
-			Lay();
-			Assert.Equal("3C 4C 5C 3D 4D 5D 3E 4E 5E", Dropped(Supers.Bomb, "4D"));
-			Until(States.IDLE);
-			Lay();
-			Assert.Equal("1D 2D 3D 4D 5D 6D 7D", Dropped(Supers.Cyborg, "4D"));
-			Until(States.IDLE);
-			Lay();
-			Assert.Equal("4A 4B 4C 4D 4E 4F 4G", Dropped(Supers.Ninja, "4D"));
-			Until(States.IDLE);
-			// The rainbow takes every gummy of the colour it lands on.
-			Lay();
-			Assert.Equal("5A 3B 1C 6C 4D 2E 7E 5F 3G", Dropped(Supers.Rainbow, "4D"));
-			Until(States.IDLE);
-			// The sheriff takes the place of the gummy and matches as a gumdrop.
-			Lay("3D G");
-			Assert.Equal("1D 2D 3D", Dropped(Supers.Sheriff, "2D"));
-			Until(States.IDLE);
-			// The magnet pulls the rest of its row in from the right.
-			Lay(ThreeOnG);
-			Run("drop " + Supers.Magnet + " 2 B");
-			Assert.Equal("C U D G C C G", Row('B'));
+		Lay();
+		Assert.Equal("3C 4C 5C 3D 4D 5D 3E 4E 5E", Dropped(Supers.Bomb, "4D"));
+		Until(States.IDLE);
+		Lay();
+		Assert.Equal("1D 2D 3D 4D 5D 6D 7D", Dropped(Supers.Cyborg, "4D"));
+		Until(States.IDLE);
+		Lay();
+		Assert.Equal("4A 4B 4C 4D 4E 4F 4G", Dropped(Supers.Ninja, "4D"));
+		Until(States.IDLE);
+		// The rainbow takes every gummy of the colour it lands on.
+		Lay();
+		Assert.Equal("5A 3B 1C 6C 4D 2E 7E 5F 3G", Dropped(Supers.Rainbow, "4D"));
+		Until(States.IDLE);
+		// The sheriff takes the place of the gummy and matches as a gumdrop.
+		Lay("3D G");
+		Assert.Equal("1D 2D 3D", Dropped(Supers.Sheriff, "2D"));
+		Until(States.IDLE);
+		// The magnet pulls the rest of its row in from the right.
+		Lay(ThreeOnG);
+		Run("drop " + Supers.Magnet + " 2 B");
+		Assert.Equal("C U D G C C G", Row('B'));
 
-			Assert.All(Assets.SuperGummies.SuperGummyAssets, s => Assert.Equal(0, SuperGummyManager.Instance.getCount(s.SuperGummyItemID)));
-			Assert.Null(UISuperGummyManager.instance.selectedSuperGummy);
-			Assert.Equal(15, Score.MovesLeft);
+		Assert.All(Assets.SuperGummies.SuperGummyAssets, s => Assert.Equal(0, SuperGummyManager.Instance.getCount(s.SuperGummyItemID)));
+		Assert.Null(UISuperGummyManager.instance.selectedSuperGummy);
+		Assert.Equal(15, Score.MovesLeft);
 
-			Run("drop bomb 4 D");
-			Assert.Equal(GameManager.StateIDs.LEVEL_SINGLE_ITEM_SHOP, GameManager.Instance.currentState);
-		}
+		Run("drop bomb 4 D");
+		Assert.Equal(GameManager.StateIDs.LEVEL_SINGLE_ITEM_SHOP, GameManager.Instance.currentState);
 	}
 
 	// ------------------------------------------------------------------ 27. hints
@@ -565,6 +552,7 @@ public partial class BoardTests : Play
 		// Another gummy, or the right one the wrong way, does not move.
 		Run("drag 2 B right", "drag 3 C down");
 		Assert.Equal(start, "ABCDE".Select(r => Row(r)).ToArray());
+		Assert.DoesNotContain("Changing to state: VALIDATE_MOVE", Log);
 		Assert.Equal(10, Score.MovesLeft);
 
 		// The gumdrop up to 3B lines up row B; cone, spring and cube drop in as scripted.
