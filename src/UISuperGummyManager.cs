@@ -3,8 +3,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The HUD frame of super gummies ("HUD_GummyFrame"). It lists the level's super gummies with the
-/// counts the player owns and lets one be dragged onto a board piece: DragStart on a menu item,
-/// then DragDrop on a board node or DragCancel. A drop on a piece places a copy of the super's
+/// counts the player owns and lets one be dragged onto a board piece: a press on a menu item starts
+/// the drag (DragStart), the drags carry the super and the release drops it on the board node under
+/// it (DragDrop) or cancels (DragCancel). A drop on a piece places a copy of the super's
 /// prefab there, uses one owned unit and raises onSuperGummyDragDrop; the board then runs the super,
 /// which calls ClearSelection when it is done. Picking a super the player owns none of raises
 /// onSuperGummyNotOwned instead.
@@ -13,7 +14,13 @@ public class UISuperGummyManager : MonoBehaviour
 {
 	public static UISuperGummyManager instance;
 
-	public bool isTutorial = false;
+	/// <summary>
+	/// A level whose board is run by the tutorial's idle state is a tutorial.
+	/// </summary>
+	public bool isTutorial
+	{
+		get { return BoardManager_SM.Instance != null && BoardManager_SM.Instance.GetComponent<IdleTutorialBoardState>() != null; }
+	}
 	/// <summary>
 	/// Set by the idle board states; drags start and drop only while it is on.
 	/// </summary>
@@ -23,6 +30,10 @@ public class UISuperGummyManager : MonoBehaviour
 	/// </summary>
 	public List<string> tutorialExcludeList = new List<string>();
 	public string canWeHelpAnimationName = "CanWeHelp";
+	/// <summary>
+	/// Half a board node's width in world units: a release this near a node's centre drops there.
+	/// </summary>
+	public float nodeReach = 0.5f;
 
 	public List<UISuperGummyMenuItem> menuItems = new List<UISuperGummyMenuItem>();
 	public UISuperGummyMenuItem currentMenuItem;
@@ -34,6 +45,8 @@ public class UISuperGummyManager : MonoBehaviour
 	public List<EventDelegate> onSuperGummyDragDrop = new List<EventDelegate>();
 	public List<EventDelegate> onSuperGummyDragCanceled = new List<EventDelegate>();
 	public List<EventDelegate> onSuperGummyNotOwned = new List<EventDelegate>();
+
+	private bool dragging = false;
 
 	void Awake()
 	{
@@ -81,6 +94,7 @@ public class UISuperGummyManager : MonoBehaviour
 			}
 			UISuperGummyMenuItem item = (UISuperGummyMenuItem)Instantiate(asset);
 			item.transform.parent = transform;
+			item.gameObject.AddComponent<UISuperGummyMenuItemTouch>().manager = this;
 			menuItems.Add(item);
 		}
 		UpdatedUnitCounts();
@@ -124,7 +138,32 @@ public class UISuperGummyManager : MonoBehaviour
 		{
 			piece.Init(null);
 		}
+		dragging = true;
 		EventDelegate.Execute(onSuperGummyDragStart);
+	}
+
+	/// <summary>
+	/// Carries the dragged super with the finger (the drag taken in world units).
+	/// </summary>
+	public void DragMove(Vector2 delta)
+	{
+		if (dragging)
+		{
+			selectedSuperGummy.transform.position += (Vector3)delta;
+		}
+	}
+
+	/// <summary>
+	/// Drops the dragged super on the board node under it; off the board the drag is cancelled.
+	/// </summary>
+	public void DragRelease()
+	{
+		if (!dragging)
+		{
+			return;
+		}
+		Vector3 at = selectedSuperGummy.transform.position;
+		DragDrop(System.Array.Find(BoardManager_SM.Instance.BoardNodes, n => Mathf.Abs(n.transform.position.x - at.x) <= nodeReach && Mathf.Abs(n.transform.position.y - at.y) <= nodeReach));
 	}
 
 	/// <summary>
@@ -136,6 +175,7 @@ public class UISuperGummyManager : MonoBehaviour
 		{
 			return;
 		}
+		dragging = false;
 		if (!DragEnabled || node == null || node.CurrentGummy == null)
 		{
 			DragCancel();

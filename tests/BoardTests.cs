@@ -161,17 +161,26 @@ public partial class BoardTests : Play
 	}
 
 	/// <summary>
-	/// Drags a super gummy from the HUD onto a node as the Player's drop does, and returns the
-	/// nodes it emptied as Cleared does.
+	/// Drags a super gummy from the HUD onto a node with touches, as the Player's drop does, and
+	/// returns the nodes it emptied as Cleared does.
 	/// </summary>
 	static string Dropped(string super, string at)
 	{
-		UISuperGummyManager hud = UISuperGummyManager.instance;
-		hud.DragStart(hud.menuItems.First(i => i.SuperGummyItemID == super));
-		Game.Frames(1);
-		hud.DragDrop(N(at));
+		Carry(super, N(at).transform.position);
 		Until(States.DO_REMOVES);
 		return Cleared();
+	}
+
+	/// <summary>
+	/// Presses a super gummy's HUD item, drags it to a point and releases it there.
+	/// </summary>
+	static void Carry(string super, Vector3 to)
+	{
+		GameObject item = UISuperGummyManager.instance.menuItems.First(i => i.SuperGummyItemID == super).gameObject;
+		item.SendMessage("OnPress", true);
+		Game.Frames(1);
+		item.SendMessage("OnDrag", (Vector2)(to - item.transform.position));
+		item.SendMessage("OnPress", false);
 	}
 
 	static string Cleared()
@@ -377,6 +386,16 @@ public partial class BoardTests : Play
 
 		Run("drop bomb 4 D");
 		Assert.Equal(GameManager.StateIDs.LEVEL_SINGLE_ITEM_SHOP, GameManager.Instance.currentState);
+	}
+
+	[Fact]
+	public void ASuperGummyReleasedOffTheBoardIsCancelledAndKept()
+	{
+		Level(2);
+		Carry(Supers.Bomb, N("1D").transform.position + Vector3.left);
+		Assert.Null(UISuperGummyManager.instance.selectedSuperGummy);
+		Assert.Equal(1, SuperGummyManager.Instance.getCount(Supers.Bomb));
+		Assert.Equal(States.IDLE, B.currentState);
 	}
 
 	// ------------------------------------------------------------------ 27. hints

@@ -47,10 +47,10 @@ public static class Assets
 
 		SuperGummies = Kit.Asset<SuperGummyList>("SuperGummyList");
 		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Bomb, "Fat Boy", "Blows up the gummies around it.", 99));
-		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Cyborg, "Ion", "Drops bombs on gummies of one kind.", 99));
+		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Cyborg, "Ion", "Clears the row it lands on.", 99));
 		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Magnet, "Cobalt", "Pulls the gummies of a row aside.", 99));
-		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Ninja, "Ninjaro", "Slices the gummies around it.", 99));
-		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Rainbow, "Prism", "Turns gummies into its colour.", 99));
+		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Ninja, "Ninjaro", "Slices through the column it lands on.", 99));
+		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Rainbow, "Prism", "Clears every gummy of the colour it lands on.", 99));
 		SuperGummies.SuperGummyAssets.Add(MenuItem(Supers.Sheriff, "Sheriff Larry", "Takes the place of any gummy.", 99));
 
 		MultiPacks = Kit.Asset<SuperGummyList>("MultiPackList");

@@ -477,12 +477,11 @@ public static class Game
 		{
 			return "the HUD takes no super gummy now (board: " + BoardManager_SM.Instance.currentState + ")";
 		}
-		hud.DragStart(item);
-		if (hud.selectedSuperGummy != null)
-		{
-			Frames(1);
-			hud.DragDrop(node);
-		}
+		// Touches as NGUI sends them: a press on the HUD item, a drag to the node, the release there.
+		item.gameObject.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Frames(1);
+		item.gameObject.SendMessage("OnDrag", (Vector2)(node.transform.position - item.transform.position), SendMessageOptions.DontRequireReceiver);
+		item.gameObject.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		Settle(0.5f);
 		return string.Empty;
 	}
