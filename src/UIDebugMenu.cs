@@ -386,11 +386,11 @@ public class UIDebugMenu : MonoBehaviour
 				}
 			}
 
-			// While the timer runs, a match reopens the window every frame until the queue is
-			// cleared.
+			// A match opens the window once; the taps are dropped so it can be closed at once.
 			if(success)
 			{
 				OpenDebugWindow();
+				sequenceQueue.Clear();
 			}
 
 			// Once the time runs out, drop the taps and pin the timer at zero so Update stops

@@ -123,6 +123,7 @@ public class ShopTests : Play
 
 		Run("click SingleItem_Close");
 		Assert.Equal(GameManager.StateIDs.SWAG_MENU, State);
+		Assert.True(Shown("Icon_Swag.Hat.TopHat"));
 		Run("click SS_Done");
 		Assert.Equal(GameManager.StateIDs.LEVEL_PLAY, State);
 		foreach (BoardNode node in BoardManager_SM.Instance.BoardNodes)
@@ -294,9 +295,6 @@ public class ShopTests : Play
 	[Fact]
 	public void FacebookLoginBringsTheMessageBadgeTheMessagesAndFriendPictures()
 	{
-		string picture = System.IO.Path.Combine(Folder, "friend.png");
-		System.IO.File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47 });
-		FB.Graph.PictureUrl = new System.Uri(picture).AbsoluteUri;
 		Start();
 		Assert.Equal("0", Text("MessageCount"));
 
@@ -308,8 +306,8 @@ public class ShopTests : Play
 		Run("click Facebook_Close");
 		Assert.False(Shown("FacebookScreen"));
 
-		Until(() => FacebookManager.instance.friendsImages.Count == 3);
-		Assert.Equal(new System.Uri(picture).AbsoluteUri, FacebookManager.instance.friendsImages["100000000000103"].name);
+		Assert.Equal(3, FacebookManager.instance.friendsImages.Count);
+		Assert.Equal(FB.Graph.PictureUrl, FacebookManager.instance.friendsImages["100000000000103"].name);
 	}
 
 	[Fact]
@@ -340,7 +338,7 @@ public class ShopTests : Play
 		Run("click D1", "click D2", "click D3", "click D4");
 		Assert.True(Shown("Debug_Window"));
 
-		Run("wait 1", "click Debug_Close");
+		Run("click Debug_Close");
 		Assert.False(Shown("Debug_Window"));
 		Run("click Debug_Open");
 		Assert.True(Shown("Debug_Window"));

@@ -32,8 +32,8 @@ public class FBGraph
 
 	public bool LoggedIn;
 	public int AppActivations;
-	// Where the graph says profile pictures are; nothing answers there unless the host points it somewhere.
-	public string PictureUrl = "file:///nonexistent/facebook-picture.png";
+	// Where the graph says profile pictures are: a blank picture shipped beside the stand-in.
+	public string PictureUrl = new Uri(System.IO.Path.Combine(AppContext.BaseDirectory, "Facebook", "blank-picture.png")).AbsoluteUri;
 	public User Me = new User("100000000000101", "Sam", "Player");
 	public List<User> Friends = new List<User>
 	{
@@ -71,6 +71,7 @@ public class FBGraph
 			return Fail("the user is not logged in");
 		IEnumerable<User> targets = to == null ? Friends : Friends.Where(f => to.Contains(f.id));
 		List<Request> sent = targets.Select(f => Add(Me, f, message, data)).ToList();
+		UnityEngine.Debug.Log("Facebook: app request to " + string.Join(", ", sent.Select(r => r.to.name)) + ": " + message);
 		if (sent.Count == 0)
 			return Fail("no recipient among the user's friends");
 		return Ok(new { request = sent[0].id.Split('_')[0], to = sent.Select(r => r.to.id).ToArray() });

@@ -33,7 +33,7 @@ public static class Game
 		"  wait SECONDS               let the game run\n" +
 		"  board                      the board as letters\n" +
 		"  hint                       a swap that makes a match\n" +
-		"  state                      game and board state, coins, lives, score, moves/time left\n" +
+		"  state                      game and board state, coins, lives, score, moves/time left, Facebook\n" +
 		"  buttons                    the objects that can be tapped now\n" +
 		"  show [NAME]                the texts on screen (under NAME)\n" +
 		"  quit                       leave";
@@ -101,10 +101,15 @@ public static class Game
 	}
 
 	/// <summary>
-	/// True while the game is between screens or the board is resolving a move.
+	/// True while a web request is pending, the game is between screens or the board is resolving a
+	/// move.
 	/// </summary>
 	public static bool Busy()
 	{
+		if (WWW.Pending)
+		{
+			return true;
+		}
 		GameManager game = GameManager.Instance;
 		if (game == null)
 		{
@@ -220,11 +225,27 @@ public static class Game
 	// ------------------------------------------------------------------ taps
 
 	/// <summary>
-	/// Every active object in the scene.
+	/// Every active object in the scene that is on screen.
 	/// </summary>
 	static IEnumerable<GameObject> Active()
 	{
-		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(OnScreen);
+	}
+
+	/// <summary>
+	/// False under a panel whose fly-out has played (its out clip holds until it flies in again).
+	/// </summary>
+	static bool OnScreen(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			UIFlyInOut fly = t.GetComponent<UIFlyInOut>();
+			if (fly != null && fly.UseAnimation && fly.target != null && fly.target.animation != null && fly.target.animation.IsPlaying(fly.AnimationOutName))
+			{
+				return false;
+			}
+		}
+		return true;
 	}
 
 	/// <summary>
@@ -565,12 +586,18 @@ public static class Game
 		{
 			special = "$";
 		}
+		// The hint plays the Lit animation on a possible move's gummies.
+		if (g.animation != null && g.animation.IsPlaying(g.AnimationPrefix + "Lit"))
+		{
+			type = type.ToLowerInvariant();
+		}
 		return type + special;
 	}
 
 	/// <summary>
 	/// The renderer stand-in: columns 1.., rows A.. from the top; D G C S U the gummy kinds,
-	/// - | + * striped, block and super clear, V a virus item, $ a super gummy, ## a blocked node.
+	/// - | + * striped, block and super clear, V a virus item, $ a super gummy, ## a blocked node;
+	/// lower case a gummy the hint lights.
 	/// </summary>
 	public static string BoardText()
 	{
@@ -632,6 +659,11 @@ public static class Game
 			{
 				text.Append("  items: " + score.ItemsRemoved + "/" + score.ItemsGoal);
 			}
+		}
+		FacebookManager facebook = FacebookManager.instance;
+		if (facebook != null && facebook.IsLoggedIn())
+		{
+			text.Append("\nfacebook: " + facebook.friendsData.Count + " friends, " + facebook.friendsImages.Count + " pictures in");
 		}
 		text.Append("\nsuper gummies:");
 		foreach (UISuperGummyMenuItem item in SuperGummyManager.Instance.superGummyList.SuperGummyAssets)

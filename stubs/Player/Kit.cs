@@ -148,6 +148,8 @@ public static class Kit
 		fly.AnimationOutName = go.name + "_Out";
 		fly.target = go;
 		Clips(go, 0.25f, fly.AnimationInName, fly.AnimationOutName);
+		// The out clip holds its last frame, off screen, until the panel flies in again.
+		go.animation[fly.AnimationOutName].wrapMode = WrapMode.ClampForever;
 		return fly;
 	}
 

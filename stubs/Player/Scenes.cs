@@ -352,8 +352,7 @@ public static class Scenes
 		messages.readySetGoMessage = ReadySetGo(messagesGo);
 
 		Hud(ui);
-		Kit.Fly(Kit.Go("Btn_Back", ui));
-		Kit.Button(ui, "HUD_SwagButton");
+		Kit.Button(Kit.Fly(Kit.Go("Btn_Back", ui)).gameObject, "HUD_SwagButton");
 
 		GameObject gummyFrame = Kit.Go("HUD_GummyFrame", ui);
 		Kit.Fly(gummyFrame);
@@ -522,13 +521,14 @@ public static class Scenes
 	{
 		GameObject ui = Kit.Go("SwagScreen");
 		GameObject menuGo = Kit.Go("SwagMenu", ui);
-		Kit.Fly(menuGo);
+		UIFlyInOut fly = Kit.Fly(menuGo);
+		menuGo.animation.GetClip(fly.AnimationInName).AddEvent(new AnimationEvent { functionName = "ShowIcons" });
 		UISwagMenuManager menu = menuGo.AddComponent<UISwagMenuManager>();
 		menu.swagList = Assets.SwagList;
 		menu.iconGrid = Kit.Go("SwagIcons", menuGo).AddComponent<UIGrid>();
-		Kit.Button(ui, "SS_Done");
-		Kit.Button(ui, "AddCoins_Btn");
-		Kit.Button(ui, "FreeCoins");
+		Kit.Button(menuGo, "SS_Done");
+		Kit.Button(menuGo, "AddCoins_Btn");
+		Kit.Button(menuGo, "FreeCoins");
 	}
 
 	static void BuildMovie()

@@ -89,7 +89,7 @@ namespace UnityEngine
 		{
 			var s = this[animation];
 			if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
-			foreach (var o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) o.enabled = false;
+			foreach (var o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0f; }
 			queue.RemoveAll(q => mode == PlayMode.StopAll || q.Key.layer == s.layer);
 			// A playing state is not rewound; a stopped one starts from its (rewound or set) time.
 			if (!s.enabled) s.fresh = true;

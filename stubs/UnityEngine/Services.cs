@@ -16,11 +16,20 @@ namespace UnityEngine
 		readonly Task<byte[]> task;
 		string err;
 
+		static readonly List<WWW> open = new List<WWW>();
+
 		public WWW(string url)
 		{
 			this.url = url;
 			task = Task.Run(() => Fetch(url));
+			lock (open) open.Add(this);
 		}
+
+		/// <summary>
+		/// For the host: true while a request is under way, and once more after one finishes, so that
+		/// the game gets frames to read the reply.
+		/// </summary>
+		public static bool Pending { get { lock (open) return open.RemoveAll(w => w.isDone) > 0 || open.Count > 0; } }
 
 		async Task<byte[]> Fetch(string url)
 		{
