@@ -25,6 +25,7 @@ public abstract class Play : IDisposable
 		Records = Path.Combine(Folder, "records");
 		FB.Graph = new FBGraph();
 		Unibiller.TestPaid = false;
+		Application.platform = RuntimePlatform.WindowsEditor;
 		MasterAudio.Calls.Clear();
 		Api = new ApiServer(0, Records, ApiServer.DefaultCodesFile).Start();
 		Game.Setup(Path.Combine(Folder, "prefs.txt"), Api.BaseAddress);
@@ -34,6 +35,7 @@ public abstract class Play : IDisposable
 	{
 		Frame.Reset();
 		Unibiller.TestPaid = false;
+		Application.platform = RuntimePlatform.WindowsEditor;
 		Api.Stop();
 		PlayerPrefs.FilePath = null;
 		Directory.Delete(Folder, true);

@@ -430,23 +430,23 @@ public class ShopTests : Play
 	}
 
 	/// <summary>
-	/// Off Android the referral plug-in makes no bridge calls and answers empty metadata; the
-	/// strap stays one object across scenes and passes on the native side's callback.
+	/// On Android the referral debug panel's buttons reach the referral library, and its test
+	/// referral comes back through the native callback and the metadata getters, across scenes.
 	/// </summary>
 	[Fact]
-	public void ReferralTrackingKeepsOneStrapThatPassesOnTheNativeCallback()
+	public void ReferralDebugPanelTracksEventsAndShowsATestReferral()
 	{
+		Application.platform = RuntimePlatform.Android;
 		Start();
-		YozioStrap strap = YozioStrap.instance;
-		Assert.Equal(string.Empty, strap.intentMetaData);
-		string received = null;
-		strap.onMetaDataCallback = delegate(string data) { received = data; };
-		Run("click Intro_Btn_Play");
-		Assert.Same(strap, YozioStrap.instance);
-		strap.TrackEvent("Rated");
-
-		GameObject.Find("YozioStrap").SendMessage("YozioMetaDataCallback", "campaign=test");
-		Assert.Equal("campaign=test", received);
+		Run("click Intro_Btn_Play", "press Signup Event", "press Pay Event", "press Rated Event", "press Test Refferal", "press Get InstallMetadata");
+		Assert.Contains("Yozio: trackSignUp()", Log);
+		Assert.Contains("Yozio: trackPayment(9.99)", Log);
+		Assert.Contains("Yozio: trackEvent(Rated, 0)", Log);
+		string shown = Game.Run("show");
+		Assert.Contains("GUI: callback: __y=1&__ysurl=rm.c.d&campaign=internalTestRefferal", shown);
+		Assert.Contains("GUI: install: __y: 1, __ysurl: rm.c.d, campaign: internalTestRefferal", shown);
+		Assert.Contains("GUI: as url: __y=1&__ysurl=rm.c.d&campaign=internalTestRefferal", shown);
+		Assert.Contains("GUI: as JSON: {\"__y\":\"1\",\"__ysurl\":\"rm.c.d\",\"campaign\":\"internalTestRefferal\"}", shown);
 	}
 
 	[Fact]

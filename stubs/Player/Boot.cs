@@ -92,7 +92,11 @@ public static class Boot
 		Kit.Go("SwagManager", go).AddComponent<SwagManager>().swagObjectList = Assets.SwagList;
 		Kit.Go("UniRate", go).AddComponent<UniRate>();
 
-		// Named as the native side's UnitySendMessage target; it keeps itself across loads.
-		Kit.Go("YozioStrap").AddComponent<YozioStrap>();
+		// Named as the native side's UnitySendMessage target; it keeps itself across loads, and the
+		// referral debug panel with it. On Android the referral library's stand-in answers the plugin.
+		GameObject yozio = Kit.Go("YozioStrap");
+		yozio.AddComponent<YozioStrap>();
+		yozio.AddComponent<YozioDebug>();
+		AndroidJavaClass.Registered[YozioAndroid.ClassName] = new YozioAndroid().Call;
 	}
 }

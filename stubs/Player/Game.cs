@@ -35,6 +35,7 @@ public static class Game
 		"  hint                       a swap that makes a match\n" +
 		"  state                      game and board state, coins, lives, score, moves/time left\n" +
 		"  buttons                    the objects that can be tapped now\n" +
+		"  press TEXT                 press the GUI button showing TEXT (e.g. press Test Refferal)\n" +
 		"  show [NAME]                the texts on screen (under NAME)\n" +
 		"  quit                       leave";
 
@@ -192,6 +193,8 @@ public static class Game
 				return Show(string.Join(" ", args));
 			case "click":
 				return Click(string.Join(" ", args));
+			case "press":
+				return Press(string.Join(" ", args));
 			case "drag":
 				return Drag(Arg(args, 0, "COL"), Arg(args, 1, "ROW"), Arg(args, 2, "DIR"));
 			case "drop":
@@ -292,6 +295,20 @@ public static class Game
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		Settle(0.5f);
+		return string.Empty;
+	}
+
+	/// <summary>
+	/// A press of the GUI button drawn with this text: it returns true in the next OnGUI pass.
+	/// </summary>
+	public static string Press(string text)
+	{
+		if (!GUI.Buttons.Contains(text))
+		{
+			return "no active GUI button '" + text + "' (GUI buttons: " + string.Join(", ", GUI.Buttons) + ")";
+		}
+		GUI.Press(text);
 		Settle(0.5f);
 		return string.Empty;
 	}
@@ -399,6 +416,10 @@ public static class Game
 			{
 				lines.Add(go.name + " (input): " + input.value);
 			}
+		}
+		if (path.Length == 0)
+		{
+			lines.AddRange(GUI.Labels.Select(l => "GUI: " + l));
 		}
 		return lines.Count == 0 ? "no text" : string.Join("\n", lines);
 	}

@@ -22,8 +22,9 @@ public static class Program
 				case "--port": port = int.Parse(value); i++; break;
 				case "--seed": UnityEngine.Random.seed = int.Parse(value); i++; break;
 				case "--fast": Game.RealTime = false; break;
+				case "--platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), value, true); i++; break;
 				default:
-					Console.Error.WriteLine("usage: Player [--prefs FILE] [--records FOLDER] [--port N] [--seed N] [--fast]");
+					Console.Error.WriteLine("usage: Player [--prefs FILE] [--records FOLDER] [--port N] [--seed N] [--fast] [--platform Android]");
 					return 2;
 			}
 		}

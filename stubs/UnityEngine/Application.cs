@@ -43,7 +43,8 @@ namespace UnityEngine
 		public static bool QuitRequested { get; set; }
 		public static void Quit() { QuitRequested = true; PlayerPrefs.Save(); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
+		// Host: the platform the game runs on (the editor unless set).
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsEditor;
 		public static int targetFrameRate { get; set; } = -1;
 	}
 

@@ -42,6 +42,7 @@ namespace UnityEngine
 				if (b.started && b.isActiveAndEnabled && !b.destroyed) Messages.Call(b, "LateUpdate");
 			foreach (var c in tickers.ToArray())
 				if (!c.destroyed && c.go.activeInHierarchy && (!(c is Behaviour) || ((Behaviour)c).enabled)) c.Tick(Time.deltaTime);
+			GUI.BeginPass();
 			foreach (var b in behaviours.ToArray())
 				if (b.started && b.isActiveAndEnabled && !b.destroyed) Messages.Call(b, "OnGUI");
 			DestroyDue();
@@ -66,6 +67,7 @@ namespace UnityEngine
 			later.Clear();
 			Time.Clear();
 			Input.Clear();
+			GUI.Clear();
 			Application.loadedLevelName = "";
 			Application.QuitRequested = false;
 		}

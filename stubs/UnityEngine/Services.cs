@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW (real HTTP GET and file://), Social (local user), Advertisements (blank ad), AndroidJava* (no device) and IMGUI (no renderer).
+// Stand-in for Unity's WWW (real HTTP GET and file://), Social (local user), Advertisements (blank ad), AndroidJava* (no device; the Unity player's activity, registered class stand-ins) and IMGUI (host-pressed buttons, readable labels).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -88,10 +88,25 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		public static bool Button(Rect position, string text) { return false; }
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
-		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
+		static HashSet<string> pressed = new HashSet<string>(), down = new HashSet<string>();
+
+		/// <summary>The texts of the buttons and labels drawn in the last OnGUI pass.</summary>
+		public static readonly List<string> Buttons = new List<string>(), Labels = new List<string>();
+
+		// Host: the button with this text is pressed in the next OnGUI pass only.
+		public static void Press(string text) { pressed.Add(text); }
+		internal static void BeginPass()
+		{
+			down = pressed;
+			pressed = new HashSet<string>();
+			Buttons.Clear();
+			Labels.Clear();
+		}
+		internal static void Clear() { BeginPass(); down.Clear(); }
+		public static bool Button(Rect position, string text) { Buttons.Add(text); return down.Contains(text); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
+		public static void Label(Rect position, string text) { Labels.Add(text); }
+		public static void Label(Rect position, string text, GUIStyle style) { Label(position, text); }
 	}
 
 	public class AndroidJavaObject : IDisposable
@@ -101,17 +116,31 @@ namespace UnityEngine
 		protected void Log(string member, object[] args) { Debug.Log("Android (no device): " + className + "." + member + "(" + string.Join(", ", args ?? new object[0]) + ")"); }
 		public void Call(string methodName, params object[] args) { Log(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return default(T); }
-		public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return default(T); }
+		public void CallStatic(string methodName, params object[] args) { CallStatic<object>(methodName, args); }
+		public T CallStatic<T>(string methodName, params object[] args)
+		{
+			Func<string, object[], object> java;
+			if (AndroidJavaClass.Registered.TryGetValue(className, out java)) return (T)java(methodName, args);
+			Log(methodName, args);
+			return default(T);
+		}
 		public T Get<T>(string fieldName) { Log(fieldName, null); return default(T); }
 		public void Set<T>(string fieldName, T val) { Log(fieldName, new object[] { val }); }
-		public T GetStatic<T>(string fieldName) { Log(fieldName, null); return default(T); }
+		public T GetStatic<T>(string fieldName)
+		{
+			Log(fieldName, null);
+			// The Unity player's class hands out the running activity.
+			if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity") return (T)(object)new AndroidJavaObject("com.unity3d.player.UnityPlayerActivity");
+			return default(T);
+		}
 		public void SetStatic<T>(string fieldName, T val) { Log(fieldName, new object[] { val }); }
 		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
+		// Host: stand-ins of Java classes by name; CallStatic on such a class is answered by its (method, args) => result.
+		public static readonly Dictionary<string, Func<string, object[], object>> Registered = new Dictionary<string, Func<string, object[], object>>();
 		public AndroidJavaClass(string className) : base(className) { }
 	}
 }
