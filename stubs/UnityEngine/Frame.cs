@@ -57,10 +57,10 @@ namespace UnityEngine
 			foreach (var d in due) Kill(d.Key);
 		}
 
-		// Destroys every scene object at once and clears time, pending loads, input and coroutines.
+		// Destroys every scene object and prefab at once and clears time, pending loads, input and coroutines.
 		public static void Reset()
 		{
-			foreach (var go in objects.Where(g => (object)g.tr.parentT == null && !g.prefab).ToArray()) Kill(go);
+			foreach (var go in objects.Where(g => (object)g.tr.parentT == null).ToArray()) Kill(go);
 			Coroutines.all.Clear();
 			destroys.Clear();
 			invokes.Clear();
