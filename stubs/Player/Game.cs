@@ -21,6 +21,8 @@ public static class Game
 
 	static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 	static double nextFrame;
+	// A reply takes wall time: while one is awaited, frames are paced as in real time.
+	static bool awaitingWeb;
 
 	public const string Help =
 		"commands:\n" +
@@ -69,7 +71,7 @@ public static class Game
 	{
 		for (int i = 0; i < count; i++)
 		{
-			if (RealTime)
+			if (RealTime || awaitingWeb)
 			{
 				double now = clock.Elapsed.TotalSeconds;
 				nextFrame = Math.Max(nextFrame + FrameTime, now);
@@ -99,6 +101,7 @@ public static class Game
 			Frames(6);
 			waited += 6 * FrameTime;
 		}
+		awaitingWeb = false;
 	}
 
 	/// <summary>
@@ -107,7 +110,8 @@ public static class Game
 	/// </summary>
 	public static bool Busy()
 	{
-		if (WWW.Pending)
+		awaitingWeb = WWW.Pending;
+		if (awaitingWeb)
 		{
 			return true;
 		}
