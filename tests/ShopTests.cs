@@ -123,6 +123,7 @@ public class ShopTests : Play
 
 		Run("click SingleItem_Close");
 		Assert.Equal(GameManager.StateIDs.SWAG_MENU, State);
+		Assert.True(Shown("Icon_Swag.Hat.TopHat"));
 		Run("click SS_Done");
 		Assert.Equal(GameManager.StateIDs.LEVEL_PLAY, State);
 		foreach (BoardNode node in BoardManager_SM.Instance.BoardNodes)
@@ -294,9 +295,6 @@ public class ShopTests : Play
 	[Fact]
 	public void FacebookLoginBringsTheMessageBadgeTheMessagesAndFriendPictures()
 	{
-		string picture = System.IO.Path.Combine(Folder, "friend.png");
-		System.IO.File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47 });
-		FB.Graph.PictureUrl = new System.Uri(picture).AbsoluteUri;
 		Start();
 		Assert.Equal("0", Text("MessageCount"));
 
@@ -308,8 +306,8 @@ public class ShopTests : Play
 		Run("click Facebook_Close");
 		Assert.False(Shown("FacebookScreen"));
 
-		Until(() => FacebookManager.instance.friendsImages.Count == 3);
-		Assert.Equal(new System.Uri(picture).AbsoluteUri, FacebookManager.instance.friendsImages["100000000000103"].name);
+		Assert.Equal(3, FacebookManager.instance.friendsImages.Count);
+		Assert.Equal(FB.Graph.PictureUrl, FacebookManager.instance.friendsImages["100000000000103"].name);
 	}
 
 	[Fact]
@@ -340,7 +338,7 @@ public class ShopTests : Play
 		Run("click D1", "click D2", "click D3", "click D4");
 		Assert.True(Shown("Debug_Window"));
 
-		Run("wait 1", "click Debug_Close");
+		Run("click Debug_Close");
 		Assert.False(Shown("Debug_Window"));
 		Run("click Debug_Open");
 		Assert.True(Shown("Debug_Window"));
@@ -430,23 +428,23 @@ public class ShopTests : Play
 	}
 
 	/// <summary>
-	/// Off Android the referral plug-in makes no bridge calls and answers empty metadata; the
-	/// strap stays one object across scenes and passes on the native side's callback.
+	/// On Android the referral debug panel's buttons reach the referral library, and its test
+	/// referral comes back through the native callback and the metadata getters, across scenes.
 	/// </summary>
 	[Fact]
-	public void ReferralTrackingKeepsOneStrapThatPassesOnTheNativeCallback()
+	public void ReferralDebugPanelTracksEventsAndShowsATestReferral()
 	{
+		Application.platform = RuntimePlatform.Android;
 		Start();
-		YozioStrap strap = YozioStrap.instance;
-		Assert.Equal(string.Empty, strap.intentMetaData);
-		string received = null;
-		strap.onMetaDataCallback = delegate(string data) { received = data; };
-		Run("click Intro_Btn_Play");
-		Assert.Same(strap, YozioStrap.instance);
-		strap.TrackEvent("Rated");
-
-		GameObject.Find("YozioStrap").SendMessage("YozioMetaDataCallback", "campaign=test");
-		Assert.Equal("campaign=test", received);
+		Run("click Intro_Btn_Play", "press Signup Event", "press Pay Event", "press Rated Event", "press Test Refferal", "press Get InstallMetadata");
+		Assert.Contains("Yozio: trackSignUp()", Log);
+		Assert.Contains("Yozio: trackPayment(9.99)", Log);
+		Assert.Contains("Yozio: trackEvent(Rated, 0)", Log);
+		string shown = Game.Run("show");
+		Assert.Contains("GUI: callback: __y=1&__ysurl=rm.c.d&campaign=internalTestRefferal", shown);
+		Assert.Contains("GUI: install: __y: 1, __ysurl: rm.c.d, campaign: internalTestRefferal", shown);
+		Assert.Contains("GUI: as url: __y=1&__ysurl=rm.c.d&campaign=internalTestRefferal", shown);
+		Assert.Contains("GUI: as JSON: {\"__y\":\"1\",\"__ysurl\":\"rm.c.d\",\"campaign\":\"internalTestRefferal\"}", shown);
 	}
 
 	[Fact]

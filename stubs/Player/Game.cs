@@ -21,6 +21,8 @@ public static class Game
 
 	static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 	static double nextFrame;
+	// A reply takes wall time: while one is awaited, frames are paced as in real time.
+	static bool awaitingWeb;
 
 	public const string Help =
 		"commands:\n" +
@@ -33,8 +35,9 @@ public static class Game
 		"  wait SECONDS               let the game run\n" +
 		"  board                      the board as letters\n" +
 		"  hint                       a swap that makes a match\n" +
-		"  state                      game and board state, coins, lives, score, moves/time left\n" +
+		"  state                      game and board state, coins, lives, score, moves/time left, Facebook\n" +
 		"  buttons                    the objects that can be tapped now\n" +
+		"  press TEXT                 press the GUI button showing TEXT (e.g. press Test Refferal)\n" +
 		"  show [NAME]                the texts on screen (under NAME)\n" +
 		"  quit                       leave";
 
@@ -68,7 +71,7 @@ public static class Game
 	{
 		for (int i = 0; i < count; i++)
 		{
-			if (RealTime)
+			if (RealTime || awaitingWeb)
 			{
 				double now = clock.Elapsed.TotalSeconds;
 				nextFrame = Math.Max(nextFrame + FrameTime, now);
@@ -98,13 +101,20 @@ public static class Game
 			Frames(6);
 			waited += 6 * FrameTime;
 		}
+		awaitingWeb = false;
 	}
 
 	/// <summary>
-	/// True while the game is between screens or the board is resolving a move.
+	/// True while a web request is pending, the game is between screens or the board is resolving a
+	/// move.
 	/// </summary>
 	public static bool Busy()
 	{
+		awaitingWeb = WWW.Pending;
+		if (awaitingWeb)
+		{
+			return true;
+		}
 		GameManager game = GameManager.Instance;
 		if (game == null)
 		{
@@ -192,6 +202,8 @@ public static class Game
 				return Show(string.Join(" ", args));
 			case "click":
 				return Click(string.Join(" ", args));
+			case "press":
+				return Press(string.Join(" ", args));
 			case "drag":
 				return Drag(Arg(args, 0, "COL"), Arg(args, 1, "ROW"), Arg(args, 2, "DIR"));
 			case "drop":
@@ -220,11 +232,27 @@ public static class Game
 	// ------------------------------------------------------------------ taps
 
 	/// <summary>
-	/// Every active object in the scene.
+	/// Every active object in the scene that is on screen.
 	/// </summary>
 	static IEnumerable<GameObject> Active()
 	{
-		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(OnScreen);
+	}
+
+	/// <summary>
+	/// False under a panel whose fly-out has played (its out clip holds until it flies in again).
+	/// </summary>
+	static bool OnScreen(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			UIFlyInOut fly = t.GetComponent<UIFlyInOut>();
+			if (fly != null && fly.UseAnimation && fly.target != null && fly.target.animation != null && fly.target.animation.IsPlaying(fly.AnimationOutName))
+			{
+				return false;
+			}
+		}
+		return true;
 	}
 
 	/// <summary>
@@ -292,6 +320,20 @@ public static class Game
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		Settle(0.5f);
+		return string.Empty;
+	}
+
+	/// <summary>
+	/// A press of the GUI button drawn with this text: it returns true in the next OnGUI pass.
+	/// </summary>
+	public static string Press(string text)
+	{
+		if (!GUI.Buttons.Contains(text))
+		{
+			return "no active GUI button '" + text + "' (GUI buttons: " + string.Join(", ", GUI.Buttons) + ")";
+		}
+		GUI.Press(text);
 		Settle(0.5f);
 		return string.Empty;
 	}
@@ -399,6 +441,10 @@ public static class Game
 			{
 				lines.Add(go.name + " (input): " + input.value);
 			}
+		}
+		if (path.Length == 0)
+		{
+			lines.AddRange(GUI.Labels.Select(l => "GUI: " + l));
 		}
 		return lines.Count == 0 ? "no text" : string.Join("\n", lines);
 	}
@@ -564,12 +610,18 @@ public static class Game
 		{
 			special = "$";
 		}
+		// The hint plays the Lit animation on a possible move's gummies.
+		if (g.animation != null && g.animation.IsPlaying(g.AnimationPrefix + "Lit"))
+		{
+			type = type.ToLowerInvariant();
+		}
 		return type + special;
 	}
 
 	/// <summary>
 	/// The renderer stand-in: columns 1.., rows A.. from the top; D G C S U the gummy kinds,
-	/// - | + * striped, block and super clear, V a virus item, $ a super gummy, ## a blocked node.
+	/// - | + * striped, block and super clear, V a virus item, $ a super gummy, ## a blocked node;
+	/// lower case a gummy the hint lights.
 	/// </summary>
 	public static string BoardText()
 	{
@@ -631,6 +683,11 @@ public static class Game
 			{
 				text.Append("  items: " + score.ItemsRemoved + "/" + score.ItemsGoal);
 			}
+		}
+		FacebookManager facebook = FacebookManager.instance;
+		if (facebook != null && facebook.IsLoggedIn())
+		{
+			text.Append("\nfacebook: " + facebook.friendsData.Count + " friends, " + facebook.friendsImages.Count + " pictures in");
 		}
 		text.Append("\nsuper gummies:");
 		foreach (UISuperGummyMenuItem item in SuperGummyManager.Instance.superGummyList.SuperGummyAssets)

@@ -42,6 +42,7 @@ namespace UnityEngine
 				if (b.started && b.isActiveAndEnabled && !b.destroyed) Messages.Call(b, "LateUpdate");
 			foreach (var c in tickers.ToArray())
 				if (!c.destroyed && c.go.activeInHierarchy && (!(c is Behaviour) || ((Behaviour)c).enabled)) c.Tick(Time.deltaTime);
+			GUI.BeginPass();
 			foreach (var b in behaviours.ToArray())
 				if (b.started && b.isActiveAndEnabled && !b.destroyed) Messages.Call(b, "OnGUI");
 			DestroyDue();
@@ -56,16 +57,17 @@ namespace UnityEngine
 			foreach (var d in due) Kill(d.Key);
 		}
 
-		// Destroys every scene object at once and clears time, pending loads, input and coroutines.
+		// Destroys every scene object and prefab at once and clears time, pending loads, input and coroutines.
 		public static void Reset()
 		{
-			foreach (var go in objects.Where(g => (object)g.tr.parentT == null && !g.prefab).ToArray()) Kill(go);
+			foreach (var go in objects.Where(g => (object)g.tr.parentT == null).ToArray()) Kill(go);
 			Coroutines.all.Clear();
 			destroys.Clear();
 			invokes.Clear();
 			later.Clear();
 			Time.Clear();
 			Input.Clear();
+			GUI.Clear();
 			Application.loadedLevelName = "";
 			Application.QuitRequested = false;
 		}
