@@ -90,14 +90,20 @@ public static class Game
 	}
 
 	/// <summary>
-	/// Runs at least minimum seconds, then on while a scene is loading or the board is moving.
+	/// Runs at least minimum seconds, then on while a web reply is awaited, a scene is loading or the
+	/// board is moving.
 	/// </summary>
 	public static void Settle(float minimum)
 	{
 		Wait(minimum);
 		float waited = minimum;
-		while (Busy() && waited < SettleLimit)
+		while (waited < SettleLimit)
 		{
+			awaitingWeb = WWW.Pending;
+			if (!awaitingWeb && !Busy())
+			{
+				break;
+			}
 			Frames(6);
 			waited += 6 * FrameTime;
 		}
@@ -105,16 +111,10 @@ public static class Game
 	}
 
 	/// <summary>
-	/// True while a web request is pending, the game is between screens or the board is resolving a
-	/// move.
+	/// True while the game is between screens or the board is resolving a move.
 	/// </summary>
 	public static bool Busy()
 	{
-		awaitingWeb = WWW.Pending;
-		if (awaitingWeb)
-		{
-			return true;
-		}
 		GameManager game = GameManager.Instance;
 		if (game == null)
 		{
