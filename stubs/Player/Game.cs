@@ -14,15 +14,13 @@ public static class Game
 	public static float SettleLimit = 20f;
 
 	/// <summary>
-	/// Paces the frames at 60 a second of wall time, as the player does, so replies from the web
-	/// service arrive within the game time they would take; off, frames run as fast as they can.
+	/// Paces the frames at 60 a second of wall time, as the player does; off, frames run as fast as
+	/// they can.
 	/// </summary>
 	public static bool RealTime = false;
 
 	static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 	static double nextFrame;
-	// A reply takes wall time: while one is awaited, frames are paced as in real time.
-	static bool awaitingWeb;
 
 	public const string Help =
 		"commands:\n" +
@@ -71,7 +69,9 @@ public static class Game
 	{
 		for (int i = 0; i < count; i++)
 		{
-			if (RealTime || awaitingWeb)
+			// A request under way holds the next frame until its reply is in.
+			WWW.Finish(SettleLimit);
+			if (RealTime)
 			{
 				double now = clock.Elapsed.TotalSeconds;
 				nextFrame = Math.Max(nextFrame + FrameTime, now);
@@ -99,15 +99,13 @@ public static class Game
 		float waited = minimum;
 		while (waited < SettleLimit)
 		{
-			awaitingWeb = WWW.Pending;
-			if (!awaitingWeb && !Busy())
+			if (!WWW.Pending && !Busy())
 			{
 				break;
 			}
 			Frames(6);
 			waited += 6 * FrameTime;
 		}
-		awaitingWeb = false;
 	}
 
 	/// <summary>

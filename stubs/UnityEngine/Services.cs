@@ -31,6 +31,19 @@ namespace UnityEngine
 		/// </summary>
 		public static bool Pending { get { lock (open) return open.RemoveAll(w => w.isDone) > 0 || open.Count > 0; } }
 
+		bool held;
+
+		/// <summary>
+		/// For the host: holds until the requests under way have finished, waiting at most seconds
+		/// for each, so the game reads a reply on a frame that does not depend on how long it took.
+		/// </summary>
+		public static void Finish(float seconds)
+		{
+			Task[] tasks;
+			lock (open) tasks = open.Where(w => !w.held).Select(w => { w.held = true; return (Task)w.task; }).ToArray();
+			Task.WaitAll(tasks, TimeSpan.FromSeconds(seconds));
+		}
+
 		async Task<byte[]> Fetch(string url)
 		{
 			try
