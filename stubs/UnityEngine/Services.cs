@@ -34,8 +34,9 @@ namespace UnityEngine
 		bool held;
 
 		/// <summary>
-		/// For the host: holds until the requests under way have finished, waiting at most seconds
-		/// for each, so the game reads a reply on a frame that does not depend on how long it took.
+		/// For the host: holds until the requests under way have finished, at most seconds, and waits
+		/// on each request once, so the game reads a reply on a frame that does not depend on how
+		/// long it took.
 		/// </summary>
 		public static void Finish(float seconds)
 		{
