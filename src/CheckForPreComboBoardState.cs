@@ -45,6 +45,7 @@ public class CheckForPreComboBoardState : FSMState<BoardManager_SM>
             }
 
             Debug.LogError("Need to shiffle the boardss");
+            Owner.ChangeState(BoardManager_SM.StateIDs.IDLE);
         }
         else
         {

@@ -452,6 +452,14 @@ public partial class BoardTests : Play
 		string planted = string.Concat("ABCDEFG".Select(r => Row(r)));
 		Assert.Equal(1, planted.Zip(string.Concat(NoMoves), (a, b) => a != b).Count(d => d));
 		Assert.NotEmpty(B.GetComponent<BasePreComboChecker>().GetPreCombo(B.BoardNodes));
+
+		// With seed 6 the five tries pick patterns with no two alike anywhere on the base layout:
+		// nothing is planted and the board idles as it is.
+		Lay();
+		UnityEngine.Random.seed = 6;
+		B.ChangeState(States.CHECK_FOR_PRE_COMBO);
+		Until(States.IDLE);
+		Assert.Equal(Base, "ABCDEFG".Select(r => Row(r)).ToArray());
 	}
 
 	// ------------------------------------------------------------------ 29. items
