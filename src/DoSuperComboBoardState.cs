@@ -224,10 +224,17 @@ public class DoSuperComboBoardState : FSMState<BoardManager_SM>
 
                 NewEffect.DoAllmightyEffect(sp, ep, startDelay, duration);
                 // Only bolts that were actually spawned are counted, because OnTargetComplete
-                // decrements this count. If the prefab is missing, nothing completes and the state
-                // never moves on.
+                // decrements this count.
                 targetEffectCount++;
             }
+        }
+
+        // With no bolt (no plain gummy of the type, or no target prefab) the super goes at once.
+        if (targetEffectCount == 0)
+        {
+            Owner.AddGummyToRemoveList(superNode.CurrentGummy);
+            Owner.ChangeState(BoardManager_SM.StateIDs.DO_SPECIALS);
+            backgroundEffect.Stop(true);
         }
     }
 
@@ -240,7 +247,6 @@ public class DoSuperComboBoardState : FSMState<BoardManager_SM>
 
     IEnumerator OnTargetCompleteCO(AllMightyTarget T)
     {
-        targetEffectCount--;
         BaseGummyCharecter.GummySpecialEnum power;
         if (combinedWithRadioactiveGummy)
         {
@@ -264,12 +270,14 @@ public class DoSuperComboBoardState : FSMState<BoardManager_SM>
 
         if (B.CurrentGummy == null)
             Debug.LogError("OnRadioactiveRainbowComplete() Did not get a gummy: " + baseGummy.GummyType + " of super: " + power);
-        B.CurrentGummy.transform.position = Owner.ToRearVector3(B.transform.position);
+        else
+            B.CurrentGummy.transform.position = Owner.ToRearVector3(B.transform.position);
         Owner.AddGummyToRemoveList(B.CurrentGummy);
 
         // Only the last bolt to land queues the super and advances the state, so the whole
-        // transformation finishes before the specials run.
-        if (targetEffectCount == 0)
+        // transformation finishes before the specials run. The count drops only here, after the
+        // frame waits, so bolts landing on near frames do not both see it reach zero.
+        if (--targetEffectCount == 0)
         {
             Owner.AddGummyToRemoveList(superNode.CurrentGummy);
             Owner.ChangeState(BoardManager_SM.StateIDs.DO_SPECIALS);

@@ -340,10 +340,20 @@ public partial class BoardTests : Play
 		Assert.Equal(cubes, Cleared("3D", "right"));
 		Until(States.IDLE);
 
-		// With a striped cube: every cube becomes a power gummy before they go off.
+		// With a striped cube: every cube becomes a power gummy before they go off. With seed 22
+		// the last two bolts land a frame apart, and the specials still start once.
 		Lay("3D A*", "4D U-");
+		UnityEngine.Random.seed = 22;
+		int from = Log.Length;
 		Swipe("3D", "right", States.DO_SPECIALS);
 		Assert.All(B.BoardNodes.Where(n => n.CurrentGummy.GummyType == Type.CUBE), n => Assert.NotEqual(Special.NONE, n.CurrentGummy.GummySpecial));
+		Until(States.DO_REMOVES);
+		Assert.Single(Log.Substring(from).Split('\n'), l => l.EndsWith("state: DO_SPECIALS"));
+		Until(States.IDLE);
+
+		// With every cube striped no plain one is left to power up: the stripes go off at once.
+		Lay(cubes.Split(' ').Select(at => at + (at == "3D" ? " A*" : " U-")).ToArray());
+		Swipe("3D", "right", States.DO_SPECIALS);
 		Until(States.IDLE);
 
 		// With another super clear: the whole board.
