@@ -227,8 +227,8 @@ public class RainbowGummySuper : BaseGummySuper {
 		}
 		
 		float longestAnimation = 0;
-		// The count only grows when an effect object exists; without one no beams run, no callback
-		// fires, and the out animation never starts.
+		// The count only grows when an effect object exists; with no beam the out animation starts
+		// at once.
 		rainbowEffectCount = 0;
 		thisGummy.Special();
 
@@ -248,6 +248,9 @@ public class RainbowGummySuper : BaseGummySuper {
 				rainbowEffectCount++;
 			}
 		}
+		if (rainbowEffectCount == 0) {
+			StartCoroutine(OutAnimationCo(true));
+		}
 	}
 
 	private void OnRadioactiveRainbowComplete () {
@@ -257,7 +260,6 @@ public class RainbowGummySuper : BaseGummySuper {
 	}
 
 	private IEnumerator OnRadioactiveRainbowCompleteCO (RainbowObject R) {
-		rainbowEffectCount--;
 		BoardNode B = R.TargetNode;
 		Owner.ReleaseGummyOrItem(B.CurrentGummy);
 		// The old piece is released and the frame is allowed to end before a replacement is
@@ -267,14 +269,16 @@ public class RainbowGummySuper : BaseGummySuper {
 		yield return new WaitForEndOfFrame();
 		if (B.CurrentGummy == null) {
 			Debug.LogError ("OnRadioactiveRainbowComplete() Did not get a gummy: " + selectedGummType +" of super: "+ BaseGummyCharecter.GummySpecialEnum.BLOCK_CLEAR);
+		} else {
+			B.CurrentGummy.transform.position = Owner.ToRearVector3(B.transform.position);
 		}
-		B.CurrentGummy.transform.position = Owner.ToRearVector3(B.transform.position);
 		// The converted piece is queued for removal so that it fires, reusing this beam's start
 		// delay as the removal delay.
 		Owner.AddGummyToRemoveList(B.CurrentGummy, R.startDelay);
 		AudioManager.PlaySound(conversionSG);
-		// Only the last beam to finish ends the super and switches the board state.
-		if (rainbowEffectCount == 0) {
+		// Only the last beam to finish ends the super and switches the board state; the count drops
+		// here, after the frame waits, so beams ending on near frames do not both see it reach zero.
+		if (--rainbowEffectCount == 0) {
 			StartCoroutine(OutAnimationCo(true));
 		}
 	}
@@ -307,6 +311,9 @@ public class RainbowGummySuper : BaseGummySuper {
 				rainbowEffectCount++;
 			}
 		}
+		if (rainbowEffectCount == 0) {
+			StartCoroutine(OutAnimationCo(true));
+		}
 	}
 
 	private void OnLineRainbowComplete () {
@@ -314,7 +321,6 @@ public class RainbowGummySuper : BaseGummySuper {
 	}
 
 	private IEnumerator OnLineRainbowCompleteCO (RainbowObject R) {
-		rainbowEffectCount--;
 		BoardNode B = R.TargetNode;
 		Owner.ReleaseGummyOrItem(B.CurrentGummy);
 		yield return new WaitForEndOfFrame();
@@ -327,11 +333,12 @@ public class RainbowGummySuper : BaseGummySuper {
 		yield return new WaitForEndOfFrame();
 		if (B.CurrentGummy == null) {
 			Debug.LogError ("OnRadioactiveRainbowComplete() Did not get a gummy: " + selectedGummType +" of super: "+ BaseGummyCharecter.GummySpecialEnum.VERTICAL_CLEAR);
+		} else {
+			B.CurrentGummy.transform.position = Owner.ToRearVector3(B.transform.position);
 		}
-		B.CurrentGummy.transform.position = Owner.ToRearVector3(B.transform.position);
 		Owner.AddGummyToRemoveList(B.CurrentGummy, R.startDelay);
 		AudioManager.PlaySound(conversionSG);
-		if (rainbowEffectCount == 0) {
+		if (--rainbowEffectCount == 0) {
 			StartCoroutine(OutAnimationCo(true));
 		}
 	}

@@ -408,6 +408,23 @@ public partial class BoardTests : Play
 		Assert.Equal(States.IDLE, B.currentState);
 	}
 
+	[Fact]
+	public void ARainbowOnAPowerGummyWithNoPlainGummyOfItsColourLeftStillEnds()
+	{
+		Level(2);
+		Lay();
+		string[] cubes = B.BoardNodes.Where(n => n.CurrentGummy.GummyType == Type.CUBE).Select(n => n.name.Substring(9)).ToArray();
+		SuperGummyManager.Instance.AddSuperGummy(Supers.Rainbow, 1);
+		// Every cube striped, then every cube a block clear; the rainbow lands on the one at 4D.
+		foreach (string power in new[] { " U-", " U+" })
+		{
+			Lay(cubes.Select(at => at + power).ToArray());
+			Carry(Supers.Rainbow, N("4D").transform.position);
+			Until(States.DO_SPECIALS);
+			Until(States.IDLE);
+		}
+	}
+
 	// ------------------------------------------------------------------ 27. hints
 
 	[Fact]
