@@ -84,10 +84,13 @@ public class PopulateOnPathsBoardState : FSMState<BoardManager_SM>
 				
 					List<BoardNode> OutPath  = GetFullPath(Node);
 
-					// Nodes on no path, or on a one-node path, get no fall animation, are not
-					// counted in FallCount and keep their current position.
+					// Nodes on no path, or on a one-node path, get no fall animation and are not
+					// counted in FallCount; they are set on their node at once.
 					if(OutPath.Count < 2)
+					{
+						Node.CurrentGummy.transform.position = Node.transform.position;
 						continue;
+					}
 
 					List<Vector3> FallPath = new List<Vector3>();
 			
@@ -119,6 +122,11 @@ public class PopulateOnPathsBoardState : FSMState<BoardManager_SM>
 					FallCount++;
 					Node.CurrentGummy.Fall(FallPath, true);
 				}
+			}
+			// With no gummy to fall in, no callback comes to switch to IDLE.
+			if(FallCount == 0)
+			{
+				Owner.ChangeState(BoardManager_SM.StateIDs.IDLE);
 			}
 		}
 		else

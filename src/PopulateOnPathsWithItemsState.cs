@@ -104,10 +104,13 @@ public class PopulateOnPathsWithItemsState : FSMState<BoardManager_SM>
 				
 					List<BoardNode> OutPath  = GetFullPath(Node);
 
-					// Nodes on no path, or on a one-node path, are skipped and not counted, so
-					// they never hold up the switch to IDLE.
+					// Nodes on no path, or on a one-node path, are set on their node at once and
+					// not counted, so they never hold up the switch to IDLE.
 					if(OutPath.Count < 2)
+					{
+						Node.CurrentGummy.transform.position = Node.transform.position;
 						continue;
+					}
 
 					List<Vector3> FallPath = new List<Vector3>();
 			
@@ -134,6 +137,11 @@ public class PopulateOnPathsWithItemsState : FSMState<BoardManager_SM>
 					FallCount++;
 					Node.CurrentGummy.Fall(FallPath, true);
 				}
+			}
+			// With no gummy to fall in, no callback comes to switch to IDLE.
+			if(FallCount == 0)
+			{
+				Owner.ChangeState(BoardManager_SM.StateIDs.IDLE);
 			}
 		}
 		else

@@ -223,6 +223,16 @@ public partial class BoardTests : Play
 			Assert.Equal(0, Combos());
 			Assert.NotEmpty(B.GetComponent<BasePreComboChecker>().GetPreCombo(B.BoardNodes));
 			Assert.Equal(level >= 4 && level != 5, B.BoardNodes.Any(n => n.CurrentGummy.IsItem()));
+			if (level >= 5)
+			{
+				// With no paths nothing falls in: each gummy, a new one at 1A too, is set on its node.
+				B.StartPathNodes = new BoardNode[0];
+				B.ReleaseGummyOrItem(G("1A"));
+				N("1A").CurrentGummy = null;
+				B.ChangeState(States.POPULATE);
+				Until(States.IDLE);
+				Assert.All(B.BoardNodes, n => Assert.Equal(n.transform.position, n.CurrentGummy.transform.position));
+			}
 			Run("key Escape");
 			Assert.Equal(GameManager.StateIDs.LEVEL_SELECT, GameManager.Instance.currentState);
 		}
