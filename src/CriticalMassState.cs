@@ -95,9 +95,9 @@ public class CriticalMassState : FSMState<BoardManager_SM> {
 			if(currentPowerGummies.Count<numberOfGummiesToReactMax) 
 			{
 				// Tops the board up to at most five power gummies, and never adds more than the
-				// reactions left. Example: 2 already on board and 10 reactions gives 3; 2
-				// reactions gives 2.
-				addCount = Mathf.Clamp( numberOfGummiesToReactMax - currentPowerGummies.Count, 0, criticalMassReactions);
+				// reactions left pay for (two seconds each on a timed level). Example: 2 already on
+				// board and 10 reactions gives 3; 2 moves give 2, 3 seconds give 1.
+				addCount = Mathf.Clamp( numberOfGummiesToReactMax - currentPowerGummies.Count, 0, ScoreManager.Instance.HasTimeLimit ? criticalMassReactions / 2 : criticalMassReactions);
 			}
 			
 			List<BoardNode> temp = selectSpotsToAddPowerGummies(addCount);
@@ -227,8 +227,11 @@ public class CriticalMassState : FSMState<BoardManager_SM> {
 			{
 				Debug.LogError("DoSuperGummyReplace() Did not get a gummy: "+gtype.ToString()+" of super: "+addSpecial.ToString());
 			}
-			B.CurrentGummy.Add();
-			B.CurrentGummy.transform.position = Owner.ToRearVector3(B.transform.position);
+			else
+			{
+				B.CurrentGummy.Add();
+				B.CurrentGummy.transform.position = Owner.ToRearVector3(B.transform.position);
+			}
 			// Timed levels spend two seconds per conversion, move-limited levels spend one move.
 			if(ScoreManager.Instance.HasTimeLimit)
 			{
