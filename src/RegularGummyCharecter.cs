@@ -674,9 +674,12 @@ public class RegularGummyCharecter : BaseGummyCharecter {
 
     private IEnumerator CoroutineHighlightAnimationComplete()
     {
-    		// This assumes the Lit clip exists whenever it runs. When the wait ends, the normal
-    		// material is restored and the per-frame blend updates stop.
-    		yield return new WaitForSeconds(animation[AnimationPrefix + "Lit"].length);
+    		// It waits out the Lit clip, if there is one. When the wait ends, the normal material
+    		// is restored and the per-frame blend updates stop.
+    		if (animation[AnimationPrefix + "Lit"] != null)
+    		{
+    			yield return new WaitForSeconds(animation[AnimationPrefix + "Lit"].length);
+    		}
             isLit = false;
             if (NormalMaterial != null)
             {
