@@ -23,7 +23,7 @@ public class AchievmentCompleteInLessTime : AchievmentBase
 		goal = 0;
 		if (parameters.Length >= 2)
 		{
-			float.TryParse(parameters[1], out goal);
+			float.TryParse(parameters[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out goal);
 		}
 	}
 
