@@ -384,7 +384,7 @@ public class BombGummySuper : BaseGummySuper {
 		{
 			int rIndex = rnd.Next(Owner.BoardNodes.Length);
 			if ( Owner.BoardNodes[rIndex].CurrentGummy != null && 
-				 Owner.RemoveGummiesList.FindIndex(r => r.Gummy == Owner.BoardNodes[rIndex].CurrentGummy) == -1 && 
+				 Owner.RemoveGummiesList.FindIndex(r => r.Gummy == Owner.BoardNodes[rIndex].CurrentGummy) == -1 && !tempNodes.Contains(Owner.BoardNodes[rIndex]) &&
 				 Owner.BoardNodes[rIndex].CurrentGummy.GummySpecial == BaseGummyCharecter.GummySpecialEnum.NONE && !Owner.BoardNodes[rIndex].CurrentGummy.IsItem())  // so to make sure a gummy can only be affeted by shrapnel once
 			{
 				tempNodes.Add(Owner.BoardNodes[rIndex]);
