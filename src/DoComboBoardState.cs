@@ -161,7 +161,8 @@ public class DoComboBoardState : FSMState<BoardManager_SM> {
 			node.CurrentGummy = newGummy;
 			newGummy.Add();
 			node.Hit();
-			ScoreManager.Instance.RewardCoin(newGummy.transform.position);
+			if(ScoreManager.Instance!=null)
+				ScoreManager.Instance.RewardCoin(newGummy.transform.position);
 			// Gummies made during the end bonus are not counted toward the achievement.
 			if(!Owner.DoingCriticalMass)
 				AchievementManager.instance.Track(AchievementManager.EventNameEnum.POWER_GUMMY_CREATED,1f);
