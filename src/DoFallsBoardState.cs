@@ -103,6 +103,7 @@ public class DoFallsBoardState : FSMState<BoardManager_SM> {
 			if(Gummy == null)
 			{
 				Debug.LogError("Board manager could not create a new gummy to drop in!");
+				return false;
 			}
 			startNode.CurrentGummy = Gummy;
 			Gummy.OnFallAnimationCompleteEvent = new BaseGummyCharecter.EventHandler(OnGummyFallAnimationComplete);

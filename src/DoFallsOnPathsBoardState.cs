@@ -104,6 +104,7 @@ public class DoFallsOnPathsBoardState : FSMState<BoardManager_SM> {
 			if(Gummy == null)
 			{
 				Debug.LogError("Board manager could not create a new gummy to drop in!");
+				continue;
 			}
 			nodes[i].CurrentGummy = Gummy;
 			Gummy.OnFallAnimationCompleteEvent = new BaseGummyCharecter.EventHandler(OnGummyFallAnimationComplete);

@@ -78,6 +78,7 @@ public class DoFallsSpecificBoardState : FSMState<BoardManager_SM> {
 			if(Gummy == null)
 			{
 				Debug.LogError("DoFallsSpecificBoardState:: Board manager could not create a new gummy to drop in!");
+				return false;
 			}
 			startNode.CurrentGummy = Gummy;
 			Gummy.OnFallAnimationCompleteEvent = new BaseGummyCharecter.EventHandler(OnGummyFallAnimationComplete);
