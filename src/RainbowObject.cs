@@ -42,10 +42,10 @@ public class RainbowObject : MonoBehaviour {
 
 	//do the rainbow effect
 	public void DoRainbowEfect(Vector3 startPos, Vector3 endPos, float startDelay = 0f, float duration = .1f) {
+		if(playing) return;
 		this.startPos = startPos;
 		this.endPos = endPos;
 
-		if(playing) return;
 		this.duration = duration;
 		this.startDelay = startDelay;
 		playing = true;
