@@ -105,7 +105,7 @@ public class DoSpecialsBoardState : FSMState<BoardManager_SM>
             iterNode = iterNode.RightLink;
         }
 
-        time = 0;
+        time = interRemovalTime;
         iterNode = node.LeftLink;
         while (iterNode != null)
         {
@@ -134,7 +134,7 @@ public class DoSpecialsBoardState : FSMState<BoardManager_SM>
             iterNode = iterNode.TopLink;
         }
 
-        time = 0;
+        time = interRemovalTime;
         iterNode = node.BottomLink;
         while (iterNode != null)
         {

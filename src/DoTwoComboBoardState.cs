@@ -262,9 +262,9 @@ public class DoTwoComboBoardState : FSMState<BoardManager_SM> {
 
 
 	/// <summary>
-	/// Each direction restarts its delay at zero, so the clear spreads out both ways from the start
-	/// node at once. Example: with 0.1s steps, the start node goes at 0.1s and its right and left
-	/// neighbours both at 0.2s.
+	/// The second direction restarts its delay one step in, so the clear spreads out both ways from
+	/// the start node evenly. Example: with 0.1s steps, the start node goes at 0.1s and its right and
+	/// left neighbours both at 0.2s.
 	/// </summary>
 	private void HClear(BoardNode startNode) {
         float interval = 0.0f;
@@ -281,7 +281,7 @@ public class DoTwoComboBoardState : FSMState<BoardManager_SM> {
 			n = n.RightLink;
 		}
 		//remove all lefties
-        interval = 0.0f;
+        interval = interRemovalTime;
 		n = startNode.LeftLink;
 		while(n != null) {
             interval += interRemovalTime;
@@ -302,7 +302,7 @@ public class DoTwoComboBoardState : FSMState<BoardManager_SM> {
 			n = n.TopLink;
 		}
 		//remove all downees
-        interval = 0.0f;
+        interval = interRemovalTime;
 		n = startNode.BottomLink;
 		while(n != null) {
             interval += interRemovalTime;
