@@ -95,9 +95,10 @@ public class CriticalMassState : FSMState<BoardManager_SM> {
 			if(currentPowerGummies.Count<numberOfGummiesToReactMax) 
 			{
 				// Tops the board up to at most five power gummies, and never adds more than the
-				// reactions left pay for (two seconds each on a timed level). Example: 2 already on
-				// board and 10 reactions gives 3; 2 moves give 2, 3 seconds give 1.
-				addCount = Mathf.Clamp( numberOfGummiesToReactMax - currentPowerGummies.Count, 0, ScoreManager.Instance.HasTimeLimit ? criticalMassReactions / 2 : criticalMassReactions);
+				// reactions left pay for (two seconds each on a timed level, a last odd second pays for
+				// one). Example: 2 already on board and 10 reactions gives 3; 2 moves give 2, 3
+				// seconds give 2.
+				addCount = Mathf.Clamp( numberOfGummiesToReactMax - currentPowerGummies.Count, 0, ScoreManager.Instance.HasTimeLimit ? (criticalMassReactions + 1) / 2 : criticalMassReactions);
 			}
 			
 			List<BoardNode> temp = selectSpotsToAddPowerGummies(addCount);
