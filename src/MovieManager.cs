@@ -25,12 +25,13 @@ public class MovieManager : MonoBehaviour {
 	}
 
 	public void OnSkipClicked() {
+		StopAllCoroutines();
 		StartCoroutine(FadeSoundCoRoutine());
 	}
 
 	/// <summary>
-	/// Skipping fires onMovieFinished after 0.1 s, yet the timed coroutine still runs, so finish
-	/// actions can execute twice.
+	/// Skipping stops the timed coroutine (and an earlier skip), then fires onMovieFinished after
+	/// 0.1 s, so finish actions run once.
 	/// </summary>
 	IEnumerator FadeSoundCoRoutine() {
 		AudioManager.StopSound("GL_Intro_Movie_Score_01_anim");

@@ -216,8 +216,10 @@ public class FlowRuleTests : FlowPlay
 		WinLevels(1, 2);
 		Do("click Intro_Btn_Play", "click Movie3");
 		Assert.Equal(S.MOVIE_PLAY, State);
+		Game.Find("Movie_Btn_Skip").SendMessage("OnClick");
 		Do("click Movie_Btn_Skip");
 		Assert.Equal(S.LEVEL_SELECT, State);
+		Assert.Equal(2, Log.Substring(Log.IndexOf("MOVIE_PLAY")).Split("LEVEL_SELECT_LOAD").Length);
 		Assert.True(LevelAndScoreRecordsManager.Instance.GetRecord(3).MoviePlayed);
 	}
 
