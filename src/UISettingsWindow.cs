@@ -71,7 +71,7 @@ public class UISettingsWindow : MonoBehaviour
 
     void TermsOfServiceClicked()
     {
-        Application.OpenURL("http://studio.example/p/privacy-policy.html");
+        Application.OpenURL("http://studio.example/p/terms-of-service.html");
     }
 
 

@@ -66,6 +66,7 @@ public class FlowTests : FlowPlay
 
 		Do("click Settings_Privacy", "click Settings_Terms");
 		Assert.Equal(2, Log.Split("OpenURL: http://studio.example/p/").Length - 1);
+		Assert.Contains("OpenURL: http://studio.example/p/terms-of-service.html", Log);
 
 		PutRecord();
 		Do("click Settings_Restore");
