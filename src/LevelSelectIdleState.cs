@@ -120,6 +120,18 @@ public class LevelSelectIdleState : FSMState<GameManager> {
 			EventDelegate.Remove (ShopButton.onClick, OnShopClicked);
 		}
 
+		if(moreCoinsButton != null) {
+			EventDelegate.Remove (moreCoinsButton.onClick, OnMoreCoinsClicked);
+		}
+
+		if(freeCoins != null) {
+			EventDelegate.Remove (freeCoins.onClick, OnFreeCoinsClicked);
+		}
+
+		if(facebookMessageButton != null) {
+			EventDelegate.Remove (facebookMessageButton.onClick, OnFacebookMessagesClicked);
+		}
+
 		if(UISettingsWidget.instance != null)
 			UISettingsWidget.instance.NotifyClose();
 	}

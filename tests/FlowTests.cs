@@ -150,6 +150,8 @@ public class FlowTests : FlowPlay
 		Lives(0);
 		Do("click Level1");
 		Assert.Equal(S.LEVEL_SELECT_OUT_OF_LIVES, State);
+		Do("click AddCoins_Btn");
+		Assert.Equal(S.LEVEL_SELECT_OUT_OF_LIVES, State);
 		Do("click OutOfLives_Close");
 		Assert.Equal(S.LEVEL_SELECT, State);
 		Assert.False(Shown("OutOfLivesScreen"));
