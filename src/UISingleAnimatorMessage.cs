@@ -38,6 +38,8 @@ public class UISingleAnimatorMessage : MonoBehaviour
 
     IEnumerator CoroutineAnimationPlay()
     {
+        // The animator takes up its state on its first update after the reactivation.
+        yield return null;
         if(animator != null)
         {
             while (animator.GetCurrentAnimatorStateInfo(0).IsName(StateName))
