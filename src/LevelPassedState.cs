@@ -38,8 +38,7 @@ public class LevelPassedState : FSMState<GameManager>
 
 		// Compared before SaveLevelWonRecord raises HighestScore, otherwise a new best would never
 		// count as new.
-		if (board.ThisLevelRecord != null)
-			IsNewHighScore = score.CurrentScore > board.ThisLevelRecord.HighestScore;
+		IsNewHighScore = board.ThisLevelRecord != null && score.CurrentScore > board.ThisLevelRecord.HighestScore;
 
         AudioManager.PlayMusic(musicClipName, 1f);
 
@@ -86,6 +85,12 @@ public class LevelPassedState : FSMState<GameManager>
 		if (MessageManager != null)
 		{
 			MessageManager.LevelCompleteMessage.onSingleAnimationMessageFinished.Clear();
+			if (MessageManager.LevelWinMessage != null)
+			{
+				EventDelegate.Remove(MessageManager.LevelWinMessage.RetryButton.onClick, OnRetrylevel);
+				EventDelegate.Remove(MessageManager.LevelWinMessage.CloseButton.onClick, OnBackClicked);
+				EventDelegate.Remove(MessageManager.LevelWinMessage.NextButton.onClick, OnNextlevel);
+			}
 		}
 	}
 
