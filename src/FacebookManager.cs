@@ -217,6 +217,7 @@ public class FacebookManager : MonoBehaviour
         else if (!FB.IsLoggedIn) 
         {
             logMessage = "Login cancelled by Player";
+            EventDelegate.Execute(this.onLoginCanceld);
         }
         else
         {
@@ -225,10 +226,6 @@ public class FacebookManager : MonoBehaviour
             this.GetMessages(null);
             this.GetFriends(null);
         }
-
-        // This list runs on every outcome, including error and successful login, not only on
-        // cancel.
-        EventDelegate.Execute(this.onLoginCanceld);
     }
 
     public void CallFBLogout() 
@@ -397,7 +394,7 @@ public class FacebookManager : MonoBehaviour
 				    // Downloads run one after another, each waiting on the previous one.
 				    yield return www;
 
-				    if (www.texture != null)
+				    if (string.IsNullOrEmpty(www.error))
 				    {
 					    if (this.friendsImages.ContainsKey(id))
 					    {

@@ -14,6 +14,11 @@ public class UIFacebookPicture : MonoBehaviour
 	{
 	}
 
+	void OnDestroy ()
+	{
+		EventDelegate.Remove(FacebookManager.instance.onFriendImageUpdated, OnFriendImageUpdate);
+	}
+
 	public void LoadPictureAPI(string api)
 	{
 		// Show the placeholder while the request runs.
@@ -60,8 +65,7 @@ public class UIFacebookPicture : MonoBehaviour
 		}
 
 		facbookFriendID = id;
-		// Each call adds the handler again, so repeated calls may subscribe more than once; it is
-		// never removed.
+		// Adding again is skipped for a handler already listed; OnDestroy removes it.
 		EventDelegate.Add(FacebookManager.instance.onFriendImageUpdated, OnFriendImageUpdate);
 	}
 
@@ -80,7 +84,7 @@ public class UIFacebookPicture : MonoBehaviour
 		yield return www;
 		
 		// A failed download falls back to the placeholder texture.
-		if(www.texture != null){
+		if(string.IsNullOrEmpty(www.error)){
 			SetTexture(www.texture);
 		}else{
 			Debug.LogWarning("UIFaceBookPictureWidget unable to load image for: "+url);

@@ -297,9 +297,17 @@ public class ShopTests : Play
 	{
 		Start();
 		Assert.Equal("0", Text("MessageCount"));
+		bool cancelled = false;
+		EventDelegate.Add(FacebookManager.instance.onLoginCanceld, () => cancelled = true);
+		GameObject picture = new GameObject("FriendPicture");
+		picture.AddComponent<MeshRenderer>().material = new Material((Shader)null);
+		picture.AddComponent<UIFacebookPicture>().SetFacebookFriendImage("100000000000103");
+		Object.Destroy(picture);
 
 		Run("click Intro_Btn_Facebook");
 		Assert.True(FacebookManager.instance.IsLoggedIn());
+		Assert.False(cancelled);
+		Assert.Empty(FacebookManager.instance.onFriendImageUpdated);
 		Assert.Equal("2", Text("MessageCount"));
 		Run("click MessageButton");
 		Assert.Equal("Alex Gummy: Could you send me a life?\nRobin Jelly: Here is a life for you!\n", Text("Facebook_Messages"));
