@@ -100,6 +100,11 @@ public class LevelPlayState : FSMState<GameManager>
             EventDelegate.Remove(SwagButton.onClick, OnSwagClicked);
         }
 
+        EventDelegate.Remove(Owner.BoardManager.onBoardFailed, OnBoardFailed);
+        EventDelegate.Remove(Owner.BoardManager.onBoardPassed, OnBoardPassed);
+        EventDelegate.Remove(Owner.BoardManager.onPlayersFirstMove, OnPlayersFirstMove);
+        EventDelegate.Remove(Owner.BoardManager.onShowShopSingleItem, OnShowSingleItemShop);
+
         if (SettingsWidget != null)
         {
             SettingsWidget.Hide();

@@ -120,8 +120,7 @@ public class MainMenuState : FSMState<GameManager>
             EventDelegate.Add(settingsWindow.gameCenterDisconnectedButton.onClick, ConnectedButton);
             EventDelegate.Add(settingsWindow.googlePlayConnectedButton.onClick, DisconnectButtonClicked);
             EventDelegate.Add(settingsWindow.googlePlayDisconnectedButton.onClick, ConnectedButton);
-            // These handlers are added on every Enter and never removed in Exit, so re-entering
-            // this state adds them again.
+            // Exit removes the connection handler; the others stay on the window's buttons.
             EventDelegate.Add(SocialManager.instance.onConnectionChanged, OnConnectionChange);
             EventDelegate.Add(settingsWindow.restoreGameDataButton.onClick, RestoreButton);
 
@@ -174,6 +173,8 @@ public class MainMenuState : FSMState<GameManager>
         {
             EventDelegate.Remove(ShopButton.onClick, OnShopClicked);
         }
+
+        EventDelegate.Remove(SocialManager.instance.onConnectionChanged, OnConnectionChange);
 
         for (int ind = 1; ind <= 6; ind++)
         {

@@ -224,6 +224,12 @@ public class SwagMenuState : FSMState<GameManager>
 			EventDelegate.Remove(SS_Done.onClick, OnDoneClicked);
 		}
 
+		if(addCoinsButton != null)
+			EventDelegate.Remove(addCoinsButton.onClick, OnAddCoinsClicked);
+
+		if(freeCoinsButton != null)
+			EventDelegate.Remove(freeCoinsButton.onClick, OnFreeCoinsClicked);
+
 		if(Owner.SwagMenuManager != null)
 		{
 			EventDelegate.Remove(Owner.SwagMenuManager.onSelectedPackagedItem,OnPackagedSwagSelected);
