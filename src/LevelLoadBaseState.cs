@@ -10,8 +10,9 @@ public class LevelLoadBaseState : FSMState<GameManager>
 	
 	public override void Enter(System.Enum previousState)
 	{
-		// Levels with no base scene skip straight to loading the board.
-		if (string.IsNullOrEmpty(Owner.selectedLevelInfo.BaseUnityLevelName))
+		// Levels with no base scene, or no selected level (the board loader then uses the open
+		// scene), skip straight to loading the board.
+		if (Owner.selectedLevelInfo == null || string.IsNullOrEmpty(Owner.selectedLevelInfo.BaseUnityLevelName))
 			Owner.ChangeState(GameManager.StateIDs.LEVEL_LOAD_BOARD);
 		else
 			StartCoroutine(LoadMainMenuCoRoutine());

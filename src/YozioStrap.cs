@@ -164,7 +164,7 @@ public class YozioDebug : MonoBehaviour
             YozioStrap.instance.TrackSignUp();
         }
 
-        GUI.Label(new Rect(50, 70, 800, 100), "intent: "+YozioStrap.instance.intentMetaData, headerStyle2);
+        GUI.Label(new Rect(50, 70, 800, 100), "intent: " + (YozioStrap.instance != null ? YozioStrap.instance.intentMetaData : null), headerStyle2);
         GUI.Label(new Rect(50, 170, 800, 100), "callback: " + callbackMetadata, headerStyle2);
         GUI.Label(new Rect(50, 270, 800, 100), "install: " + installMetadata, headerStyle2);
         GUI.Label(new Rect(50, 370, 800, 100), "as url: " + installUrlMetadata, headerStyle2);
