@@ -60,9 +60,9 @@ public class LevelSelectedState : FSMState<GameManager> {
 			LevelAndScoreRecordsManager.LevelRecord levelRecord = Owner.levelScoreRecordsManager.GetRecord(Owner.selectedLevelInfo.LevelNumber);
 			
 			Owner.selectedMovieLevelName= Owner.selectedLevelInfo.MovieUnityLevelName;
-			// The level's movie plays first only if it has one and it has not been watched;
-			// otherwise the level loads directly.
-			if(!string.IsNullOrEmpty(Owner.selectedMovieLevelName) && !levelRecord.MoviePlayed)
+			// The level's movie plays first only if it has one and it has not been watched (no
+			// record yet counts as not watched); otherwise the level loads directly.
+			if(!string.IsNullOrEmpty(Owner.selectedMovieLevelName) && (levelRecord == null || !levelRecord.MoviePlayed))
 				Owner.ChangeState(GameManager.StateIDs.MOVIE_LOAD);
 			else
 				Owner.ChangeState(GameManager.StateIDs.LEVEL_LOAD_BASE);
