@@ -66,6 +66,7 @@ public class FlowTests : FlowPlay
 
 		Do("click Settings_Privacy", "click Settings_Terms");
 		Assert.Equal(2, Log.Split("OpenURL: http://studio.example/p/").Length - 1);
+		Assert.Contains("OpenURL: http://studio.example/p/terms-of-service.html", Log);
 
 		PutRecord();
 		Do("click Settings_Restore");
@@ -148,6 +149,8 @@ public class FlowTests : FlowPlay
 		Do("click Intro_Btn_Play");
 		Lives(0);
 		Do("click Level1");
+		Assert.Equal(S.LEVEL_SELECT_OUT_OF_LIVES, State);
+		Do("click AddCoins_Btn");
 		Assert.Equal(S.LEVEL_SELECT_OUT_OF_LIVES, State);
 		Do("click OutOfLives_Close");
 		Assert.Equal(S.LEVEL_SELECT, State);
