@@ -6,7 +6,7 @@ using Special = BaseGummyCharecter.GummySpecialEnum;
 using States = BoardManager_SM.StateIDs;
 
 /// <summary>
-/// The rules the board jobs rest on: match detection, move finding, special clears, falls, game
+/// The rules the board rests on: match detection, move finding, special clears, falls, game
 /// end evaluation and the level achievements' keys.
 /// </summary>
 public partial class BoardTests

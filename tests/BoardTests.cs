@@ -7,7 +7,7 @@ using Special = BaseGummyCharecter.GummySpecialEnum;
 using States = BoardManager_SM.StateIDs;
 
 /// <summary>
-/// The board's jobs (JOBS.md 20-33), played through the Player on its level boards. Layouts are
+/// The board, played through the Player on its level boards. Layouts are
 /// written in the Player's board letters; Lay puts them on the board through BoardManager_SM's
 /// own pools.
 /// </summary>
@@ -209,7 +209,7 @@ public partial class BoardTests : Play
 		return B.GetComponent<BaseComboChecker>().GetCombos(B.BoardNodes).Count;
 	}
 
-	// ------------------------------------------------------------------ 20. init and populate
+	// ------------------------------------------------------------------ init and populate
 
 	[Fact]
 	public void EveryPopulateVariantLeavesABoardWithNoMatchAndAMoveThenIdles()
@@ -242,7 +242,7 @@ public partial class BoardTests : Play
 		Assert.Equal("G G D C C", Row('B'));
 	}
 
-	// ------------------------------------------------------------------ 21. swap and undo
+	// ------------------------------------------------------------------ swap and undo
 
 	/// <summary>Three gumdrops lined up on row G by dragging 3F down; 5A 6A 7B a spare move.</summary>
 	static readonly string[] ThreeOnG = { "1G G", "2G G", "3F G", "5A C", "6A C", "7B C" };
@@ -268,7 +268,7 @@ public partial class BoardTests : Play
 		Assert.Equal(States.IDLE, B.currentState);
 	}
 
-	// ------------------------------------------------------------------ 22. matches
+	// ------------------------------------------------------------------ matches
 
 	[Fact]
 	public void FourFiveAndCrossingMatchesMakeTheirPowerGummiesAndLongMatchesScoreMore()
@@ -298,7 +298,7 @@ public partial class BoardTests : Play
 		Assert.Equal(11, Score.MovesLeft);
 	}
 
-	// ------------------------------------------------------------------ 23. specials
+	// ------------------------------------------------------------------ specials
 
 	[Fact]
 	public void AStripedGummyClearsItsRowABlockClearsItsSquareAndASpecialCaughtInAClearGoesOff()
@@ -315,7 +315,7 @@ public partial class BoardTests : Play
 		Assert.Equal("1C 2C 3C 1D 2D 3D 4D 1E 2E 3E", Cleared("4E", "up"));
 	}
 
-	// ------------------------------------------------------------------ 24. two specials
+	// ------------------------------------------------------------------ two specials
 
 	[Fact]
 	public void TwoSpecialsSwappedTogetherClearACrossThreeLinesOrAFiveSquare()
@@ -338,7 +338,7 @@ public partial class BoardTests : Play
 		Assert.Equal(12, Score.MovesLeft);
 	}
 
-	// ------------------------------------------------------------------ 25. super clear
+	// ------------------------------------------------------------------ super clear
 
 	[Fact]
 	public void ASuperClearTakesEveryGummyOfAColourPowersUpASpecialsColourAndWithAnotherClearsTheBoard()
@@ -372,7 +372,7 @@ public partial class BoardTests : Play
 		Until(States.IDLE);
 	}
 
-	// ------------------------------------------------------------------ 26. super gummies
+	// ------------------------------------------------------------------ super gummies
 
 	[Fact]
 	public void EachSuperGummyDroppedFromTheHudDoesItsEffectAndUsesAUnitAndAnUnownedOneOpensTheShop()
@@ -435,7 +435,7 @@ public partial class BoardTests : Play
 		}
 	}
 
-	// ------------------------------------------------------------------ 27. hints
+	// ------------------------------------------------------------------ hints
 
 	[Fact]
 	public void AfterTheIdleIntervalAPossibleMoveBlinks()
@@ -452,7 +452,7 @@ public partial class BoardTests : Play
 		Assert.Single(blinking.Select(g => g.GummyType).Distinct());
 	}
 
-	// ------------------------------------------------------------------ 28. no moves left
+	// ------------------------------------------------------------------ no moves left
 
 	/// <summary>No match and no possible move, yet two of every move pattern's three alike somewhere.</summary>
 	static readonly string[] NoMoves =
@@ -499,7 +499,7 @@ public partial class BoardTests : Play
 		Assert.Equal(Base, "ABCDEFG".Select(r => Row(r)).ToArray());
 	}
 
-	// ------------------------------------------------------------------ 29. items
+	// ------------------------------------------------------------------ items
 
 	[Fact]
 	public void AnItemBroughtDownToATargetNodeIsRemovedScoredAndCountedAndTheSpawnerDropsANewOne()
@@ -519,7 +519,7 @@ public partial class BoardTests : Play
 		Assert.True(G("4A").IsItem());
 	}
 
-	// ------------------------------------------------------------------ 30. game end
+	// ------------------------------------------------------------------ game end
 
 	[Fact]
 	public void AWinWithMovesLeftGoesCriticalThenPassesAndTimeRunningOutBelowTheMinimumFails()
@@ -547,7 +547,7 @@ public partial class BoardTests : Play
 		Assert.Equal(BoardManager_SM.EndResultEnum.DID_NOT_REACHE_MINIMUM_SCORE, B.EndResult);
 	}
 
-	// ------------------------------------------------------------------ 31. scoring
+	// ------------------------------------------------------------------ scoring
 
 	[Fact]
 	public void AMoveScoresEarnsACoinForItsPowerGummyMovesTheHudBarLightsAStarAndTheTimerCountsDown()
@@ -575,7 +575,7 @@ public partial class BoardTests : Play
 		Assert.Equal("0:58", Game.Find("HUD_Score/Hud_Time/TimeLabel").GetComponent<UILabel>().text);
 	}
 
-	// ------------------------------------------------------------------ 32. level achievements
+	// ------------------------------------------------------------------ level achievements
 
 	[Fact]
 	public void TheLevelsAchievementsAreTrackedInPlayAndTheAccomplishedOnesStoredInTheRecord()
@@ -606,7 +606,7 @@ public partial class BoardTests : Play
 			string.Join(" ", record.achievmentsAccomplished.Select(a => a.Key + "=" + a.Value)));
 	}
 
-	// ------------------------------------------------------------------ 33. tutorial
+	// ------------------------------------------------------------------ tutorial
 
 	[Fact]
 	public void TheTutorialAllowsOnlyItsScriptedMoveDropsInItsListedGummiesThenPlaysFree()

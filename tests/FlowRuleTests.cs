@@ -3,7 +3,7 @@ using Xunit;
 using S = GameManager.StateIDs;
 
 /// <summary>
-/// The rules the game flow jobs rest on: cloud save branches, coins and lives at their limits, the
+/// The rules the game flow rests on: cloud save branches, coins and lives at their limits, the
 /// level record merge, stars, and how a game end turns into passed or failed.
 /// </summary>
 public class FlowRuleTests : FlowPlay

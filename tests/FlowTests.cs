@@ -5,7 +5,7 @@ using Xunit;
 using S = GameManager.StateIDs;
 
 /// <summary>
-/// The game flow jobs (JOBS.md 1-10), one test each, driven through the Player's typed commands.
+/// The game flow, driven through the Player's typed commands.
 /// </summary>
 public class FlowTests : FlowPlay
 {
