@@ -87,8 +87,8 @@ public class FlowTests : FlowPlay
 		Assert.Equal(4200, LevelAndScoreRecordsManager.Instance.GetRecord(1).HighestScore);
 		Assert.True(LevelAndScoreRecordsManager.Instance.GetRecord(1).achievmentsAccomplished["chainreactions;5"]);
 		Assert.True(SwagManager.Instance.IsOwned("Swag.Hat.TopHat"));
-		Assert.Equal(4, Count("gummy.super.bomb"));
-		Assert.Equal(0, Count("gummy.super.cyborg"));
+		Assert.Equal(4, Count(Supers.Bomb));
+		Assert.Equal(0, Count(Supers.Cyborg));
 	}
 
 	[Fact]
