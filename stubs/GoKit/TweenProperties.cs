@@ -15,8 +15,8 @@ public abstract class AbstractTweenProperty
 			transform = ((GameObject)target).transform;
 	}
 
-	// t is the eased progress, end is true on the last step.
-	internal abstract void apply(float t, bool end);
+	// t is the eased progress, last is true on the last step.
+	internal abstract void apply(float t, bool last);
 
 	protected Vector3 GetPosition(bool local)
 	{
