@@ -262,8 +262,7 @@ public static class Boards
 		{
 			for (int c = 0; c < cols; c++)
 			{
-				GameObject n = Kit.Child(board, NodeName(c, r), new Vector3(c, -r, 0f));
-				BoardNode node = n.AddComponent<BoardNode>();
+				BoardNode node = Kit.Child(board, NodeName(c, r), new Vector3(c, -r, 0f)).AddComponent<BoardNode>();
 				node.NodeIndex = r * cols + c;
 				nodes[node.NodeIndex] = node;
 			}
