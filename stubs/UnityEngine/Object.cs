@@ -254,11 +254,11 @@ namespace UnityEngine
 				position = pos;
 				rotation = rot;
 				var ps = (object)p == null ? Vector3.one : p.lossyScale;
-				localScale = new Vector3(D(scale.x, ps.x), D(scale.y, ps.y), D(scale.z, ps.z));
+				localScale = new Vector3(Divide(scale.x, ps.x), Divide(scale.y, ps.y), Divide(scale.z, ps.z));
 			}
 			if (go.activeInHierarchy != was) go.Propagate(!was);
 		}
-		static float D(float a, float b) { return b == 0 ? a : a / b; }
+		static float Divide(float a, float b) { return b == 0 ? a : a / b; }
 
 		public Vector3 lossyScale { get { return (object)parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 		public Quaternion rotation
@@ -276,7 +276,7 @@ namespace UnityEngine
 		{
 			var s = lossyScale;
 			var v = Quaternion.Inverse(rotation) * (p - position);
-			return new Vector3(D(v.x, s.x), D(v.y, s.y), D(v.z, s.z));
+			return new Vector3(Divide(v.x, s.x), Divide(v.y, s.y), Divide(v.z, s.z));
 		}
 
 		public Transform Find(string name)
