@@ -219,7 +219,7 @@ public class UIHudScoreSubWindow : MonoBehaviour {
         }
 
         // Clamped so scores past MaxScore stop the bar at the end marker.
-        float mathScore = Mathf.Clamp(score, 0, MaxScore);
+        float clampedScore = Mathf.Clamp(score, 0, MaxScore);
 
         if (ScoreBar != null)
         {
@@ -231,7 +231,7 @@ public class UIHudScoreSubWindow : MonoBehaviour {
             }
             else
             {
-                Vector3 pos = Vector3.Lerp(this.BarStartPositoin.position, this.BarEndPositoin.position, mathScore / MaxScore);
+                Vector3 pos = Vector3.Lerp(this.BarStartPositoin.position, this.BarEndPositoin.position, clampedScore / MaxScore);
                 // Tweens in world space over half a second.
                 Go.to(this.ScoreBar, 0.5f, new GoTweenConfig().position(pos, false).setEaseType(GoEaseType.SineInOut));
             }

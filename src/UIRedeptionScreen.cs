@@ -160,9 +160,9 @@ public class UIRedeptionScreen : MonoBehaviour {
         // e.g. "gummy.ninja.3" gives name "gummy.ninja", count 3, "Ninjaro".
         if(award.StartsWith("gummy"))
         {
-            var splitName = award.Split('.');
+            var parts = award.Split('.');
             var newName = award.Substring(0, award.LastIndexOf('.'));
-            var count = int.Parse(splitName[splitName.Length - 1]);
+            var count = int.Parse(parts[parts.Length - 1]);
                 
             // These checks are not chained, so when a name contains several keywords, the last
             // matching check decides the display name.
@@ -214,10 +214,10 @@ public class UIRedeptionScreen : MonoBehaviour {
 
             if(award.StartsWith("gummy"))
             {
-                var splitName = award.Split('.');
-                var newName = award.Substring(0, award.LastIndexOf('.'));
-                var count = int.Parse(splitName[splitName.Length - 1]);
-                SuperGummyManager.Instance.AddSuperGummy(newName, count);
+                var parts = award.Split('.');
+                var gummyID = award.Substring(0, award.LastIndexOf('.'));
+                var count = int.Parse(parts[parts.Length - 1]);
+                SuperGummyManager.Instance.AddSuperGummy(gummyID, count);
             }
         }
     }
