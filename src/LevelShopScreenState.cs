@@ -4,7 +4,7 @@ using System;
 
 // ----------------------------------------------------------------------
 public class LevelShopScreenState : FSMState<GameManager> {
-	private UIShopScreen s;
+	private UIShopScreen shopScreen;
 	
 	public UIFlyInOut BoardManagerFly;
 	public UIFlyInOut ScoreFly;
@@ -23,10 +23,10 @@ public class LevelShopScreenState : FSMState<GameManager> {
 		if((GameManager.StateIDs) previousState != GameManager.StateIDs.LEVEL_SINGLE_ITEM_SHOP) // from single ot this
 			Owner.levelShopReturnState = (GameManager.StateIDs) previousState;
 		
-		s = UIShopScreen.instance;
+		shopScreen = UIShopScreen.instance;
 		
-		s.Show();
-		EventDelegate.Add(s.CloseButton.onClick, OnClose);
+		shopScreen.Show();
+		EventDelegate.Add(shopScreen.CloseButton.onClick, OnClose);
 
 		// Fly-in targets are looked up each entry because the scene objects may differ between
 		// levels.
@@ -50,7 +50,7 @@ public class LevelShopScreenState : FSMState<GameManager> {
 	// ----------------------------------------------------------------------
 	public override void Exit (Enum nextState)
 	{
-		EventDelegate.Remove(s.CloseButton.onClick, OnClose);
+		EventDelegate.Remove(shopScreen.CloseButton.onClick, OnClose);
 		
 		// if shop is open in the game fly the panels back in
 		if((GameManager.StateIDs)nextState == GameManager.StateIDs.LEVEL_PLAY) {
@@ -60,7 +60,7 @@ public class LevelShopScreenState : FSMState<GameManager> {
 			if(SettingsWidgetFly != null) SettingsWidgetFly.FlyIn();
 		}
 		
-		s.Hide();
+		shopScreen.Hide();
 		// Refreshes the gummy counts on the in-game button after any purchases made here.
 		UISuperGummyManager.instance.UpdatedUnitCounts();       
 	}
