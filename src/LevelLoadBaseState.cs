@@ -15,7 +15,7 @@ public class LevelLoadBaseState : FSMState<GameManager>
 		if (Owner.selectedLevelInfo == null || string.IsNullOrEmpty(Owner.selectedLevelInfo.BaseUnityLevelName))
 			Owner.ChangeState(GameManager.StateIDs.LEVEL_LOAD_BOARD);
 		else
-			StartCoroutine(LoadMainMenuCoRoutine());
+			StartCoroutine(LoadBaseSceneCoRoutine());
 	}
 
 	public override void Execute()
@@ -26,7 +26,7 @@ public class LevelLoadBaseState : FSMState<GameManager>
 	{
 	}
 	
-	private IEnumerator LoadMainMenuCoRoutine()
+	private IEnumerator LoadBaseSceneCoRoutine()
 	{
 		// Non-additive load replaces the current scene with the level's base scene before the
 		// board is added.

@@ -11,12 +11,12 @@ public class LevelLoadBoardState : FSMState<GameManager>
 	public override void Enter(System.Enum previousState)
 	{
         // A board scene name means the board comes from a scene; otherwise a prefab is used.
-        var aBoardIsLoadedWithTheLevelNumber = (Owner.selectedLevelInfo == null) ? false : !string.IsNullOrEmpty(Owner.selectedLevelInfo.BoardUnityLevelName);
+        var hasBoardScene = (Owner.selectedLevelInfo == null) ? false : !string.IsNullOrEmpty(Owner.selectedLevelInfo.BoardUnityLevelName);
 
 		// A null selection means the level is already open in the editor, so nothing is loaded.
 		if (Owner.selectedLevelInfo == null)
             Owner.ChangeState(GameManager.StateIDs.LEVEL_INIT); //We are running certain levels in Unity so we don't need to reload the level because it is already loaded.
-        else if(aBoardIsLoadedWithTheLevelNumber)
+        else if(hasBoardScene)
 			StartCoroutine(LoadBoardCoRoutine());
         else
             StartCoroutine(LoadPrefabCoRoutine());
