@@ -10,33 +10,33 @@ public class ComboCheckerRegular : BaseComboChecker
 	public override ComboList GetCombos(BoardNode[] boardNodes)
 	{
 		ComboList comboList = new ComboList();
-		List<List<BaseGummyCharecter>> list1 = this.HorizontalComboCheckN(boardNodes, 5);
-		List<List<BaseGummyCharecter>> list2 = this.VerticalComboCheckN(boardNodes, 5);
-		List<List<BaseGummyCharecter>> list3 = this.HorizontalComboCheckN(boardNodes, 4);
-		List<List<BaseGummyCharecter>> list4 = this.VerticalComboCheckN(boardNodes, 4);
-		List<List<BaseGummyCharecter>> list5 = this.HorizontalComboCheckN(boardNodes, 3);
-		List<List<BaseGummyCharecter>> list6 = this.VerticalComboCheckN(boardNodes, 3);
+		List<List<BaseGummyCharecter>> horizontalFives = this.HorizontalComboCheckN(boardNodes, 5);
+		List<List<BaseGummyCharecter>> verticalFives = this.VerticalComboCheckN(boardNodes, 5);
+		List<List<BaseGummyCharecter>> horizontalFours = this.HorizontalComboCheckN(boardNodes, 4);
+		List<List<BaseGummyCharecter>> verticalFours = this.VerticalComboCheckN(boardNodes, 4);
+		List<List<BaseGummyCharecter>> horizontalThrees = this.HorizontalComboCheckN(boardNodes, 3);
+		List<List<BaseGummyCharecter>> verticalThrees = this.VerticalComboCheckN(boardNodes, 3);
 		// Three-match lines sharing any piece with a four or five line are dropped, so a piece is
 		// reported only in its longest line; fours are pruned against fives below.
-		list5 = this.PruneGummyList(list5, list3);
-		list5 = this.PruneGummyList(list5, list1);
-		list6 = this.PruneGummyList(list6, list4);
-		list6 = this.PruneGummyList(list6, list2);
-		list3 = this.PruneGummyList(list3, list1);
-		list4 = this.PruneGummyList(list4, list2);
+		horizontalThrees = this.PruneGummyList(horizontalThrees, horizontalFours);
+		horizontalThrees = this.PruneGummyList(horizontalThrees, horizontalFives);
+		verticalThrees = this.PruneGummyList(verticalThrees, verticalFours);
+		verticalThrees = this.PruneGummyList(verticalThrees, verticalFives);
+		horizontalFours = this.PruneGummyList(horizontalFours, horizontalFives);
+		verticalFours = this.PruneGummyList(verticalFours, verticalFives);
 		// Order matters: each pairing removes both lines, so fives and fours cross with threes
 		// before the remaining threes cross each other, and a line joins at most one cross.
-		comboList.CrossMatches.AddRange(this.GetCrossCombo(ref list1, ref list6));
-		comboList.CrossMatches.AddRange(this.GetCrossCombo(ref list2, ref list5));
-		comboList.CrossMatches.AddRange(this.GetCrossCombo(ref list3, ref list6));
-		comboList.CrossMatches.AddRange(this.GetCrossCombo(ref list4, ref list5));
-		comboList.CrossMatches.AddRange(this.GetCrossCombo(ref list5, ref list6));
-		comboList.HorizontalMatches.AddRange(list5);
-		comboList.HorizontalMatches.AddRange(list3);
-		comboList.HorizontalMatches.AddRange(list1);
-		comboList.VerticalMatches.AddRange(list6);
-		comboList.VerticalMatches.AddRange(list4);
-		comboList.VerticalMatches.AddRange(list2);
+		comboList.CrossMatches.AddRange(this.GetCrossCombo(ref horizontalFives, ref verticalThrees));
+		comboList.CrossMatches.AddRange(this.GetCrossCombo(ref verticalFives, ref horizontalThrees));
+		comboList.CrossMatches.AddRange(this.GetCrossCombo(ref horizontalFours, ref verticalThrees));
+		comboList.CrossMatches.AddRange(this.GetCrossCombo(ref verticalFours, ref horizontalThrees));
+		comboList.CrossMatches.AddRange(this.GetCrossCombo(ref horizontalThrees, ref verticalThrees));
+		comboList.HorizontalMatches.AddRange(horizontalThrees);
+		comboList.HorizontalMatches.AddRange(horizontalFours);
+		comboList.HorizontalMatches.AddRange(horizontalFives);
+		comboList.VerticalMatches.AddRange(verticalThrees);
+		comboList.VerticalMatches.AddRange(verticalFours);
+		comboList.VerticalMatches.AddRange(verticalFives);
 		return comboList;
 	}
 
@@ -85,22 +85,22 @@ public class ComboCheckerRegular : BaseComboChecker
 	{
 		for (int i = LowerList.Count - 1; i >= 0; i--)
 		{
-			bool flag = false;
-			// The flag carries the removal out of the inner loop so the removed line is not tested
+			bool removed = false;
+			// The removed flag carries the removal out of the inner loop so the removed line is not tested
 			// again.
-			foreach (BaseGummyCharecter baseGummyCharecter in LowerList[i])
+			foreach (BaseGummyCharecter gummy in LowerList[i])
 			{
-				foreach (List<BaseGummyCharecter> baseGummyCharecters in HigherList)
+				foreach (List<BaseGummyCharecter> higherMatch in HigherList)
 				{
-					if (!baseGummyCharecters.Contains(baseGummyCharecter))
+					if (!higherMatch.Contains(gummy))
 					{
 						continue;
 					}
 					LowerList.RemoveAt(i);
-					flag = true;
+					removed = true;
 					break;
 				}
-				if (!flag)
+				if (!removed)
 				{
 					continue;
 				}

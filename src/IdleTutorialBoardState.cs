@@ -133,8 +133,7 @@ public class IdleTutorialBoardState : FSMState<BoardManager_SM>
 				SwagButton.isEnabled = true;
 			}
 			DoFallsState.GummiesList.Clear();
-			BoardNode[] boardNodes = base.Owner.BoardNodes;
-			foreach (BoardNode boardNode in boardNodes)
+			foreach (BoardNode boardNode in base.Owner.BoardNodes)
 			{
 				if (boardNode.CurrentGummy != null)
 				{
@@ -191,8 +190,7 @@ public class IdleTutorialBoardState : FSMState<BoardManager_SM>
 			EventDelegate.Remove(SuperGummyManager.onSuperGummyDragDrop, OnSuperGummyDrop);
 			SuperGummyManager.DragEnabled = false;
 		}
-		BoardNode[] boardNodes = base.Owner.BoardNodes;
-		foreach (BoardNode boardNode in boardNodes)
+		foreach (BoardNode boardNode in base.Owner.BoardNodes)
 		{
 			if (boardNode.CurrentGummy != null)
 			{
@@ -228,8 +226,7 @@ public class IdleTutorialBoardState : FSMState<BoardManager_SM>
 	{
 		StartNode = null;
 		NextNode = null;
-		BoardNode[] boardNodes = base.Owner.BoardNodes;
-		foreach (BoardNode boardNode in boardNodes)
+		foreach (BoardNode boardNode in base.Owner.BoardNodes)
 		{
 			if (boardNode.CurrentGummy == gummy)
 			{
@@ -246,12 +243,11 @@ public class IdleTutorialBoardState : FSMState<BoardManager_SM>
 			// reattaches them the next time the board is idle.
 			StartNode.CurrentGummy.OnDragEvent = null;
 			NextNode.CurrentGummy.OnDragEvent = null;
-			BoardNode[] boardNodes2 = base.Owner.BoardNodes;
-			foreach (BoardNode boardNode2 in boardNodes2)
+			foreach (BoardNode boardNode in base.Owner.BoardNodes)
 			{
-				if (boardNode2.CurrentGummy != null)
+				if (boardNode.CurrentGummy != null)
 				{
-					boardNode2.CurrentGummy.OnDragEvent = null;
+					boardNode.CurrentGummy.OnDragEvent = null;
 				}
 			}
 			WaitingOnGummyASlide = true;

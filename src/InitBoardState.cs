@@ -15,14 +15,14 @@ public class InitBoardState : FSMState<BoardManager_SM>
 			// NodeIndex matches the node's index in BoardNodes, which other states use for lookups.
 			base.Owner.BoardNodes[i].NodeIndex = i;
 		}
-		GameObject gameObject = new GameObject("GUMMY POOLS");
-		gameObject.transform.parent = base.Owner.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = Vector3.zero;
-		GameObject gameObject2 = new GameObject("GUMMY PREFAB INSTANCES");
-		gameObject2.transform.parent = base.Owner.transform;
-		gameObject2.transform.localScale = Vector3.one;
-		gameObject2.transform.localPosition = Vector3.zero;
+		GameObject poolsRoot = new GameObject("GUMMY POOLS");
+		poolsRoot.transform.parent = base.Owner.transform;
+		poolsRoot.transform.localScale = Vector3.one;
+		poolsRoot.transform.localPosition = Vector3.zero;
+		GameObject prefabInstancesRoot = new GameObject("GUMMY PREFAB INSTANCES");
+		prefabInstancesRoot.transform.parent = base.Owner.transform;
+		prefabInstancesRoot.transform.localScale = Vector3.one;
+		prefabInstancesRoot.transform.localPosition = Vector3.zero;
 		for (int j = 0; j < base.Owner.GummyPrefabs.Length; j++)
 		{
 			string name = base.Owner.GummyPrefabs[j].name;
@@ -30,49 +30,48 @@ public class InitBoardState : FSMState<BoardManager_SM>
 			// 20000,20000,20000. The original names are restored so that the "(Clone)" suffix does
 			// not appear. Entering this state twice would instantiate copies of those copies.
 			base.Owner.GummyPrefabs[j] = UnityEngine.Object.Instantiate(base.Owner.GummyPrefabs[j], new Vector3(20000f, 20000f, 20000f), Quaternion.identity) as BaseGummyCharecter;
-			base.Owner.GummyPrefabs[j].transform.parent = gameObject2.transform;
+			base.Owner.GummyPrefabs[j].transform.parent = prefabInstancesRoot.transform;
 			base.Owner.GummyPrefabs[j].name = name;
 		}
 		for (int k = 0; k < base.Owner.GummyPrefabs.Length; k++)
 		{
-			BaseGummyCharecter baseGummyCharecter = base.Owner.GummyPrefabs[k];
-			if (!base.Owner.GummyPools.ContainsKey(baseGummyCharecter.GummyType))
+			BaseGummyCharecter prefab = base.Owner.GummyPrefabs[k];
+			if (!base.Owner.GummyPools.ContainsKey(prefab.GummyType))
 			{
-				base.Owner.GummyPools.Add(baseGummyCharecter.GummyType, new Dictionary<BaseGummyCharecter.GummySpecialEnum, PoolingSystemEx<BaseGummyCharecter>>());
+				base.Owner.GummyPools.Add(prefab.GummyType, new Dictionary<BaseGummyCharecter.GummySpecialEnum, PoolingSystemEx<BaseGummyCharecter>>());
 			}
 			// When a type and special combination appears twice, only the first prefab gets a
 			// pool; later duplicates are ignored.
-			if (!base.Owner.GummyPools[baseGummyCharecter.GummyType].ContainsKey(baseGummyCharecter.GummySpecial))
+			if (!base.Owner.GummyPools[prefab.GummyType].ContainsKey(prefab.GummySpecial))
 			{
-				GameObject gameObject3 = new GameObject(Enum.GetName(typeof(BaseGummyCharecter.GummyTypeEnum), baseGummyCharecter.GummyType) + " " + Enum.GetName(typeof(BaseGummyCharecter.GummySpecialEnum), baseGummyCharecter.GummySpecial));
-				gameObject3.transform.parent = gameObject.transform;
-				gameObject3.transform.localPosition = Vector3.zero;
-				gameObject3.transform.localScale = Vector3.one;
+				GameObject gummyPoolRoot = new GameObject(Enum.GetName(typeof(BaseGummyCharecter.GummyTypeEnum), prefab.GummyType) + " " + Enum.GetName(typeof(BaseGummyCharecter.GummySpecialEnum), prefab.GummySpecial));
+				gummyPoolRoot.transform.parent = poolsRoot.transform;
+				gummyPoolRoot.transform.localPosition = Vector3.zero;
+				gummyPoolRoot.transform.localScale = Vector3.one;
 				// Plain gummies get the common pool size and specials get the special pool size.
-				if (baseGummyCharecter.GummySpecial == BaseGummyCharecter.GummySpecialEnum.NONE)
+				if (prefab.GummySpecial == BaseGummyCharecter.GummySpecialEnum.NONE)
 				{
-					base.Owner.GummyPools[baseGummyCharecter.GummyType].Add(baseGummyCharecter.GummySpecial, new PoolingSystemEx<BaseGummyCharecter>(baseGummyCharecter, base.Owner.CommonGummyPoolSize, gameObject3.transform));
+					base.Owner.GummyPools[prefab.GummyType].Add(prefab.GummySpecial, new PoolingSystemEx<BaseGummyCharecter>(prefab, base.Owner.CommonGummyPoolSize, gummyPoolRoot.transform));
 				}
 				else
 				{
-					base.Owner.GummyPools[baseGummyCharecter.GummyType].Add(baseGummyCharecter.GummySpecial, new PoolingSystemEx<BaseGummyCharecter>(baseGummyCharecter, base.Owner.SpecialGummyPoolSize, gameObject3.transform));
+					base.Owner.GummyPools[prefab.GummyType].Add(prefab.GummySpecial, new PoolingSystemEx<BaseGummyCharecter>(prefab, base.Owner.SpecialGummyPoolSize, gummyPoolRoot.transform));
 				}
 			}
 		}
 		if (base.Owner.itemSpanManager != null)
 		{
-			BaseGummyCharecter[] itemPrefabs = base.Owner.itemSpanManager.GetItemPrefabs();
-			foreach (BaseGummyCharecter baseGummyCharecter2 in itemPrefabs)
+			foreach (BaseGummyCharecter itemPrefab in base.Owner.itemSpanManager.GetItemPrefabs())
 			{
 				// Items are pooled by type only, so two item prefabs of the same type share the
 				// first one's pool.
-				if (!base.Owner.ItemPools.ContainsKey(baseGummyCharecter2.GummyType))
+				if (!base.Owner.ItemPools.ContainsKey(itemPrefab.GummyType))
 				{
-					GameObject gameObject4 = new GameObject(Enum.GetName(typeof(BaseGummyCharecter.GummyTypeEnum), baseGummyCharecter2.GummyType));
-					gameObject4.transform.parent = gameObject.transform;
-					gameObject4.transform.localPosition = Vector3.zero;
-					gameObject4.transform.localScale = Vector3.one;
-					base.Owner.ItemPools.Add(baseGummyCharecter2.GummyType, new PoolingSystemEx<BaseGummyCharecter>(baseGummyCharecter2, base.Owner.ItemPoolSize, gameObject4.transform));
+					GameObject itemPoolRoot = new GameObject(Enum.GetName(typeof(BaseGummyCharecter.GummyTypeEnum), itemPrefab.GummyType));
+					itemPoolRoot.transform.parent = poolsRoot.transform;
+					itemPoolRoot.transform.localPosition = Vector3.zero;
+					itemPoolRoot.transform.localScale = Vector3.one;
+					base.Owner.ItemPools.Add(itemPrefab.GummyType, new PoolingSystemEx<BaseGummyCharecter>(itemPrefab, base.Owner.ItemPoolSize, itemPoolRoot.transform));
 				}
 			}
 		}

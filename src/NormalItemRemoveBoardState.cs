@@ -27,8 +27,7 @@ public class NormalItemRemoveBoardState : FSMState<BoardManager_SM>
 	private List<RemovalAnimationAndNode> getItemsToRemove()
 	{
 		List<RemovalAnimationAndNode> list = new List<RemovalAnimationAndNode>();
-		NodeItemTarget[] array = itemTargetNodes;
-		foreach (NodeItemTarget nodeItemTarget in array)
+		foreach (NodeItemTarget nodeItemTarget in itemTargetNodes)
 		{
 			// The piece is captured before DoLazer clears the node, so g stays valid after the
 			// node becomes empty.
@@ -69,15 +68,15 @@ public class NormalItemRemoveBoardState : FSMState<BoardManager_SM>
 		// The loop runs backwards because entries are removed while iterating. A removal waits
 		// until its effect object is destroyed; an effect that is null from the start removes the
 		// piece on the next frame.
-		for (int num = removalAnimations.Count - 1; num >= 0; num--)
+		for (int i = removalAnimations.Count - 1; i >= 0; i--)
 		{
-			if (removalAnimations[num].e == null)
+			if (removalAnimations[i].e == null)
 			{
-				removalAnimations[num].g.OnRemoveAnimationCompleteEvent = OnGummyRemoveAnimationComplete;
-				removalAnimations[num].g.OnReleaseRequestEvent = OnGummyRequestRelease;
-				removalAnimations[num].g.Remove();
-				DoEffect(removalAnimations[num].g.SplatEffect, base.Owner.ToFrontVector3(removalAnimations[num].g.transform.position) + new Vector3(0f, 0f, 1f));
-				removalAnimations.RemoveAt(num);
+				removalAnimations[i].g.OnRemoveAnimationCompleteEvent = OnGummyRemoveAnimationComplete;
+				removalAnimations[i].g.OnReleaseRequestEvent = OnGummyRequestRelease;
+				removalAnimations[i].g.Remove();
+				DoEffect(removalAnimations[i].g.SplatEffect, base.Owner.ToFrontVector3(removalAnimations[i].g.transform.position) + new Vector3(0f, 0f, 1f));
+				removalAnimations.RemoveAt(i);
 			}
 		}
 	}

@@ -30,73 +30,70 @@ public class PopulateBoardState : FSMState<BoardManager_SM>
 		{
 			PreComboChecker = GetComponent<BasePreComboChecker>();
 		}
-		BoardNode[] boardNodes = base.Owner.BoardNodes;
-		foreach (BoardNode boardNode in boardNodes)
+		foreach (BoardNode boardNode in base.Owner.BoardNodes)
 		{
 			if (boardNode.CurrentGummy == null && !boardNode.Blocking)
 			{
-				BaseGummyCharecter baseGummyCharecter = base.Owner.RequestRandomGummyType();
-				if (baseGummyCharecter == null)
+				BaseGummyCharecter gummy = base.Owner.RequestRandomGummyType();
+				if (gummy == null)
 				{
 					// The null is still assigned, so that node stays empty.
 					Debug.LogError("Board manager could not create a new gummy!");
 				}
-				boardNode.CurrentGummy = baseGummyCharecter;
+				boardNode.CurrentGummy = gummy;
 			}
 		}
 		BaseComboChecker.ComboList combos = ComboChecker.GetCombos(base.Owner.BoardNodes);
 		List<BaseGummyCharecter> preCombo = PreComboChecker.GetPreCombo(base.Owner.BoardNodes);
-		bool flag = false;
-		int num = 0;
+		bool needsShuffle = false;
+		int shuffles = 0;
 		if (preCombo.Count == 0 || combos.Count != 0)
 		{
-			flag = true;
+			needsShuffle = true;
 		}
-		while (flag)
+		while (needsShuffle)
 		{
 			ShuffleCurrentGummies();
 			preCombo = PreComboChecker.GetPreCombo(base.Owner.BoardNodes);
 			combos = ComboChecker.GetCombos(base.Owner.BoardNodes);
-			num++;
+			shuffles++;
 			if (preCombo.Count > 0 && combos.Count == 0)
 			{
-				flag = false;
+				needsShuffle = false;
 			}
 			// The 5000-try cap stops an endless loop on a board that cannot satisfy both
 			// conditions. Past the cap the board is kept as it is.
-			if (num >= 5000)
+			if (shuffles >= 5000)
 			{
 				Debug.LogError("Shuffled board TOO MUCH, 5000 times.");
 				break;
 			}
 		}
-		Debug.Log("PopulateBoardState Shuffled " + num + " times.");
+		Debug.Log("PopulateBoardState Shuffled " + shuffles + " times.");
 		if (DoFallAnimation)
 		{
-			BoardNode[] boardNodes2 = base.Owner.BoardNodes;
-			foreach (BoardNode boardNode2 in boardNodes2)
+			foreach (BoardNode boardNode in base.Owner.BoardNodes)
 			{
-				if (boardNode2.CurrentGummy != null)
+				if (boardNode.CurrentGummy != null)
 				{
-					boardNode2.CurrentGummy.OnFallAnimationCompleteEvent = OnGummyFallComplete;
+					boardNode.CurrentGummy.OnFallAnimationCompleteEvent = OnGummyFallComplete;
 					// IDLE is reached only after every started fall reports completion. FallCount
 					// is not reset on Enter, so a leftover count from an earlier entry would delay
 					// IDLE.
 					FallCount++;
-					boardNode2.CurrentGummy.UseFallAnimationsOnPaths = true;
+					boardNode.CurrentGummy.UseFallAnimationsOnPaths = true;
 					// Each piece falls from 10 units above its node to the node itself.
-					boardNode2.CurrentGummy.Fall(base.Owner.ToRearVector3(boardNode2.transform.position) + new Vector3(0f, 10f, 0f), base.Owner.ToRearVector3(boardNode2.transform.position));
+					boardNode.CurrentGummy.Fall(base.Owner.ToRearVector3(boardNode.transform.position) + new Vector3(0f, 10f, 0f), base.Owner.ToRearVector3(boardNode.transform.position));
 				}
 			}
 		}
 		else
 		{
-			BoardNode[] boardNodes3 = base.Owner.BoardNodes;
-			foreach (BoardNode boardNode3 in boardNodes3)
+			foreach (BoardNode boardNode in base.Owner.BoardNodes)
 			{
-				if (boardNode3.CurrentGummy != null)
+				if (boardNode.CurrentGummy != null)
 				{
-					boardNode3.CurrentGummy.transform.position = boardNode3.transform.position;
+					boardNode.CurrentGummy.transform.position = boardNode.transform.position;
 				}
 			}
 			base.Owner.ChangeState(BoardManager_SM.StateIDs.IDLE);
@@ -148,18 +145,18 @@ public class PopulateBoardState : FSMState<BoardManager_SM>
 	/// </summary>
 	private void ShuffleCurrentGummies()
 	{
-		int num = base.Owner.BoardNodes.Length;
-		while (num > 1)
+		int i = base.Owner.BoardNodes.Length;
+		while (i > 1)
 		{
-			num--;
-			int num2 = UnityEngine.Random.Range(0, num + 1);
-			if (!(base.Owner.BoardNodes[num].CurrentGummy != null) || !(base.Owner.BoardNodes[num2].CurrentGummy != null))
+			i--;
+			int j = UnityEngine.Random.Range(0, i + 1);
+			if (!(base.Owner.BoardNodes[i].CurrentGummy != null) || !(base.Owner.BoardNodes[j].CurrentGummy != null))
 			{
 				continue;
 			}
-			BaseGummyCharecter currentGummy = base.Owner.BoardNodes[num2].CurrentGummy;
-			base.Owner.BoardNodes[num2].CurrentGummy = base.Owner.BoardNodes[num].CurrentGummy;
-			base.Owner.BoardNodes[num].CurrentGummy = currentGummy;
+			BaseGummyCharecter currentGummy = base.Owner.BoardNodes[j].CurrentGummy;
+			base.Owner.BoardNodes[j].CurrentGummy = base.Owner.BoardNodes[i].CurrentGummy;
+			base.Owner.BoardNodes[i].CurrentGummy = currentGummy;
 		}
 	}
 }

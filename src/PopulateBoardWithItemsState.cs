@@ -52,27 +52,26 @@ public class PopulateBoardWithItemsState : FSMState<BoardManager_SM>
 		{
 			PreComboChecker = GetComponent<BasePreComboChecker>();
 		}
-		BoardNode[] boardNodes = base.Owner.BoardNodes;
-		foreach (BoardNode boardNode in boardNodes)
+		foreach (BoardNode boardNode in base.Owner.BoardNodes)
 		{
-			BaseGummyCharecter baseGummyCharecter = hasItemSpawn(boardNode);
-			if (baseGummyCharecter == null)
+			BaseGummyCharecter itemPrefab = hasItemSpawn(boardNode);
+			if (itemPrefab == null)
 			{
 				// Item nodes skip the blocking and empty checks, so they are filled even on
 				// blocking nodes and overwrite any existing piece.
 				if (boardNode.CurrentGummy == null && !boardNode.Blocking)
 				{
-					BaseGummyCharecter baseGummyCharecter2 = base.Owner.RequestRandomGummyType();
-					if (baseGummyCharecter2 == null)
+					BaseGummyCharecter gummy = base.Owner.RequestRandomGummyType();
+					if (gummy == null)
 					{
 						Debug.LogError("Board manager could not create a new gummy!");
 					}
-					boardNode.CurrentGummy = baseGummyCharecter2;
+					boardNode.CurrentGummy = gummy;
 				}
 			}
 			else
 			{
-				BaseGummyCharecter currentGummy = base.Owner.RequestItem(baseGummyCharecter.GummyType);
+				BaseGummyCharecter currentGummy = base.Owner.RequestItem(itemPrefab.GummyType);
 				// RequestItem looks up the pool by GummyType, so the prefab only selects a type
 				// and its other settings are ignored.
 				boardNode.CurrentGummy = currentGummy;
@@ -80,53 +79,51 @@ public class PopulateBoardWithItemsState : FSMState<BoardManager_SM>
 		}
 		BaseComboChecker.ComboList combos = ComboChecker.GetCombos(base.Owner.BoardNodes);
 		List<BaseGummyCharecter> preCombo = PreComboChecker.GetPreCombo(base.Owner.BoardNodes);
-		bool flag = false;
-		int num = 0;
+		bool needsShuffle = false;
+		int shuffles = 0;
 		if (preCombo.Count == 0 || combos.Count != 0)
 		{
-			flag = true;
+			needsShuffle = true;
 		}
-		while (flag)
+		while (needsShuffle)
 		{
 			ShuffleCurrentGummies();
 			preCombo = PreComboChecker.GetPreCombo(base.Owner.BoardNodes);
 			combos = ComboChecker.GetCombos(base.Owner.BoardNodes);
-			num++;
+			shuffles++;
 			if (preCombo.Count > 0 && combos.Count == 0)
 			{
-				flag = false;
+				needsShuffle = false;
 			}
 			// The 5000-try cap also bounds boards where the fixed items make a valid layout
 			// impossible.
-			if (num >= 5000)
+			if (shuffles >= 5000)
 			{
 				Debug.LogError("Shuffled board TOO MUCH, 5000 times.");
 				break;
 			}
 		}
-		Debug.Log("PopulateBoardState Shuffled " + num + " times.");
+		Debug.Log("PopulateBoardState Shuffled " + shuffles + " times.");
 		if (DoFallAnimation)
 		{
-			BoardNode[] boardNodes2 = base.Owner.BoardNodes;
-			foreach (BoardNode boardNode2 in boardNodes2)
+			foreach (BoardNode boardNode in base.Owner.BoardNodes)
 			{
-				if (boardNode2.CurrentGummy != null)
+				if (boardNode.CurrentGummy != null)
 				{
-					boardNode2.CurrentGummy.OnFallAnimationCompleteEvent = OnGummyFallComplete;
+					boardNode.CurrentGummy.OnFallAnimationCompleteEvent = OnGummyFallComplete;
 					FallCount++;
-					boardNode2.CurrentGummy.UseFallAnimationsOnPaths = true;
-					boardNode2.CurrentGummy.Fall(base.Owner.ToRearVector3(boardNode2.transform.position) + new Vector3(0f, 10f, 0f), base.Owner.ToRearVector3(boardNode2.transform.position));
+					boardNode.CurrentGummy.UseFallAnimationsOnPaths = true;
+					boardNode.CurrentGummy.Fall(base.Owner.ToRearVector3(boardNode.transform.position) + new Vector3(0f, 10f, 0f), base.Owner.ToRearVector3(boardNode.transform.position));
 				}
 			}
 		}
 		else
 		{
-			BoardNode[] boardNodes3 = base.Owner.BoardNodes;
-			foreach (BoardNode boardNode3 in boardNodes3)
+			foreach (BoardNode boardNode in base.Owner.BoardNodes)
 			{
-				if (boardNode3.CurrentGummy != null)
+				if (boardNode.CurrentGummy != null)
 				{
-					boardNode3.CurrentGummy.transform.position = boardNode3.transform.position;
+					boardNode.CurrentGummy.transform.position = boardNode.transform.position;
 				}
 			}
 			base.Owner.ChangeState(BoardManager_SM.StateIDs.IDLE);
@@ -174,18 +171,18 @@ public class PopulateBoardWithItemsState : FSMState<BoardManager_SM>
 
 	private void ShuffleCurrentGummies()
 	{
-		int num = base.Owner.BoardNodes.Length;
-		while (num > 1)
+		int i = base.Owner.BoardNodes.Length;
+		while (i > 1)
 		{
-			num--;
-			int num2 = UnityEngine.Random.Range(0, num + 1);
+			i--;
+			int j = UnityEngine.Random.Range(0, i + 1);
 			// Items are never swapped, so they stay on their configured nodes while only ordinary
 			// gummies are shuffled around them.
-			if (base.Owner.BoardNodes[num].CurrentGummy != null && base.Owner.BoardNodes[num2].CurrentGummy != null && !base.Owner.BoardNodes[num].CurrentGummy.IsItem() && !base.Owner.BoardNodes[num2].CurrentGummy.IsItem())
+			if (base.Owner.BoardNodes[i].CurrentGummy != null && base.Owner.BoardNodes[j].CurrentGummy != null && !base.Owner.BoardNodes[i].CurrentGummy.IsItem() && !base.Owner.BoardNodes[j].CurrentGummy.IsItem())
 			{
-				BaseGummyCharecter currentGummy = base.Owner.BoardNodes[num2].CurrentGummy;
-				base.Owner.BoardNodes[num2].CurrentGummy = base.Owner.BoardNodes[num].CurrentGummy;
-				base.Owner.BoardNodes[num].CurrentGummy = currentGummy;
+				BaseGummyCharecter currentGummy = base.Owner.BoardNodes[j].CurrentGummy;
+				base.Owner.BoardNodes[j].CurrentGummy = base.Owner.BoardNodes[i].CurrentGummy;
+				base.Owner.BoardNodes[i].CurrentGummy = currentGummy;
 			}
 		}
 	}
