@@ -206,12 +206,12 @@ public abstract class BaseGummyCharecter : MonoBehaviour
             // CurrentSwag.
             if (DummyTransform != null)
             {
-                SwagInfo newSwag = (SwagInfo)Instantiate(swagInfo);
+                SwagInfo newSwag = Instantiate(swagInfo);
                 newSwag.transform.parent = DummyTransform;
                 newSwag.transform.localPosition = Vector3.zero;
                 newSwag.transform.localScale = Vector3.one;
 
-                ((Object)newSwag).name = swagInfo.SwagType;
+                newSwag.name = swagInfo.SwagType;
 
                 CurrentSwag.Add(newSwag);
             }
@@ -224,24 +224,24 @@ public abstract class BaseGummyCharecter : MonoBehaviour
         if (swag == null) return;
         // Matches are gathered into a separate list before removal, so CurrentSwag is not changed
         // while it is being enumerated.
-        List<SwagInfo> newSwagList = CurrentSwag.FindAll(o => o.SwagID == swag.SwagID);
+        List<SwagInfo> matchingSwag = CurrentSwag.FindAll(o => o.SwagID == swag.SwagID);
 
-        foreach (SwagInfo newSwag in newSwagList)
+        foreach (SwagInfo match in matchingSwag)
         {
-            CurrentSwag.Remove(newSwag);
-            Destroy(((Component)newSwag).gameObject);
+            CurrentSwag.Remove(match);
+            Destroy(match.gameObject);
         }
     }
 
     public void RemoveSwagType(string swagType)
     {
         // Matching is by object name, which AddSwag sets to the SwagType.
-        List<SwagInfo> newSwagList = CurrentSwag.FindAll(o => ((Object)o).name == swagType);
+        List<SwagInfo> matchingSwag = CurrentSwag.FindAll(o => o.name == swagType);
 
-        foreach (SwagInfo newSwag in newSwagList)
+        foreach (SwagInfo match in matchingSwag)
         {
-            CurrentSwag.Remove(newSwag);
-            Destroy(((Component)newSwag).gameObject);
+            CurrentSwag.Remove(match);
+            Destroy(match.gameObject);
         }
     }
 
@@ -251,7 +251,7 @@ public abstract class BaseGummyCharecter : MonoBehaviour
         // not change during the foreach.
         foreach (SwagInfo swag in CurrentSwag)
         {
-            Destroy(((Component)swag).gameObject);
+            Destroy(swag.gameObject);
         }
 
         CurrentSwag.Clear();

@@ -414,8 +414,8 @@ public class RegularGummyCharecter : BaseGummyCharecter {
         GummyState = BaseGummyCharecter.GummyStateEnum.FALLING;
         lastPath = path;
         // The spline is built from the given points. lastPath and lastSpline keep the latest ones.
-        GoSpline tween = new GoSpline(path, true);
-        lastSpline = tween;
+        GoSpline spline = new GoSpline(path, true);
+        lastSpline = spline;
         if (UseFallAnimationsOnPaths)
         {
             if (animation[AnimationPrefix + "StartFall"])
@@ -439,9 +439,9 @@ public class RegularGummyCharecter : BaseGummyCharecter {
         }
         
         float fallTime = FallTime * length; 
-        // A path tween property drives the position along the spline, in local space when
+        // A path spline property drives the position along the spline, in local space when
         // useLocalPosition is set.
-        PositionPathTweenProperty ppt = new PositionPathTweenProperty(tween, false, useLocalPosition);
+        PositionPathTweenProperty ppt = new PositionPathTweenProperty(spline, false, useLocalPosition);
         GoTweenConfig sc = new GoTweenConfig();
         sc.addTweenProperty(ppt);
         sc.setEaseType(GoEaseType.SineIn);
