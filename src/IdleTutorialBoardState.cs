@@ -107,11 +107,11 @@ public class IdleTutorialBoardState : FSMState<BoardManager_SM>
 			{
 				// Only the listed node indices receive drag handlers, so every other piece ignores
 				// drags during this stage. Each index must be a valid BoardNodes index.
-				foreach (int item in BoardStage[TurotialStage].TrackGummyDrag)
+				foreach (int nodeIndex in BoardStage[TurotialStage].TrackGummyDrag)
 				{
-					if (base.Owner.BoardNodes[item].CurrentGummy != null)
+					if (base.Owner.BoardNodes[nodeIndex].CurrentGummy != null)
 					{
-						base.Owner.BoardNodes[item].CurrentGummy.OnDragEvent = OnGummyDragEvent;
+						base.Owner.BoardNodes[nodeIndex].CurrentGummy.OnDragEvent = OnGummyDragEvent;
 					}
 				}
 				SuperGummyManager.DragEnabled = BoardStage[TurotialStage].IsSuperGummyTutorial;
@@ -163,11 +163,11 @@ public class IdleTutorialBoardState : FSMState<BoardManager_SM>
 			if (InTutorial())
 			{
 				{
-					foreach (int item in BoardStage[TurotialStage].HintGummies)
+					foreach (int nodeIndex in BoardStage[TurotialStage].HintGummies)
 					{
-						if (base.Owner.BoardNodes[item].CurrentGummy != null)
+						if (base.Owner.BoardNodes[nodeIndex].CurrentGummy != null)
 						{
-							base.Owner.BoardNodes[item].CurrentGummy.Highlight();
+							base.Owner.BoardNodes[nodeIndex].CurrentGummy.Highlight();
 						}
 					}
 					// During the tutorial, only the stage's own hint pieces flash; the general

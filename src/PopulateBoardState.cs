@@ -46,7 +46,7 @@ public class PopulateBoardState : FSMState<BoardManager_SM>
 		BaseComboChecker.ComboList combos = ComboChecker.GetCombos(base.Owner.BoardNodes);
 		List<BaseGummyCharecter> preCombo = PreComboChecker.GetPreCombo(base.Owner.BoardNodes);
 		bool needsShuffle = false;
-		int shuffles = 0;
+		int shuffleCount = 0;
 		if (preCombo.Count == 0 || combos.Count != 0)
 		{
 			needsShuffle = true;
@@ -56,20 +56,20 @@ public class PopulateBoardState : FSMState<BoardManager_SM>
 			ShuffleCurrentGummies();
 			preCombo = PreComboChecker.GetPreCombo(base.Owner.BoardNodes);
 			combos = ComboChecker.GetCombos(base.Owner.BoardNodes);
-			shuffles++;
+			shuffleCount++;
 			if (preCombo.Count > 0 && combos.Count == 0)
 			{
 				needsShuffle = false;
 			}
 			// The 5000-try cap stops an endless loop on a board that cannot satisfy both
 			// conditions. Past the cap the board is kept as it is.
-			if (shuffles >= 5000)
+			if (shuffleCount >= 5000)
 			{
 				Debug.LogError("Shuffled board TOO MUCH, 5000 times.");
 				break;
 			}
 		}
-		Debug.Log("PopulateBoardState Shuffled " + shuffles + " times.");
+		Debug.Log("PopulateBoardState Shuffled " + shuffleCount + " times.");
 		if (DoFallAnimation)
 		{
 			foreach (BoardNode boardNode in base.Owner.BoardNodes)

@@ -80,7 +80,7 @@ public class PopulateBoardWithItemsState : FSMState<BoardManager_SM>
 		BaseComboChecker.ComboList combos = ComboChecker.GetCombos(base.Owner.BoardNodes);
 		List<BaseGummyCharecter> preCombo = PreComboChecker.GetPreCombo(base.Owner.BoardNodes);
 		bool needsShuffle = false;
-		int shuffles = 0;
+		int shuffleCount = 0;
 		if (preCombo.Count == 0 || combos.Count != 0)
 		{
 			needsShuffle = true;
@@ -90,20 +90,20 @@ public class PopulateBoardWithItemsState : FSMState<BoardManager_SM>
 			ShuffleCurrentGummies();
 			preCombo = PreComboChecker.GetPreCombo(base.Owner.BoardNodes);
 			combos = ComboChecker.GetCombos(base.Owner.BoardNodes);
-			shuffles++;
+			shuffleCount++;
 			if (preCombo.Count > 0 && combos.Count == 0)
 			{
 				needsShuffle = false;
 			}
 			// The 5000-try cap also bounds boards where the fixed items make a valid layout
 			// impossible.
-			if (shuffles >= 5000)
+			if (shuffleCount >= 5000)
 			{
 				Debug.LogError("Shuffled board TOO MUCH, 5000 times.");
 				break;
 			}
 		}
-		Debug.Log("PopulateBoardState Shuffled " + shuffles + " times.");
+		Debug.Log("PopulateBoardState Shuffled " + shuffleCount + " times.");
 		if (DoFallAnimation)
 		{
 			foreach (BoardNode boardNode in base.Owner.BoardNodes)
