@@ -101,8 +101,7 @@ public class CriticalMassState : FSMState<BoardManager_SM> {
 				addCount = Mathf.Clamp( numberOfGummiesToReactMax - currentPowerGummies.Count, 0, ScoreManager.Instance.HasTimeLimit ? (criticalMassReactions + 1) / 2 : criticalMassReactions);
 			}
 			
-			List<BoardNode> temp = selectSpotsToAddPowerGummies(addCount);
-			StartCoroutine( DoConvertToSuperGummyAndRemove(temp) );			
+			StartCoroutine( DoConvertToSuperGummyAndRemove(selectSpotsToAddPowerGummies(addCount)) );			
 		}
 		else
 		{
@@ -139,8 +138,7 @@ public class CriticalMassState : FSMState<BoardManager_SM> {
 	
 	void DoRemoveAllPowerGummies()
 	{
-		List<BoardNode> temp = gatherPowerGummies();
-		RemoveGummies(temp);
+		RemoveGummies(gatherPowerGummies());
 		Owner.Shake();
 		Owner.ChangeState(BoardManager_SM.StateIDs.DO_SPECIALS);
 	}
@@ -171,7 +169,7 @@ public class CriticalMassState : FSMState<BoardManager_SM> {
 		
 		foreach(BoardNode B in shuffledList)
 		{
-			if(B.CurrentGummy!=null && B.CurrentGummy.GummySpecial>0) {
+			if(B.CurrentGummy!=null && B.CurrentGummy.GummySpecial>BaseGummyCharecter.GummySpecialEnum.NONE) {
 				temp.Add(B);
 			}
 		}
