@@ -78,7 +78,7 @@ public class AllMightyTarget : MonoBehaviour
 		
 		if (this.endSparkleEffect != null )
 		{
-			ParticleSystemsEffect NewEffect  = (ParticleSystemsEffect)Instantiate(this.endSparkleEffect);
+			ParticleSystemsEffect NewEffect  = Instantiate(this.endSparkleEffect);
 			NewEffect.transform.parent = null;  // remove the parenting
 			NewEffect.transform.position = new Vector3(endPos.x,endPos.y,this.endSparkleEffect.transform.position.z);
 			NewEffect.PlayAndDestory();

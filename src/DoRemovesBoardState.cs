@@ -135,7 +135,7 @@ public class DoRemovesBoardState : FSMState<BoardManager_SM>
     {
         if (effect != null)
         {
-            BaseSpecialsEffect newEffect = (BaseSpecialsEffect)GameObject.Instantiate(effect);
+            BaseSpecialsEffect newEffect = GameObject.Instantiate(effect);
 
             newEffect.transform.parent = null;
             newEffect.transform.position = effect.transform.position;

@@ -215,7 +215,7 @@ public class DoSpecialsBoardState : FSMState<BoardManager_SM>
     {
         if (effect != null)
         {
-            BaseSpecialsEffect newEffect = (BaseSpecialsEffect)GameObject.Instantiate(effect);
+            BaseSpecialsEffect newEffect = GameObject.Instantiate(effect);
 
             newEffect.transform.parent = null;
             newEffect.transform.position = effect.transform.position;

@@ -116,7 +116,7 @@ public class DoSuperComboBoardState : FSMState<BoardManager_SM>
         if (backgroundEffect == null)
             return;
 
-        backgroundEffect = (BaseSpecialsEffect)GameObject.Instantiate(backgroundEffect);
+        backgroundEffect = GameObject.Instantiate(backgroundEffect);
         backgroundEffect.transform.parent = null;
         backgroundEffect.transform.position = allmightyEffect.transform.position;
         backgroundEffect.Play();
@@ -150,7 +150,7 @@ public class DoSuperComboBoardState : FSMState<BoardManager_SM>
                 Vector3 sp = Owner.ToFrontVector3(superNode.transform.position);
                 Vector3 ep = Owner.ToFrontVector3(B.transform.position);
 
-                AllMightyTarget NewEffect = (AllMightyTarget)GameObject.Instantiate(allMightyTargetPrefab);
+                AllMightyTarget NewEffect = GameObject.Instantiate(allMightyTargetPrefab);
                 NewEffect.transform.position = sp + new Vector3(0, 0, 1);
                 NewEffect.DoAllmightyEffect(sp, ep, startDelay, duration);
             }
@@ -217,7 +217,7 @@ public class DoSuperComboBoardState : FSMState<BoardManager_SM>
                 Vector3 sp = Owner.ToFrontVector3(superNode.transform.position);
                 Vector3 ep = Owner.ToFrontVector3(node.transform.position);
 
-                AllMightyTarget NewEffect = (AllMightyTarget)GameObject.Instantiate(allMightyTargetPrefab);
+                AllMightyTarget NewEffect = GameObject.Instantiate(allMightyTargetPrefab);
                 NewEffect.transform.position = sp + new Vector3(0, 0, 1);
                 EventDelegate.Add(NewEffect.OnLightingComplete, OnTargetComplete);
                 NewEffect.TargetNode = node;
@@ -290,7 +290,7 @@ public class DoSuperComboBoardState : FSMState<BoardManager_SM>
     {
         if (allmightyEffect != null)
         {
-            BaseSpecialsEffect Neweffect = (BaseSpecialsEffect)GameObject.Instantiate(allmightyEffect);
+            BaseSpecialsEffect Neweffect = GameObject.Instantiate(allmightyEffect);
             Neweffect.transform.parent = null;
             Neweffect.transform.position = allmightyEffect.transform.position;
             Neweffect.PlayAndDestory();

@@ -104,7 +104,7 @@ public class DoTwoComboBoardState : FSMState<BoardManager_SM> {
     public void HorizontalScaleTweenComplete(AbstractGoTween tween) {
         BaseGummyCharecter startNode = A.GummySpecial == BaseGummyCharecter.GummySpecialEnum.BLOCK_CLEAR ? B : A;
         if (BlockHClearSpecialEffect != null) {
-            BaseSpecialsEffect go = (BaseSpecialsEffect)Instantiate(BlockHClearSpecialEffect);
+            BaseSpecialsEffect go = Instantiate(BlockHClearSpecialEffect);
             // remove parent
             go.transform.parent = null;
             go.transform.position = startNode.transform.position;
@@ -119,7 +119,7 @@ public class DoTwoComboBoardState : FSMState<BoardManager_SM> {
     public void VerticalScaleTweenComplete(AbstractGoTween tween) {
         BaseGummyCharecter startNode = A.GummySpecial == BaseGummyCharecter.GummySpecialEnum.BLOCK_CLEAR ? B : A;
         if (BlockVClearSpecialEffect != null) {
-            BaseSpecialsEffect go = (BaseSpecialsEffect)Instantiate(BlockVClearSpecialEffect);
+            BaseSpecialsEffect go = Instantiate(BlockVClearSpecialEffect);
             // remove parent
             go.transform.parent = null;
             go.transform.position = startNode.transform.position;
@@ -142,7 +142,7 @@ public class DoTwoComboBoardState : FSMState<BoardManager_SM> {
         BoardNode node = startNode;
         BaseGummyCharecter Gummy = startNode.CurrentGummy;
         if (DoubleRadioactiveClearSpecial != null) {
-            BaseSpecialsEffect go = (BaseSpecialsEffect)Instantiate(DoubleRadioactiveClearSpecial);
+            BaseSpecialsEffect go = Instantiate(DoubleRadioactiveClearSpecial);
             // remove parent
             go.transform.parent = null;
             go.transform.position = Gummy.transform.position;
@@ -384,13 +384,13 @@ public class DoTwoComboBoardState : FSMState<BoardManager_SM> {
     /// </summary>
     public void DoCrossSpecialEffect(BaseSpecialsEffect effectMain, BaseSpecialsEffect effectSecond, bool rotateSecond) {
         if (effectMain != null) {
-            BaseSpecialsEffect go = (BaseSpecialsEffect)Instantiate(effectMain);
+            BaseSpecialsEffect go = Instantiate(effectMain);
             // remove parent
             go.transform.parent = null;
             go.transform.position = effectMain.transform.position;
             go.PlayAndDestory();
             if (effectSecond != null) {
-                BaseSpecialsEffect go2 = (BaseSpecialsEffect)Instantiate(effectSecond);
+                BaseSpecialsEffect go2 = Instantiate(effectSecond);
                 go2.transform.parent = null;
                 go2.transform.position = effectMain.transform.position;
                 if (rotateSecond) {

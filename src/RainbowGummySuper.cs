@@ -163,7 +163,7 @@ public class RainbowGummySuper : BaseGummySuper {
 			longestAnimation = Mathf.Max(longestAnimation, startDelay + duration);
 
 			if (rainbowEfectObject != null) {
-				RainbowObject NewEffect = (RainbowObject)Instantiate(rainbowEfectObject);
+				RainbowObject NewEffect = Instantiate(rainbowEfectObject);
 				NewEffect.transform.position = transform.position + new Vector3(0,0,1);
 				NewEffect.DoRainbowEfect(transform.position, B.transform.position, startDelay, duration);
 			}
@@ -200,7 +200,7 @@ public class RainbowGummySuper : BaseGummySuper {
 			longestAnimation = Mathf.Max(longestAnimation, startDelay + duration);
 
 			if (rainbowEfectObject != null) {
-				RainbowObject NewEffect = (RainbowObject)Instantiate(rainbowEfectObject);
+				RainbowObject NewEffect = Instantiate(rainbowEfectObject);
 				NewEffect.transform.position = transform.position + new Vector3(0,0,1);
 				NewEffect.DoRainbowEfect(transform.position, B.transform.position, startDelay, duration);
 			}
@@ -238,7 +238,7 @@ public class RainbowGummySuper : BaseGummySuper {
 			longestAnimation = Mathf.Max(longestAnimation, startDelay + duration);
 
 			if (rainbowEfectObject != null) {
-				RainbowObject NewEffect = (RainbowObject)Instantiate(rainbowEfectObject);
+				RainbowObject NewEffect = Instantiate(rainbowEfectObject);
 				NewEffect.transform.position = transform.position + new Vector3(0,0,1);
 				// The completion callback does the conversion, and the last callback to finish
 				// starts the out animation that changes state.
@@ -303,7 +303,7 @@ public class RainbowGummySuper : BaseGummySuper {
 			longestAnimation = Mathf.Max(longestAnimation, startDelay + duration);
 
 			if (rainbowEfectObject != null) {
-				RainbowObject NewEffect = (RainbowObject)Instantiate(rainbowEfectObject);
+				RainbowObject NewEffect = Instantiate(rainbowEfectObject);
 				NewEffect.transform.position = transform.position + new Vector3(0,0,1);
 				EventDelegate.Add(NewEffect.OnComplete, new EventDelegate.Callback(OnLineRainbowComplete));
 				NewEffect.TargetNode = B;

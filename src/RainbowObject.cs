@@ -110,7 +110,7 @@ public class RainbowObject : MonoBehaviour {
 			// t=.5 is when the head reaches the destination.
 			if(endSparkleEffect != null && !effectStarted && t >= .5f) {
 				effectStarted = true;
-				ParticleSystemsEffect NewEffect = (ParticleSystemsEffect)Object.Instantiate(endSparkleEffect);
+				ParticleSystemsEffect NewEffect = Object.Instantiate(endSparkleEffect);
 				NewEffect.transform.parent = null;
 				NewEffect.transform.position = new Vector3(endPos.x, endPos.y, endSparkleEffect.transform.position.z);
 				NewEffect.PlayAndDestory();

@@ -244,7 +244,7 @@ public class ScoreManager : MonoBehaviour
 			return;
 		}
 		
-		UIScoreFloat newScore = (UIScoreFloat)Object.Instantiate(ScoreObject);
+		UIScoreFloat newScore = Object.Instantiate(ScoreObject);
 		newScore.transform.parent = this.transform;
 		// Moves the float in front of the board so it draws on top of the gummies.
 		newScore.transform.position = BoardManager_SM.Instance.ToFrontVector3(pos);
