@@ -27,9 +27,9 @@ public class EvaluateGameEndBoardState : FSMState<BoardManager_SM> {
 	}
 
 	/// <summary>
-	/// Despite the name, this returns true when the slime goal is met, meaning no slime is left.
+	/// Returns true when the slime goal is met, meaning no slime is left.
 	/// </summary>
-	public bool HasSlimeLeft() {
+	public bool SlimeCleared() {
 		if(ScoreCounter.HasSlimeLimit) {
 			if(ScoreCounter.SlimeLeft <= 0) {
 				return true;
@@ -42,7 +42,7 @@ public class EvaluateGameEndBoardState : FSMState<BoardManager_SM> {
 	/// <summary>
 	/// Returns true when the item goal has been reached.
 	/// </summary>
-	public bool HasItemsLeft() {
+	public bool ItemsCleared() {
 		if(ScoreCounter.HasItemLimit) {
 			if(ScoreCounter.ItemsRemoved >= ScoreCounter.ItemsGoal) {
 				return true;
@@ -68,12 +68,12 @@ public class EvaluateGameEndBoardState : FSMState<BoardManager_SM> {
 			// met.
 			if (OutOfTime() || OutOfMoves()) {
 				EndIt();
-			} else if (HasSlimeLeft() && HasItemsLeft()) {
+			} else if (SlimeCleared() && ItemsCleared()) {
 				EndIt();
-			} else if (!ScoreCounter.HasItemLimit && HasSlimeLeft()) {
+			} else if (!ScoreCounter.HasItemLimit && SlimeCleared()) {
 				//slime only game
 				EndIt();
-			} else if(!ScoreCounter.HasSlimeLimit && HasItemsLeft()) {
+			} else if(!ScoreCounter.HasSlimeLimit && ItemsCleared()) {
 				//items only game
 				EndIt();
 			} else {
