@@ -94,20 +94,20 @@ public class DoTwoComboBoardState : FSMState<BoardManager_SM> {
     public void SlowScaleLineClear(bool vertical) {
         // The line piece is the one that is not BLOCK_CLEAR; it is scaled up and brought to the
         // front before the effect fires.
-        BaseGummyCharecter startNode = A.GummySpecial == BaseGummyCharecter.GummySpecialEnum.BLOCK_CLEAR ? B : A;
-        startNode.transform.position = Owner.ToFrontVector3(startNode.transform.position);
+        BaseGummyCharecter lineGummy = A.GummySpecial == BaseGummyCharecter.GummySpecialEnum.BLOCK_CLEAR ? B : A;
+        lineGummy.transform.position = Owner.ToFrontVector3(lineGummy.transform.position);
         if (vertical)
-            Go.to(startNode.transform, scaleUpSuperTime, new GoTweenConfig().scale(scaleUpSuperSize).onComplete(VerticalScaleTweenComplete));
+            Go.to(lineGummy.transform, scaleUpSuperTime, new GoTweenConfig().scale(scaleUpSuperSize).onComplete(VerticalScaleTweenComplete));
         else
-            Go.to(startNode.transform, scaleUpSuperTime, new GoTweenConfig().scale(scaleUpSuperSize).onComplete(HorizontalScaleTweenComplete));
+            Go.to(lineGummy.transform, scaleUpSuperTime, new GoTweenConfig().scale(scaleUpSuperSize).onComplete(HorizontalScaleTweenComplete));
     }
     public void HorizontalScaleTweenComplete(AbstractGoTween tween) {
-        BaseGummyCharecter startNode = A.GummySpecial == BaseGummyCharecter.GummySpecialEnum.BLOCK_CLEAR ? B : A;
+        BaseGummyCharecter lineGummy = A.GummySpecial == BaseGummyCharecter.GummySpecialEnum.BLOCK_CLEAR ? B : A;
         if (BlockHClearSpecialEffect != null) {
             BaseSpecialsEffect go = Instantiate(BlockHClearSpecialEffect);
             // remove parent
             go.transform.parent = null;
-            go.transform.position = startNode.transform.position;
+            go.transform.position = lineGummy.transform.position;
             go.PlayAndDestory();
         }
 
@@ -117,12 +117,12 @@ public class DoTwoComboBoardState : FSMState<BoardManager_SM> {
         Owner.ChangeState(BoardManager_SM.StateIDs.DO_REMOVES);
     }
     public void VerticalScaleTweenComplete(AbstractGoTween tween) {
-        BaseGummyCharecter startNode = A.GummySpecial == BaseGummyCharecter.GummySpecialEnum.BLOCK_CLEAR ? B : A;
+        BaseGummyCharecter lineGummy = A.GummySpecial == BaseGummyCharecter.GummySpecialEnum.BLOCK_CLEAR ? B : A;
         if (BlockVClearSpecialEffect != null) {
             BaseSpecialsEffect go = Instantiate(BlockVClearSpecialEffect);
             // remove parent
             go.transform.parent = null;
-            go.transform.position = startNode.transform.position;
+            go.transform.position = lineGummy.transform.position;
             go.PlayAndDestory();
         }
 

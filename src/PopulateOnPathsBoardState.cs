@@ -43,15 +43,15 @@ public class PopulateOnPathsBoardState : FSMState<BoardManager_SM>
 		List<BaseGummyCharecter> Precombos = PreComboChecker.GetPreCombo(Owner.BoardNodes);
 
 
-		bool MatchesExist = false;
+		bool NeedsShuffle = false;
 		int ShufflesPerformed = 0;
 		// The board needs reshuffling when no move is possible or when a match already exists.
 		if(Precombos.Count == 0 || Combos.Count != 0)
 		{
-			MatchesExist = true;
+			NeedsShuffle = true;
 		}
 
-		while(MatchesExist)
+		while(NeedsShuffle)
 		{
 			ShuffleCurrentGummies();
 
@@ -62,7 +62,7 @@ public class PopulateOnPathsBoardState : FSMState<BoardManager_SM>
 
 			if(Precombos.Count > 0 && Combos.Count == 0)
 			{
-				MatchesExist = false;
+				NeedsShuffle = false;
 			}
 
 			// Caps the loop so a board that can never satisfy both conditions does not hang; the

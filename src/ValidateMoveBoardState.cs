@@ -86,14 +86,14 @@ public class ValidateMoveBoardState : FSMState<BoardManager_SM>
 	/// </summary>
 	public bool HasTwoPowerCombo()
 	{
-		BaseGummyCharecter StartingGummyPrefab = Owner.LastMovedStartNode.CurrentGummy;
-		BaseGummyCharecter EndGummyPrefab = Owner.LastMovedEndNode.CurrentGummy;
+		BaseGummyCharecter StartGummy = Owner.LastMovedStartNode.CurrentGummy;
+		BaseGummyCharecter EndGummy = Owner.LastMovedEndNode.CurrentGummy;
 
-		if(StartingGummyPrefab.GummySpecial == BaseGummyCharecter.GummySpecialEnum.NONE)
+		if(StartGummy.GummySpecial == BaseGummyCharecter.GummySpecialEnum.NONE)
 		{
             return false;
 		}
-		else if(EndGummyPrefab.GummySpecial == BaseGummyCharecter.GummySpecialEnum.NONE)
+		else if(EndGummy.GummySpecial == BaseGummyCharecter.GummySpecialEnum.NONE)
 		{
 			return false;
 		}
@@ -108,10 +108,10 @@ public class ValidateMoveBoardState : FSMState<BoardManager_SM>
 	/// </summary>
 	public bool HasAlmightyCombo()
 	{
-		BaseGummyCharecter StartingGummyPrefab = Owner.LastMovedStartNode.CurrentGummy;
-		BaseGummyCharecter EndGummyPrefab = Owner.LastMovedEndNode.CurrentGummy;
+		BaseGummyCharecter StartGummy = Owner.LastMovedStartNode.CurrentGummy;
+		BaseGummyCharecter EndGummy = Owner.LastMovedEndNode.CurrentGummy;
 
-		if( ((StartingGummyPrefab.GummySpecial == BaseGummyCharecter.GummySpecialEnum.SUPER_CLEAR) ||(EndGummyPrefab.GummySpecial == BaseGummyCharecter.GummySpecialEnum.SUPER_CLEAR)) )
+		if( ((StartGummy.GummySpecial == BaseGummyCharecter.GummySpecialEnum.SUPER_CLEAR) ||(EndGummy.GummySpecial == BaseGummyCharecter.GummySpecialEnum.SUPER_CLEAR)) )
 		{
 			return true;
 		}
