@@ -76,8 +76,7 @@ public class AchievementManager : MonoBehaviour
 		{
 			return;
 		}
-		GummyLabLevelInfo gummyLabLevelInfo = levelRecord.LevelInfo;
-		foreach (string levelAchivmentKey in gummyLabLevelInfo.levelAchivmentKeys)
+		foreach (string levelAchivmentKey in levelRecord.LevelInfo.levelAchivmentKeys)
 		{
 			string[] splitParams = levelAchivmentKey.Split(';');
 			if (splitParams.Length <= 0)
@@ -86,10 +85,10 @@ public class AchievementManager : MonoBehaviour
 			}
 			// Only trackers named in the level's keys get Init; the rest keep their previous
 			// counts and goals.
-			AchievmentBase achievmentBase = achievmentTrackers.Find((o) => { return o.GetKey() == splitParams[0]; });
-			if (achievmentBase != null)
+			AchievmentBase tracker = achievmentTrackers.Find((o) => { return o.GetKey() == splitParams[0]; });
+			if (tracker != null)
 			{
-				achievmentBase.Init(splitParams);
+				tracker.Init(splitParams);
 			}
 		}
 
@@ -112,10 +111,9 @@ public class AchievementManager : MonoBehaviour
 		eventCounts.Clear();
 
 		// Every enum value gets a zero entry so Track can use += without a missing-key failure.
-		System.Array eventNames = System.Enum.GetValues(typeof(EventNameEnum));
-		foreach (EventNameEnum eventNameEnum in eventNames)
+		foreach (EventNameEnum eventName in System.Enum.GetValues(typeof(EventNameEnum)))
         {
-			eventCounts[eventNameEnum] = 0;
+			eventCounts[eventName] = 0;
 		}
 	}
 
@@ -135,9 +133,9 @@ public class AchievementManager : MonoBehaviour
 			eventCounts[name] += (int)value;
 		}
 
-		foreach(AchievmentBase achievmentBase in achievmentTrackers)
+		foreach(AchievmentBase tracker in achievmentTrackers)
         {
-			achievmentBase.EventNotification(name, value);
+			tracker.EventNotification(name, value);
         }
     }
 
