@@ -18,16 +18,16 @@ public class PoolingSystemEx<T> where T : MonoBehaviour {
         if (typeof(T) == typeof(GameObject)) {
             isGameObject = true;
         }
-        T obj = null;
+        T element = null;
         for (int i = 0; i < initialSize; i++)
         {
-            obj = Object.Instantiate(original, outOfTheWay, Quaternion.identity) as T;
-            obj.gameObject.SetActive(false);
-            obj.transform.parent = parent;
+            element = Object.Instantiate(original, outOfTheWay, Quaternion.identity) as T;
+            element.gameObject.SetActive(false);
+            element.transform.parent = parent;
             // count only grows, so names stay unique across the pool's life, e.g. Bullet0,
             // Bullet1.
-            obj.name = original.name + (count++).ToString();
-            availableList.Add(obj);
+            element.name = original.name + (count++).ToString();
+            availableList.Add(element);
         }
     }
 
@@ -66,25 +66,25 @@ public class PoolingSystemEx<T> where T : MonoBehaviour {
     }
 
     public T GetElement() {
-        T obj = null;
+        T element = null;
         if (availableList.Count == 0)
         {
             // A copy made here appears at outOfTheWay; the caller must position it.
-            obj = Object.Instantiate(original, outOfTheWay, Quaternion.identity) as T;
-            obj.gameObject.SetActive(false);
-            obj.name = original.name + (count++).ToString();
-            obj.transform.parent = parent;
-            inUseList.Add(obj);
+            element = Object.Instantiate(original, outOfTheWay, Quaternion.identity) as T;
+            element.gameObject.SetActive(false);
+            element.name = original.name + (count++).ToString();
+            element.transform.parent = parent;
+            inUseList.Add(element);
         }
         else
         {
             // Taking from the front while releases append to the back hands out the longest-idle
             // copy first; RemoveAt(0) shifts every remaining entry.
-            obj = availableList[0];
+            element = availableList[0];
             availableList.RemoveAt(0);
-            inUseList.Add(obj);
+            inUseList.Add(element);
         }
-        obj.gameObject.SetActive(true);
-        return obj;
+        element.gameObject.SetActive(true);
+        return element;
     }
 }
