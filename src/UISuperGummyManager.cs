@@ -92,7 +92,7 @@ public class UISuperGummyManager : MonoBehaviour
 			{
 				continue;
 			}
-			UISuperGummyMenuItem item = (UISuperGummyMenuItem)Instantiate(asset);
+			UISuperGummyMenuItem item = Instantiate(asset);
 			item.transform.parent = transform;
 			item.gameObject.AddComponent<UISuperGummyMenuItemTouch>().manager = this;
 			menuItems.Add(item);

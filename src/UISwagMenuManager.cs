@@ -41,7 +41,7 @@ public class UISwagMenuManager : MonoBehaviour
 		foreach (SwagObject swag in swagList.SwagAssets)
 		{
 			UISwagIcon prefab = swagManager.IsOwned(swag.SwagID) ? swag.IconObejct : swag.PackagedIconObject;
-			UISwagIcon icon = (UISwagIcon)Instantiate(prefab);
+			UISwagIcon icon = Instantiate(prefab);
 			icon.transform.parent = iconGrid.transform;
 			icon.SwagID = swag.SwagID;
 			EventDelegate.Add(icon.onClick, OnSwagIconClicked);
