@@ -439,7 +439,7 @@ public class RegularGummyCharecter : BaseGummyCharecter {
         }
         
         float fallTime = FallTime * length; 
-        // A path spline property drives the position along the spline, in local space when
+        // A path tween property drives the position along the spline, in local space when
         // useLocalPosition is set.
         PositionPathTweenProperty ppt = new PositionPathTweenProperty(spline, false, useLocalPosition);
         GoTweenConfig sc = new GoTweenConfig();
